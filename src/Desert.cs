@@ -1,0 +1,8 @@
+namespace Desiccation;
+
+internal class Desert
+{
+    public static void OnEnable()
+    {
+    }
+}

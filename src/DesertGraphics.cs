@@ -1,0 +1,8 @@
+namespace Desiccation;
+
+internal class DesertGraphics
+{
+    public static void OnEnable()
+    {
+    }
+}

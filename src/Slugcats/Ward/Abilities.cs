@@ -1,0 +1,9 @@
+namespace Desiccation.Slugcats.Ward
+{
+    /// <summary>
+    /// Empty class, so no abilities are added for this character.
+    /// </summary>
+    internal class Abilities
+    {
+    }
+}
