@@ -18,12 +18,14 @@ public class Options : OptionInterface
         EndDrmr2,
         EndTB1,
         PebblesFriend;
+    public static Configurable<KeyCode> JumpSuper;
     public Options()
     {
         TrailblazerDuoSpears = config.Bind("TrailblazerDuoSpears", false, new ConfigAcceptableList<bool>(true, false));
         UnnerfTrailblazer = config.Bind("UnnerfTrailblazer", false, new ConfigAcceptableList<bool>(true, false));
         IHateFun = config.Bind("IHateFun", false, new ConfigAcceptableList<bool>(true, false));
         Date = config.Bind("Date", false, new ConfigAcceptableList<bool>(true, false));
+        JumpSuper = config.Bind("JumpSuper", KeyCode.LeftShift);
     }
     
     // ReSharper disable twice InconsistentNaming

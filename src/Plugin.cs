@@ -8,17 +8,14 @@ using Mono.Cecil.Cil;
 using MonoMod.Cil;
 using RWCustom;
 using Menu;
-using SlugBase.DataTypes;
 using System.Runtime.CompilerServices;
 using DevInterface;
 using Fisobs.Core;
 using Debug = UnityEngine.Debug;
-using Desiccation.Items.DrmCloak;
 using SlugBase.Features;
 using SlugBase;
 using Desiccation.SaveData;
 using Desiccation.Cosmetics;
-using Desiccation.SlugcatFeatures;
 using Desiccation.Extensions;
 
 #endregion

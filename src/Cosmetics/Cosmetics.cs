@@ -12,7 +12,6 @@ using System.Security.Cryptography;
 using static AbstractPhysicalObject;
 using Desiccation.Enums;
 using Desiccation.Extensions;
-using InControl;
 using System.Runtime.CompilerServices;
 using Color = UnityEngine.Color;
 using Vector2 = UnityEngine.Vector2;
@@ -308,6 +307,13 @@ namespace Desiccation.Cosmetics
             {
                 return;
             }
+        }
+        /// <summary>
+        /// Layers the scarf behind its pearl; both stay behind the face sprite.
+        /// </summary>
+        public static void OrderScarf(PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, DesiccationData module)
+        {
+            sLeaser.sprites[module.ScarfSprite].MoveBehindOtherNode(sLeaser.sprites[module.ScarfPorl]);
         }
         public static void TrailScarf(PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, float timeStacker, Vector2 camPos, DesiccationData module)
         {

@@ -3,7 +3,7 @@ using Fisobs.Core;
 using Fisobs.Creatures;
 using Fisobs.Sandbox;
 using UnityEngine;
-using static Desiccation.Enums;
+using Desiccation.Enums;
 using static DevInterface.RoomAttractivenessPanel;
 
 namespace Critobs;

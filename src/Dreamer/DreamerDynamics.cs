@@ -1,13 +1,11 @@
 using Fisobs.Core;
 using MoreSlugcats;
-using SlugBase.Assets;
 using RWCustom;
 using UnityEngine;
 using System;
 using Desiccation.Enums;
 using Desiccation.Extensions;
 using System.Runtime.CompilerServices;
-using static Desiccation.Conversations.DesiccationConversations;
 using static SlugBase.Features.FeatureTypes;
 
 namespace Desiccation.Dreamer;

@@ -1,5 +1,4 @@
 using MoreSlugcats;
-using SlugBase.DataTypes;
 using SlugBase.Features;
 using SlugBase.SaveData;
 using Menu;
@@ -8,7 +7,6 @@ using BepInEx;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using static RWCustom.Custom;
-using BepInEx.Configuration;
 using static SSOracleBehavior.PebblesConversation;
 using System;
 using Desiccation.Enums;

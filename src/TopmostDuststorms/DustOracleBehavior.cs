@@ -180,7 +180,7 @@ namespace Desiccation.TopmostDuststorms
                 timeSinceSeenPlayer = 0;
             }
             // Adds one to the saved conversation count on every call.
-            DSave(oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData).DustyConversationsHad = DSave(oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData).DustyConversationsHad + 1;
+            oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData.DSave().DustyConversationsHad = oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData.DSave().DustyConversationsHad + 1;
             this.movementBehavior = MovementBehavior.Investigate;
         }
         public int discoverCounter;
@@ -217,7 +217,7 @@ namespace Desiccation.TopmostDuststorms
 
             }
             // chats mirrors the saved count every tick.
-            this.chats = DSave(oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData).DustyConversationsHad;
+            this.chats = oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData.DSave().DustyConversationsHad;
         }
 
         /// <summary>

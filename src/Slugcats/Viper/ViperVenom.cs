@@ -1,7 +1,7 @@
 namespace Desiccation.Slugcats.Viper;
 
 using Desiccation.Extensions;
-using static Enums;
+using Enums;
 using Random = UnityEngine.Random;
 
 internal class ViperVenom

@@ -1,0 +1,4 @@
+// Stands in for the InControl input library (src only imports its namespace).
+namespace InControl
+{
+}
