@@ -23,7 +23,3 @@ namespace BepInEx
         public BepInDependency(string DependencyGUID, DependencyFlags Flags = DependencyFlags.HardDependency) { this.DependencyGUID = DependencyGUID; this.Flags = Flags; }
     }
 }
-
-namespace BepInEx.Configuration
-{
-}

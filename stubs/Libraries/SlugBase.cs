@@ -55,11 +55,3 @@ namespace SlugBase.SaveData
         public static SlugBaseSaveData GetSlugBaseData(this MiscWorldSaveData data) => misc.GetValue(data, _ => new SlugBaseSaveData());
     }
 }
-
-namespace SlugBase.DataTypes
-{
-}
-
-namespace SlugBase.Assets
-{
-}

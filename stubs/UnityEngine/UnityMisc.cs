@@ -23,5 +23,3 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Console.WriteLine(exception);
     }
 }
-
-namespace InControl { }
