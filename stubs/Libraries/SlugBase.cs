@@ -1,26 +1,63 @@
-// Stands in for SlugBase: player features keyed by id (values per slugcat) and per-save data by key.
+// Stands in for SlugBase: slugcat files read at mod init, player features answered from them, and per-save data by key.
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.CompilerServices;
+using System.Text.Json;
 using UnityEngine;
+
+namespace SlugBase
+{
+    public partial class SlugBaseCharacter
+    {
+        public static Dictionary<string, SlugBaseCharacter> registry = new Dictionary<string, SlugBaseCharacter>();
+        public SlugcatStats.Name Name;
+        public string DisplayName;
+        public Dictionary<string, JsonElement> features = new Dictionary<string, JsonElement>();
+
+        // Reads every loaded mod's slugbase/*.json and registers each slugcat's name.
+        public static void LoadAll()
+        {
+            foreach (string folder in AssetManager.modFolders)
+            {
+                if (!Directory.Exists(Path.Combine(folder, "slugbase"))) continue;
+                foreach (string file in Directory.GetFiles(Path.Combine(folder, "slugbase"), "*.json"))
+                {
+                    JsonElement json = JsonDocument.Parse(File.ReadAllText(file)).RootElement;
+                    var character = new SlugBaseCharacter { Name = new SlugcatStats.Name(json.GetProperty("id").GetString(), true) };
+                    if (json.TryGetProperty("name", out JsonElement name)) character.DisplayName = name.GetString();
+                    if (json.TryGetProperty("features", out JsonElement features))
+                        foreach (JsonProperty feature in features.EnumerateObject()) character.features[feature.Name] = feature.Value;
+                    registry[character.Name.value] = character;
+                }
+            }
+        }
+    }
+}
 
 namespace SlugBase.Features
 {
-    public abstract partial class Feature
+    public partial class PlayerFeature<T>
     {
-        public static Dictionary<string, Feature> registered = new Dictionary<string, Feature>();
         public readonly string ID;
-        protected Feature(string id) { ID = id; registered[id] = this; }
-    }
-
-    public partial class PlayerFeature<T> : Feature
-    {
-        public Dictionary<string, T> values = new Dictionary<string, T>();
-        public PlayerFeature(string id) : base(id) { }
+        public PlayerFeature(string id) { ID = id; }
 
         public bool TryGet(Player player, out T value)
         {
             value = default;
-            return player?.SlugCatClass != null && values.TryGetValue(player.SlugCatClass.value, out value);
+            if (player?.SlugCatClass == null || !SlugBaseCharacter.registry.TryGetValue(player.SlugCatClass.value, out var character)
+                || !character.features.TryGetValue(ID, out JsonElement json)) return false;
+            value = (T)Parse(json);
+            return true;
+        }
+
+        static object Parse(JsonElement json)
+        {
+            if (typeof(T) == typeof(float)) return json.GetSingle();
+            if (typeof(T) == typeof(int)) return json.GetInt32();
+            if (typeof(T) == typeof(bool)) return json.GetBoolean();
+            string hex = json.GetString().TrimStart('#');
+            float Channel(int i) => System.Convert.ToInt32(hex.Substring(i * 2, 2), 16) / 255f;
+            return new Color(Channel(0), Channel(1), Channel(2));
         }
     }
 

@@ -13,7 +13,7 @@ public partial class FNode
     public void RemoveFromContainer() { container?.RemoveChild(this); }
     public void MoveBehindOtherNode(FNode other)
     {
-        if (container == null || other.container != container) return;
+        if (container == null || other == this || other.container != container) return;
         container.children.Remove(this);
         container.children.Insert(container.children.IndexOf(other), this);
     }
@@ -87,11 +87,20 @@ public partial class FAtlasManager
 {
     public Dictionary<string, FAtlasElement> elements = new Dictionary<string, FAtlasElement>();
     public List<string> loadedAtlases = new List<string>();
-    public void LoadAtlas(string atlasPath) { loadedAtlases.Add(atlasPath); }
+    // The element names that the stand-in's own sprites and the game's base atlases hold.
+    public static readonly HashSet<string> baseElements = new HashSet<string> { "Futile_White", "pixel", "WormEye", "BodyA", "HipsA", "HeadA0", "LegsA0", "PlayerArm0", "OnTopOfTerrainHand", "FaceA0" };
+
+    // Reads <mod folder>/<atlasPath>.txt, one element name a line, and registers each name.
+    public void LoadAtlas(string atlasPath)
+    {
+        loadedAtlases.Add(atlasPath);
+        foreach (string name in System.IO.File.ReadAllLines(AssetManager.ResolveFilePath(atlasPath + ".txt")))
+            if (name.Trim().Length > 0) elements[name.Trim()] = new FAtlasElement { name = name.Trim() };
+    }
     public FAtlasElement GetElementWithName(string name)
     {
-        if (!elements.TryGetValue(name, out var e)) elements[name] = e = new FAtlasElement { name = name };
-        return e;
+        if (!elements.TryGetValue(name, out var e) && baseElements.Contains(name)) elements[name] = e = new FAtlasElement { name = name };
+        return e ?? throw new System.Exception("Couldn't find element named '" + name + "'");
     }
 }
 

@@ -7,10 +7,11 @@ public partial class RainWorld
     public Options options = new Options();
     public PlayerProgression progression = new PlayerProgression();
     public InGameTranslator inGameTranslator = new InGameTranslator();
-    public Dictionary<string, FShader> Shaders = new Dictionary<string, FShader>();
+    public Dictionary<string, FShader> Shaders = new Dictionary<string, FShader> { ["JaggedSquare"] = new FShader { name = "JaggedSquare" }, ["GhostDistortion"] = new FShader { name = "GhostDistortion" } };
     public UnityEngine.Vector2 screenSize = new UnityEngine.Vector2(1366f, 768f);
 
-    public void OnModsInit() => On.RainWorld.OnModsInit_Run(this, self => { });
+    // The game inits its mods: SlugBase reads the slugcat files.
+    public void OnModsInit() => On.RainWorld.OnModsInit_Run(this, self => SlugBase.SlugBaseCharacter.LoadAll());
 }
 
 public partial class PlayerProgression
