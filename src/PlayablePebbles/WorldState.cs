@@ -308,14 +308,14 @@ namespace Desiccation.PlayablePebbles
 
         /// <summary>
         /// Runs after the original oracle update and applies only when the oracle's player is this
-        /// slugcat.
+        /// slugcat; an oracle with no player in its room is left alone.
         /// </summary>
         private static void Oracle_Update(On.Oracle.orig_Update orig, Oracle self, bool eu)
         {
          orig.Invoke(self, eu);
          
             
-            if (self.oracleBehavior.player.slugcatStats.name == Enums.Slugcat.Oracle)
+            if (self.oracleBehavior.player != null && self.oracleBehavior.player.slugcatStats.name == Enums.Slugcat.Oracle)
             {
                 // On the first cycle, while SSaiThrowOuts is still 0, the player is moved to the
                 // oracle's first chunk. The counter is then raised so the move happens only once
