@@ -107,6 +107,7 @@ public partial class Player : Creature
             self.slugcatStats = new SlugcatStats(self.SlugCatClass, false);
             self.bodyChunks = new[] { new BodyChunk(self, 0, default, 9f, 0.315f), new BodyChunk(self, 1, default, 8f, 0.315f) };
             self.grasps = new Creature.Grasp[2];
+            self.Karma = (w?.game?.session as StoryGameSession)?.saveState.deathPersistentSaveData.karma ?? 0;
         });
     }
 
@@ -140,9 +141,9 @@ public partial class Player : Creature
     public void UpdateMSC() => On.Player.UpdateMSC_Run(this, self => { });
     public void Jump() => On.Player.Jump_Run(this, self => { self.canJump = 0; self.bodyChunks[0].vel.y = 8f; self.bodyChunks[1].vel.y = 7f; });
     public bool CanEatMeat(Creature crit) => On.Player.CanEatMeat_Run(this, crit, (self, c) => c.dead && !(c is Player));
-    public bool CanIPickThisUp(PhysicalObject obj) => On.Player.CanIPickThisUp_Run(this, obj, (self, o) => self.Grabability(o) != ObjectGrabability.CantGrab);
+    public bool CanIPickThisUp(PhysicalObject obj) => On.Player.CanIPickThisUp_Run(this, obj, (self, o) => self.Grabability(o) != ObjectGrabability.CantGrab && !(o is Weapon w && w.mode == Weapon.Mode.StuckInWall));
     public bool CanMaulCreature(Creature crit) => On.Player.CanMaulCreature_Run(this, crit, (self, c) => SlugcatStats.SlugcatCanMaul(self.SlugCatClass) && !(c is Player));
-    public ObjectGrabability Grabability(PhysicalObject obj) => On.Player.Grabability_Run(this, obj, (self, o) => o is Creature ? ObjectGrabability.Drag : ObjectGrabability.OneHand);
+    public ObjectGrabability Grabability(PhysicalObject obj) => On.Player.Grabability_Run(this, obj, (self, o) => o is Creature c ? (c.dead ? ObjectGrabability.Drag : ObjectGrabability.CantGrab) : o is Spear ? ObjectGrabability.BigOneHand : ObjectGrabability.OneHand);
     public void ThrownSpear(Spear spear) => On.Player.ThrownSpear_Run(this, spear, (self, s) => { });
     public void MaulingUpdate(int graspIndex) => On.Player.MaulingUpdate_Run(this, graspIndex, (self, g) => { });
     public void EatMeatUpdate(int graspIndex) => On.Player.EatMeatUpdate_Run(this, graspIndex, (self, g) => { });

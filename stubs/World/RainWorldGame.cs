@@ -62,6 +62,7 @@ public partial class DeathPersistentSaveData
 {
     public bool ripMoon, ripPebbles, theMark;
     public int karmaCap = 4, deaths;
+    public int karma;
     public Dictionary<GhostWorldPresence.GhostID, int> ghostsTalkedTo = new Dictionary<GhostWorldPresence.GhostID, int>();
     public DeathPersistentSaveData(SlugcatStats.Name slugcat)
     {
