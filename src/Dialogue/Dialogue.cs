@@ -70,7 +70,6 @@ namespace Desiccation.Dialogue
                 default:
                     return;
             }
-            orig.Invoke(self);
         }
 
         private static void CLOracleBehavior_TalkToDeadPlayer(On.MoreSlugcats.CLOracleBehavior.orig_TalkToDeadPlayer orig, CLOracleBehavior self)

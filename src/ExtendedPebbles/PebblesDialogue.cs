@@ -591,6 +591,7 @@ internal class PebblesDialogue
                         self.dialogBox.NewMessage(self.Translate("...you... aren't doing it...? You're different..."), 60);
                         self.dialogBox.NewMessage(self.Translate("...You can stay... I... allow."), 60);
                     }
+                    self.oracle.room.game.GetStorySession.saveState.miscWorldSaveData.SSaiConversationsHad += 1;
                     return;
                 }
             }

@@ -191,7 +191,8 @@ namespace Desiccation.TopmostDuststorms
                 timeSinceSeenPlayer++;
             }
             this.Move();
-            this.lookPoint = player.firstChunk.pos;
+            if (player != null)
+                this.lookPoint = player.firstChunk.pos;
             // The curve runs from lastPos to nextPos, with both control points clamped inside the
             // room.
             this.currentGetTo = RWCustom.Custom.Bezier(this.lastPos, this.ClampVectorInRoom(this.lastPos + this.lastPosHandle), this.nextPos, this.ClampVectorInRoom(this.nextPos + this.nextPosHandle), this.pathProgression);

@@ -196,8 +196,8 @@ namespace Desiccation.TopmostDuststorms
             }
             if (self.ID == DOracle.T7)
             {
-                // The T7 oracle starts with no pearls and a fresh arm, and all its chunks are
-                // placed at (350,350).
+                // The T7 oracle starts with no pearls and a fresh arm, all its chunks are placed at
+                // (350,350), and its behaviour starts there.
                 self.marbles = new List<PebblesPearl>();
                 Debug.Log("Set up iterator");
                 self.arm = new Oracle.OracleArm(self);
@@ -205,6 +205,7 @@ namespace Desiccation.TopmostDuststorms
                 {
                     self.bodyChunks[i].HardSetPosition(new Vector2(350f, 350f));
                 }
+                self.oracleBehavior = new DustOracleBehavior(self);
             }
 
         }

@@ -13,7 +13,7 @@ namespace MoreSlugcats
 
         public CLOracleBehavior(Oracle oracle) : base(oracle) { }
 
-        public bool FocusedOnHalcyon => halcyon != null;
+        public bool FocusedOnHalcyon => halcyon != null && halcyon.room == oracle.room;
 
         public override void Update(bool eu) => On.MoreSlugcats.CLOracleBehavior.Update_Run(this, eu, (self, e) => self.UpdateNormal(e));
         public void UpdateNormal(bool eu) { }

@@ -23,6 +23,7 @@ public partial class Oracle : PhysicalObject
             self.ID = r?.abstractRoom?.name == "SL_AI" ? OracleID.SL : OracleID.SS;
             self.arm = new OracleArm(self);
             self.oracleBehavior = self.ID == OracleID.SL ? new SLOracleBehaviorHasMark(self) : new SSOracleBehavior(self);
+            if (r?.abstractRoom?.name == "CL_AI") { self.ID = MoreSlugcats.MoreSlugcatsEnums.OracleID.CL; self.oracleBehavior = new MoreSlugcats.CLOracleBehavior(self); }
             self.SetUpSwarmers();
         });
     }

@@ -18,7 +18,7 @@ public partial class SLOracleBehaviorHasMark : SLOracleBehavior
 
     public string AlreadyDiscussedItemString(bool pearl) => Translate(pearl ? "I have already read this one to you." : "I have already told you about this.");
 
-    public void InterruptRain() => On.SLOracleBehaviorHasMark.InterruptRain_Run(this, self => { });
+    public void InterruptRain() => On.SLOracleBehaviorHasMark.InterruptRain_Run(this, self => self.dialogBox.Interrupt("(vanilla rain warning)", 0));
 
     public partial class MiscItemType : ExtEnum<MiscItemType>
     {
@@ -58,12 +58,12 @@ public partial class SLOracleBehaviorHasMark : SLOracleBehavior
 
         public SLOrcacleState State => myBehavior.State;
 
-        public override void AddEvents() => On.SLOracleBehaviorHasMark.MoonConversation.AddEvents_Run(this, self => { });
+        public override void AddEvents() => On.SLOracleBehaviorHasMark.MoonConversation.AddEvents_Run(this, self => self.events.Add(new TextEvent(self, 0, "(vanilla " + self.id + ")", 0)));
 
         public void PearlIntro() { }
         public void MiscPearl(bool miscPearl2) { }
         public void PebblesPearl() { }
-        public void LoadEventsFromFile(int fileName, bool oneRandomLine = false, int randomSeed = 0) { }
+        public void LoadEventsFromFile(int fileName, bool oneRandomLine = false, int randomSeed = 0) { events.Add(new TextEvent(this, 0, "(file " + fileName + ")", 0)); }
         public int GetARandomChatLog(bool whichPearl) => whichPearl ? 1 : 0;
     }
 }

@@ -38,7 +38,7 @@ public partial class SSOracleBehavior : OracleBehavior
             this.owner = owner; this.convBehav = convBehav; AddEvents();
         }
 
-        public override void AddEvents() => On.SSOracleBehavior.PebblesConversation.AddEvents_Run(this, self => { });
+        public override void AddEvents() => On.SSOracleBehavior.PebblesConversation.AddEvents_Run(this, self => self.events.Add(new TextEvent(self, 0, "(vanilla " + self.id + ")", 0)));
 
         public partial class PauseAndWaitForStillEvent : DialogueEvent
         {

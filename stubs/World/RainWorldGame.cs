@@ -77,7 +77,7 @@ public partial class MiscWorldSaveData
     public SLOrcacleState SLOracleState;
     public MiscWorldSaveData(SlugcatStats.Name saveStateNumber)
     {
-        On.MiscWorldSaveData.ctor_Run(this, saveStateNumber, (self, s) => self.saveStateNumber = s);
+        On.MiscWorldSaveData.ctor_Run(this, saveStateNumber, (self, s) => { self.saveStateNumber = s; self.SLOracleState = new SLOrcacleState(false, s); });
     }
 }
 
