@@ -8,7 +8,7 @@ using Xunit;
 using Random = UnityEngine.Random;
 
 [Collection("mod")]
-public class OracleTests : IDisposable
+public class OracleSlugcatTests : IDisposable
 {
     readonly Random.State saved = Random.state;
     public void Dispose() => Random.state = saved;
