@@ -217,9 +217,7 @@ internal class Plugin : BaseUnityPlugin
     public void MSCRoomSpecificScript_AddRoomSpecificScript(On.MoreSlugcats.MSCRoomSpecificScript.orig_AddRoomSpecificScript orig, Room room)
     {
         orig.Invoke(room);
-        // this.name here is the plugin's Unity object name, not the room's name, so the comparison
-        // is against the plugin and not against room.abstractRoom.name.
-        if (this.name == "SB_E05SAINT")
+        if (room.abstractRoom.name == "SB_E05SAINT")
         {
             if (DesertPlayer(room.world.game.StoryCharacter))
             {

@@ -59,6 +59,7 @@ public partial class Room
     public bool PointSubmerged(Vector2 pos) => pos.y < floatWaterLevel;
 
     public void ReadyForAI() => On.Room.ReadyForAI_Run(this, self => { });
+    public void Loaded() => On.Room.Loaded_Run(this, self => { });
 
     public Vector2 MiddleOfTile(int x, int y) => new Vector2(x * 20f + 10f, y * 20f + 10f);
     public Vector2 MiddleOfTile(IntVector2 pos) => MiddleOfTile(pos.x, pos.y);
@@ -153,6 +154,12 @@ namespace On
         public static event hook_ReadyForAI ReadyForAI;
         internal static void ReadyForAI_Run(global::Room self, orig_ReadyForAI body)
             => HookChain.Build(ReadyForAI, body, (h, n) => s => h(n, s))(self);
+
+        public delegate void orig_Loaded(global::Room self);
+        public delegate void hook_Loaded(orig_Loaded orig, global::Room self);
+        public static event hook_Loaded Loaded;
+        internal static void Loaded_Run(global::Room self, orig_Loaded body)
+            => HookChain.Build(Loaded, body, (h, n) => s => h(n, s))(self);
     }
 
     public static partial class RoomSettings

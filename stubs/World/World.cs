@@ -36,11 +36,12 @@ public partial class Region
         On.Region.ctor_Run(this, name, firstRoomIndex, regionNumber, storyIndex, (self, n, f, r, s) => { self.name = n; self.firstRoomIndex = f; self.regionNumber = r; });
     }
     public static string GetProperRegionAcronym(SlugcatStats.Name character, string baseAcronym) => On.Region.GetProperRegionAcronym_Run(character, baseAcronym, (c, b) => b);
-    public static string GetRegionFullName(string regionAcro, SlugcatStats.Name slugcatIndex) => On.Region.GetRegionFullName_Run(regionAcro, slugcatIndex, (r, s) => r);
+    public static string GetRegionFullName(string regionAcro, SlugcatStats.Name slugcatIndex) => On.Region.GetRegionFullName_Run(regionAcro, slugcatIndex, (r, s) => fullNames.TryGetValue((r, s?.value), out string n) ? n : r);
+    public static Dictionary<(string acronym, string slugcat), string> fullNames = new Dictionary<(string, string), string>();
 
     public partial class RegionParams
     {
-        public float earlyCycleChance, earlyCycleFloodChance, slugPupSpawnChance, blackSalamanderChance = 0.33f;
+        public float earlyCycleChance = 0.1f, earlyCycleFloodChance = 0.1f, slugPupSpawnChance = 0.1f, blackSalamanderChance = 0.33f;
         public int overseersMin = 1, overseersMax = 3;
         public bool albinos = true;
     }
