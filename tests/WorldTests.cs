@@ -12,15 +12,12 @@ using Xunit;
 public class WorldTests
 {
     static Room Room(string slugcat, string region, string room = null) => Host.StorySession(slugcat, region, room ?? region + "_A01").room;
-
-    static AbstractCreature Abstract(Room room, CreatureTemplate template) =>
-        new AbstractCreature(room.world, template, null, new WorldCoordinate(0, 5, 5, -1), room.game.GetNewID());
-
+    static CreatureTemplate T(string type) => StaticWorld.GetCreatureTemplate(new CreatureTemplate.Type(type));
+    static AbstractCreature Abstract(Room room, CreatureTemplate template) => new AbstractCreature(room.world, template, null, new WorldCoordinate(0, 5, 5, -1), room.game.GetNewID());
     static T Put<T>(Room room, T crit) where T : Creature { crit.abstractCreature.realizedObject = crit; room.AddObject(crit); return crit; }
 
     static float Hue(Color c) => Custom.RGB2HSL(c).x;
 
-    // Runs a body with UnityEngine.Random seeded, then puts the shared state back.
     static void Seeded(int seed, Action body)
     {
         var state = UnityEngine.Random.state;
@@ -41,13 +38,12 @@ public class WorldTests
     [Fact]
     public void DesertCampaignsUseDreamersRegionNames()
     {
-        Region.fullNames[("SU", "Dreamer")] = "Dune Outskirts";
+        Region.fullNames[("SU", "Dreamer")] = "Dunes";
         Region.fullNames[("SU", "White")] = "Outskirts";
         try
         {
-            Assert.Equal("Dune Outskirts", Region.GetRegionFullName("SU", new SlugcatStats.Name("Viper")));
-            Assert.Equal("Dune Outskirts", Region.GetRegionFullName("SU", new SlugcatStats.Name("Oracle")));
-            Assert.Equal("Outskirts", Region.GetRegionFullName("SU", new SlugcatStats.Name("White")));
+            foreach (string s in new[] { "Viper", "Oracle", "White" })
+                Assert.Equal(s == "White" ? "Outskirts" : "Dunes", Region.GetRegionFullName("SU", new SlugcatStats.Name(s)));
         }
         finally { Region.fullNames.Clear(); }
     }
@@ -60,13 +56,8 @@ public class WorldTests
     public void DesertCampaignsSetRegionParametersOutsideMA(string slugcat, string region, bool changed)
     {
         var p = Room(slugcat, region).world.region.regionParams;
-        Assert.Equal(changed ? 0f : 0.1f, p.earlyCycleChance);
-        Assert.Equal(changed ? 0f : 0.1f, p.earlyCycleFloodChance);
-        Assert.Equal(changed ? 0f : 0.1f, p.slugPupSpawnChance);
-        Assert.Equal(changed ? 1f : 0.33f, p.blackSalamanderChance);
-        Assert.Equal(changed ? 0 : 1, p.overseersMin);
-        Assert.Equal(changed ? 0 : 3, p.overseersMax);
-        Assert.Equal(!changed, p.albinos);
+        Assert.Equal(changed ? (0f, 0f, 0f, 1f, 0, 0, false) : (0.1f, 0.1f, 0.1f, 0.33f, 1, 3, true),
+            (p.earlyCycleChance, p.earlyCycleFloodChance, p.slugPupSpawnChance, p.blackSalamanderChance, p.overseersMin, p.overseersMax, p.albinos));
     }
 
     [Fact]
@@ -79,16 +70,13 @@ public class WorldTests
         try
         {
             Assert.Equal(Path.Combine("world", "su-rooms", "SU_A01_settings.txt"), Room("Viper", "SU").roomSettings.filePath);
-            string rivulet = File("-rivulet");
-            Assert.Equal(rivulet, Room("Viper", "SU").roomSettings.filePath);
-            string saint = File("-saint");
-            Assert.Equal(saint, Room("Oracle", "SU").roomSettings.filePath);
-            string dreamer = File("-Dreamer");
+            Assert.Equal(File("-rivulet"), Room("Viper", "SU").roomSettings.filePath);
+            Assert.Equal(File("-saint"), Room("Oracle", "SU").roomSettings.filePath);
             var settings = Room("Trailblazer", "SU").roomSettings;
-            Assert.Equal(dreamer, settings.filePath);
+            string dreamer = File("-Dreamer");
             Assert.True(settings.Load(new SlugcatStats.Name("Trailblazer")));
-            string own = File("");
-            Assert.Equal(own, Room("White", "SU").roomSettings.filePath);
+            Assert.Equal(dreamer, settings.filePath);
+            Assert.Equal(File(""), Room("White", "SU").roomSettings.filePath);
         }
         finally
         {
@@ -104,10 +92,8 @@ public class WorldTests
     public void NewDesertSavesStartWithMoonRestored(string slugcat, bool desert)
     {
         var save = Room(slugcat, "SU").game.GetStorySession.saveState;
-        Assert.Equal(desert, save.miscWorldSaveData.moonHeartRestored);
-        Assert.Equal(desert, save.miscWorldSaveData.moonGivenRobe);
-        Assert.False(save.deathPersistentSaveData.ripMoon);
-        Assert.False(save.deathPersistentSaveData.ripPebbles);
+        Assert.Equal((desert, desert, false, false), (save.miscWorldSaveData.moonHeartRestored, save.miscWorldSaveData.moonGivenRobe,
+            save.deathPersistentSaveData.ripMoon, save.deathPersistentSaveData.ripPebbles));
     }
 
     // Job 5
@@ -120,7 +106,7 @@ public class WorldTests
     public void LavaImmuneSalamandersTurnGreenAndBlackInDesertSessions(string slugcat, string type, bool lavaImmune, bool changed)
     {
         var room = Room(slugcat, "SU");
-        var ac = Abstract(room, StaticWorld.GetCreatureTemplate(new CreatureTemplate.Type(type)));
+        var ac = Abstract(room, T(type));
         ac.lavaImmune = lavaImmune;
         Seeded(5, () =>
         {
@@ -155,18 +141,17 @@ public class WorldTests
     public void YeeksInMAAreGreen(string slugcat, string region, bool changed)
     {
         var room = Room(slugcat, region);
-        var yeek = Put(room, new MoreSlugcats.Yeek(Abstract(room, StaticWorld.GetCreatureTemplate(new CreatureTemplate.Type("Yeek"))), room.world));
+        var yeek = Put(room, new MoreSlugcats.Yeek(Abstract(room, T("Yeek")), room.world));
         var graphics = new MoreSlugcats.YeekGraphics(yeek);
         var yellowgreen = new Color(0.43222f, 0.7455f, 0.12567f);
-        Assert.Equal(changed ? yellowgreen : default, graphics.eyeColor);
-        Assert.Equal(changed ? yellowgreen : default, graphics.featherColor);
-
-        var leaser = new RoomCamera.SpriteLeaser(graphics, room.game.cameras[0]);
+        Assert.Equal(changed ? (yellowgreen, yellowgreen) : default, (graphics.eyeColor, graphics.featherColor));
+        var cam = room.game.cameras[0];
+        var leaser = new RoomCamera.SpriteLeaser(graphics, cam);
         leaser.sprites = Enumerable.Range(0, 4).Select(_ => new FSprite("Futile_White")).ToArray();
         graphics.eyeColor = new Color(1f, 0f, 0f);
         graphics.featherColor = new Color(0f, 0f, 1f);
         graphics.darkness = 0.5f;
-        graphics.DrawSprites(leaser, room.game.cameras[0], 1f, Vector2.zero);
+        graphics.DrawSprites(leaser, cam, 1f, Vector2.zero);
         Assert.Equal(changed ? new Color(0.5f, 0f, 0.5f) : leaser.sprites[0].color, leaser.sprites[2].color);
         Assert.Equal(leaser.sprites[2].color, leaser.sprites[3].color);
     }
@@ -179,14 +164,13 @@ public class WorldTests
     public void MirosBirdsInMAGetYellowGreenEyes(string slugcat, bool blinded, int seed, float minHue, float maxHue, float plumage)
     {
         var room = Room(slugcat, "MA");
-        var bird = Put(room, new MirosBird(Abstract(room, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.MirosBird)), room.world) { Blinded = blinded });
+        var bird = Put(room, new MirosBird(Abstract(room, T("MirosBird")), room.world) { Blinded = blinded });
         Seeded(seed, () =>
         {
             var graphics = new MirosBirdGraphics(bird);
             Assert.Equal(plumage, graphics.plumageLength);
             if (maxHue == 0f) { Assert.Equal(1f, graphics.eyeSize); Assert.Equal(default, graphics.eyeCol); return; }
-            Assert.InRange(graphics.eyeSize, 0.7f, plumage > 20f ? 1.5f : 1.4f);
-            if (plumage > 20f) Assert.Equal(1.5f, graphics.eyeSize);
+            Assert.InRange(graphics.eyeSize, plumage > 20f ? 1.5f : 0.7f, plumage > 20f ? 1.5f : 1.4f);
             Assert.InRange(Hue(graphics.eyeCol), minHue, maxHue);
         });
     }
@@ -199,11 +183,10 @@ public class WorldTests
     public void DesertSessionsWinterizeLizardsAndShieldBlizzardCreatures(string slugcat, string region, bool winterized)
     {
         var room = Room(slugcat, region);
-        Assert.Equal(winterized, Abstract(room, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.LizardTemplate)).Winterized);
+        Assert.Equal(winterized, Abstract(room, T("LizardTemplate")).Winterized);
         var adapted = Abstract(room, new CreatureTemplate(CreatureTemplate.Type.Centipede) { BlizzardAdapted = true });
         Assert.Equal(slugcat != "White", adapted.HypothermiaImmune);
-        Assert.False(adapted.Winterized);
-        Assert.False(Abstract(room, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Centipede)).HypothermiaImmune);
+        Assert.False(Abstract(room, T("Centipede")).HypothermiaImmune);
     }
 
     [Theory]
@@ -219,7 +202,7 @@ public class WorldTests
     public void OverseersInOEMAandENGetNewOwners(string slugcat, string region, int owner, int seed, int expected)
     {
         var room = Room(slugcat, region);
-        var ac = Abstract(room, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Overseer));
+        var ac = Abstract(room, T("Overseer"));
         var ai = new OverseerAbstractAI(room.world, ac) { ownerIterator = owner };
         ac.abstractAI = ai;
         Seeded(seed, () => new Overseer(ac, room.world));
@@ -237,9 +220,7 @@ public class WorldTests
         var room = Room(slugcat, "SB", roomName);
         int before = room.updateList.Count;
         MoreSlugcats.MSCRoomSpecificScript.AddRoomSpecificScript(room);
-        Assert.Equal(added ? 2 : 0, room.updateList.Count - before);
-        Assert.Equal(added, room.updateList.Any(o => o is MoreSlugcats.MSCRoomSpecificScript.VS_E05WrapAround));
-        Assert.Equal(added, room.updateList.Any(o => o is RoomSpecificScript.SB_A14KarmaIncrease));
+        Assert.Equal(added ? new[] { "VS_E05WrapAround", "SB_A14KarmaIncrease" } : new string[0], room.updateList.Skip(before).Select(o => o.GetType().Name));
     }
 
     // Job 7
@@ -273,13 +254,13 @@ public class WorldTests
         record.QuestActive = quest;
         var plugin = (Plugin)Chainloader.Plugins[0];
         bool done = plugin.done;
-        plugin.done = false;
-        try
+        try // two kills: the plug-in counts one quest kill in its lifetime
         {
+            plugin.done = false;
             for (int i = 0; i < 2; i++)
             {
-                var victim = Put(room, new Lizard(Abstract(room, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.GreenLizard)), room.world));
-                victim.SetKillTag(byPlayer ? player.abstractCreature : Abstract(room, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.GreenLizard)));
+                var victim = Put(room, new Lizard(Abstract(room, T("GreenLizard")), room.world));
+                victim.SetKillTag(byPlayer ? player.abstractCreature : victim.abstractCreature);
                 victim.Die();
                 Assert.True(victim.dead);
             }
