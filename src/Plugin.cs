@@ -76,6 +76,9 @@ internal class Plugin : BaseUnityPlugin
         //Extras
         On.RainWorld.OnModsInit += Extras.WrapInit(LoadResources);
 
+        //Fisobs | Clock lizard + Poison spear
+        Content.Register(new global::Critobs.ClockLizardCritob(), new Game.Items.PoisonSpear.PoisonSpearFisob());
+
         // Other | Dialog
         Cosmetics.Cosmetics.OnEnable();
         Dialogue.Dialogue.OnEnable();

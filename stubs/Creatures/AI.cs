@@ -52,5 +52,6 @@ public partial class AbstractCreatureAI
 {
     public World world;
     public AbstractCreature parent;
+    public ArtificialIntelligence RealAI;
     public AbstractCreatureAI(World world, AbstractCreature parent) { this.world = world; this.parent = parent; }
 }

@@ -8,7 +8,12 @@ public partial class Lizard : Creature
 
     public Lizard(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {
-        On.Lizard.ctor_Run(this, abstractCreature, world, (self, ac, w) => { self.voice = new LizardVoice(self); });
+        On.Lizard.ctor_Run(this, abstractCreature, world, (self, ac, w) =>
+        {
+            self.bodyChunks = new[] { new BodyChunk(self, 0, default, 8f, 0.3f), new BodyChunk(self, 1, default, 8f, 0.3f), new BodyChunk(self, 2, default, 8f, 0.3f) };
+            self.bodyChunkConnections = new BodyChunkConnection[0];
+            self.voice = new LizardVoice(self);
+        });
     }
 }
 

@@ -13,7 +13,11 @@ namespace Fisobs.Core
     public static partial class Content
     {
         public static List<IContent> registered = new List<IContent>();
-        public static void Register(params IContent[] content) => registered.AddRange(content);
+        public static void Register(params IContent[] content)
+        {
+            if (registered.Count == 0) GameHooks.Apply();
+            registered.AddRange(content);
+        }
     }
 
     public abstract partial class Icon
@@ -33,6 +37,66 @@ namespace Fisobs.Core
         public EntityID ID;
         public WorldCoordinate Pos;
         public string CustomData;
+    }
+
+    // Fisobs' own hooks on the game: templates and relationships as the game inits mods, realizing
+    // critob creatures, parsing fisob objects from saved text, and item properties for players.
+    static class GameHooks
+    {
+        static Creatures.Critob Critob(CreatureTemplate.Type type) => Content.registered.Find(c => c is Creatures.Critob cr && cr.Type == type) as Creatures.Critob;
+        static Items.Fisob Fisob(AbstractPhysicalObject.AbstractObjectType type) => Content.registered.Find(c => c is Items.Fisob f && f.Type == type) as Items.Fisob;
+        static Properties.ItemProperties Props(PhysicalObject obj) => obj?.abstractPhysicalObject == null ? null : Fisob(obj.abstractPhysicalObject.type)?.Properties(obj);
+
+        internal static void Apply()
+        {
+            On.RainWorld.OnModsInit += (orig, self) =>
+            {
+                orig(self);
+                var critobs = Content.registered.FindAll(c => c is Creatures.Critob).ConvertAll(c => (Creatures.Critob)c);
+                foreach (var critob in critobs)
+                {
+                    CreatureTemplate template = critob.CreateTemplate();
+                    StaticWorld.creatureTemplates.RemoveAll(t => t.type == critob.Type);
+                    StaticWorld.creatureTemplates.Add(template);
+                }
+                foreach (var critob in critobs) critob.EstablishRelationships();
+            };
+            On.AbstractCreature.Realize += (orig, self) =>
+            {
+                orig(self);
+                var critob = Critob(self.creatureTemplate?.type);
+                if (critob == null || self.realizedObject != null) return;
+                self.state ??= critob.CreateState(self);
+                self.realizedObject = critob.CreateRealizedCreature(self);
+                (self.abstractAI ??= new AbstractCreatureAI(self.world, self)).RealAI = critob.CreateRealizedAI(self);
+            };
+            On.SaveState.AbstractPhysicalObjectFromString += (orig, world, objString) =>
+            {
+                string[] parts = objString.Split(new[] { "<oA>" }, System.StringSplitOptions.None);
+                var fisob = parts.Length < 4 ? null : Fisob(new AbstractPhysicalObject.AbstractObjectType(parts[1]));
+                if (fisob == null) return orig(world, objString);
+                string[] id = parts[0].Split('.'), pos = parts[2].Split('.');
+                return fisob.Parse(world, new EntitySaveData
+                {
+                    Type = fisob.Type,
+                    ID = new EntityID(int.Parse(id[1]), int.Parse(id[2])),
+                    Pos = new WorldCoordinate(int.Parse(pos[0]), int.Parse(pos[1]), int.Parse(pos[2]), int.Parse(pos[3])),
+                    CustomData = string.Join("<oA>", parts, 3, parts.Length - 3)
+                }, null);
+            };
+            On.Player.Grabability += (orig, self, obj) =>
+            {
+                var grabability = orig(self, obj);
+                Props(obj)?.Grabability(self, ref grabability);
+                return grabability;
+            };
+            On.Player.IsObjectThrowable += (orig, self, obj) =>
+            {
+                bool throwable = orig(self, obj);
+                Props(obj)?.Throwable(self, ref throwable);
+                return throwable;
+            };
+        }
     }
 
     public static partial class Ext
@@ -94,7 +158,11 @@ namespace Fisobs.Creatures
         public readonly CreatureTemplate.Type type;
         public Relationships(CreatureTemplate.Type type) { this.type = type; }
 
-        void Add(CreatureTemplate.Type from, CreatureTemplate.Type to, string kind, float i) => all.Add(new Entry { from = from, to = to, kind = kind, intensity = i });
+        void Add(CreatureTemplate.Type from, CreatureTemplate.Type to, string kind, float i)
+        {
+            all.Add(new Entry { from = from, to = to, kind = kind, intensity = i });
+            StaticWorld.GetCreatureTemplate(from).relationships[to] = new CreatureTemplate.Relationship(new CreatureTemplate.Relationship.Type(kind, true), i);
+        }
         public void Eats(CreatureTemplate.Type other, float intensity) => Add(type, other, "Eats", intensity);
         public void EatenBy(CreatureTemplate.Type other, float intensity) => Add(other, type, "Eats", intensity);
         public void Fears(CreatureTemplate.Type other, float intensity) => Add(type, other, "Afraid", intensity);
@@ -112,6 +180,7 @@ namespace Fisobs.Items
         public Core.Icon Icon;
         protected Fisob(AbstractPhysicalObject.AbstractObjectType type) { Type = type; }
         public abstract AbstractPhysicalObject Parse(World world, Core.EntitySaveData entitySaveData, SandboxUnlock unlock);
+        public virtual Properties.ItemProperties Properties(PhysicalObject forObject) => null;
     }
 }
 

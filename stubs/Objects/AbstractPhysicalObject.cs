@@ -61,6 +61,7 @@ public partial class AbstractCreature : AbstractPhysicalObject
         setCustomFlags();
     }
     public void setCustomFlags() => On.AbstractCreature.setCustomFlags_Run(this, s => { });
+    public override void Realize() => On.AbstractCreature.Realize_Run(this, s => { });
 
     public partial struct Personality
     {
@@ -81,5 +82,11 @@ namespace On
         public static event hook_setCustomFlags setCustomFlags;
         internal static void setCustomFlags_Run(global::AbstractCreature self, orig_setCustomFlags body)
             => HookChain.Build(setCustomFlags, body, (h, n) => s => h(n, s))(self);
+
+        public delegate void orig_Realize(global::AbstractCreature self);
+        public delegate void hook_Realize(orig_Realize orig, global::AbstractCreature self);
+        public static event hook_Realize Realize;
+        internal static void Realize_Run(global::AbstractCreature self, orig_Realize body)
+            => HookChain.Build(Realize, body, (h, n) => s => h(n, s))(self);
     }
 }

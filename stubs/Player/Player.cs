@@ -143,6 +143,7 @@ public partial class Player : Creature
     public bool CanIPickThisUp(PhysicalObject obj) => On.Player.CanIPickThisUp_Run(this, obj, (self, o) => self.Grabability(o) != ObjectGrabability.CantGrab);
     public bool CanMaulCreature(Creature crit) => On.Player.CanMaulCreature_Run(this, crit, (self, c) => SlugcatStats.SlugcatCanMaul(self.SlugCatClass) && !(c is Player));
     public ObjectGrabability Grabability(PhysicalObject obj) => On.Player.Grabability_Run(this, obj, (self, o) => o is Creature ? ObjectGrabability.Drag : ObjectGrabability.OneHand);
+    public bool IsObjectThrowable(PhysicalObject obj) => On.Player.IsObjectThrowable_Run(this, obj, (self, o) => !(o is Creature));
     public void ThrownSpear(Spear spear) => On.Player.ThrownSpear_Run(this, spear, (self, s) => { });
     public void MaulingUpdate(int graspIndex) => On.Player.MaulingUpdate_Run(this, graspIndex, (self, g) => { });
     public void EatMeatUpdate(int graspIndex) => On.Player.EatMeatUpdate_Run(this, graspIndex, (self, g) => { });
@@ -220,6 +221,12 @@ namespace On
         public static event hook_Grabability Grabability;
         internal static global::Player.ObjectGrabability Grabability_Run(global::Player self, global::PhysicalObject obj, orig_Grabability body)
             => HookChain.Build(Grabability, body, (h, n) => (s, o) => h(n, s, o))(self, obj);
+
+        public delegate bool orig_IsObjectThrowable(global::Player self, global::PhysicalObject obj);
+        public delegate bool hook_IsObjectThrowable(orig_IsObjectThrowable orig, global::Player self, global::PhysicalObject obj);
+        public static event hook_IsObjectThrowable IsObjectThrowable;
+        internal static bool IsObjectThrowable_Run(global::Player self, global::PhysicalObject obj, orig_IsObjectThrowable body)
+            => HookChain.Build(IsObjectThrowable, body, (h, n) => (s, o) => h(n, s, o))(self, obj);
 
         public delegate void orig_ThrownSpear(global::Player self, global::Spear spear);
         public delegate void hook_ThrownSpear(orig_ThrownSpear orig, global::Player self, global::Spear spear);

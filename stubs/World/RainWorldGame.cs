@@ -42,6 +42,7 @@ public partial class StoryGameSession : GameSession
 
 public partial class SaveState
 {
+    public static AbstractPhysicalObject AbstractPhysicalObjectFromString(World world, string objString) => On.SaveState.AbstractPhysicalObjectFromString_Run(world, objString, (w, s) => null);
     public SlugcatStats.Name saveStateNumber;
     public PlayerProgression progression;
     public int cycleNumber;
@@ -111,5 +112,17 @@ namespace On
         public static event hook_ctor ctor;
         internal static void ctor_Run(global::MiscWorldSaveData self, global::SlugcatStats.Name a, orig_ctor body)
             => HookChain.Build(ctor, body, (h, n) => (s, x) => h(n, s, x))(self, a);
+    }
+}
+
+namespace On
+{
+    public static partial class SaveState
+    {
+        public delegate global::AbstractPhysicalObject orig_AbstractPhysicalObjectFromString(global::World world, string objString);
+        public delegate global::AbstractPhysicalObject hook_AbstractPhysicalObjectFromString(orig_AbstractPhysicalObjectFromString orig, global::World world, string objString);
+        public static event hook_AbstractPhysicalObjectFromString AbstractPhysicalObjectFromString;
+        internal static global::AbstractPhysicalObject AbstractPhysicalObjectFromString_Run(global::World w, string s, orig_AbstractPhysicalObjectFromString body)
+            => HookChain.Build(AbstractPhysicalObjectFromString, body, (h, n) => (a, b) => h(n, a, b))(w, s);
     }
 }

@@ -1,5 +1,6 @@
 using Fisobs.Core;
 using Fisobs.Items;
+using Fisobs.Properties;
 using Fisobs.Sandbox;
 using System;
 
@@ -11,6 +12,10 @@ sealed class PoisonSpearFisob : Fisob
     {
         Icon = new SimpleIcon("Kill_Standard_Lizard", new UnityEngine.Color(0.654f, 0.811f, 0.858f));
     }
+
+    private static readonly PoisonSpearProperties properties = new();
+
+    public override ItemProperties Properties(PhysicalObject forObject) => properties;
 
     /// <summary>
     /// Missing trailing fields fall back to 0, not to the constructor's 0.5. For example, "0.3"
