@@ -107,6 +107,7 @@ public partial class Player : Creature
             self.slugcatStats = new SlugcatStats(self.SlugCatClass, false);
             self.bodyChunks = new[] { new BodyChunk(self, 0, default, 9f, 0.315f), new BodyChunk(self, 1, default, 8f, 0.315f) };
             self.grasps = new Creature.Grasp[2];
+            self.gravity = 0.9f;
         });
     }
 
@@ -133,7 +134,11 @@ public partial class Player : Creature
     }
 
     public override void Update(bool eu) => On.Player.Update_Run(this, eu, (self, e) => self.UpdateBase(e));
-    void UpdateBase(bool eu) => base.Update(eu);
+    void UpdateBase(bool eu)
+    {
+        wantToJump = input[0].jmp && !input[1].jmp ? 5 : Mathf.Max(0, wantToJump - 1);
+        base.Update(eu);
+    }
 
     public void MovementUpdate(bool eu) => On.Player.MovementUpdate_Run(this, eu, (self, e) => { });
     public void UpdateBodyMode() => On.Player.UpdateBodyMode_Run(this, self => { });
