@@ -144,4 +144,121 @@ public class DreamerTests
         }
         finally { World.regionsWithGhosts.Clear(); }
     }
+
+    [Theory]
+    [InlineData("Dreamer", true)]
+    [InlineData("Trailblazer", true)]
+    [InlineData("Viper", true)]
+    [InlineData("Oracle", false)]
+    [InlineData("White", false)]
+    public void HalcyonPearlRequestsTheHalcyonSongInTheThreeCampaigns(string slugcat, bool requested)
+    {
+        Room room = Host.StorySession(slugcat).room;
+        var pearl = new HalcyonPearl(null, room.world);
+        room.AddObject(pearl);
+        MusicPlayer music = room.game.manager.musicPlayer;
+        pearl.MusicControl();
+        Assert.Equal(requested ? "NA_19x - Halcyon Memories" : null, music.song?.name);
+
+        var playing = new HalcyonSong("playing");
+        music.song = playing;
+        pearl.MusicControl();
+        Assert.Same(playing, music.song);
+    }
+
+    static string[] Echo(string slugcat, Conversation.ID id, int karmaCap, int deaths = 0)
+    {
+        Room room = Host.StorySession(slugcat).room;
+        var save = room.game.GetStorySession.saveState.deathPersistentSaveData;
+        save.karmaCap = karmaCap;
+        save.deaths = deaths;
+        var ghost = new Ghost();
+        room.AddObject(ghost);
+        return new GhostConversation(id, ghost, null).events.ConvertAll(e => ((Conversation.TextEvent)e).text).ToArray();
+    }
+
+    [Fact]
+    public void DreamerEchoesSpeakTheirOwnLinesByKarmaCap()
+    {
+        string[] cc = Echo("Dreamer", Conversation.ID.Ghost_CC, 9);
+        Assert.Equal(6, cc.Length);
+        Assert.Equal("You have what you could ask for.", cc[0]);
+        Assert.Equal("We remain even now, still ignoring the bitter cold.", cc[2]);
+        Assert.Equal(4, Echo("Dreamer", Conversation.ID.Ghost_CC, 5).Length);
+
+        Assert.Equal("Do you?", Echo("Dreamer", Conversation.ID.Ghost_LF, 5)[^1]);
+        Assert.DoesNotContain("Do you?", Echo("Dreamer", Conversation.ID.Ghost_LF, 9));
+        Assert.Contains("How is Bell, anyways? We are near each other, you know.", Echo("Dreamer", Conversation.ID.Ghost_SI, 9));
+        Assert.Equal(4, Echo("Dreamer", Conversation.ID.Ghost_SI, 8).Length);
+        Assert.StartsWith("Or one of my kin?", Echo("Dreamer", Conversation.ID.Ghost_SB, 5)[4]);
+        Assert.StartsWith("Or one of us?", Echo("Dreamer", Conversation.ID.Ghost_SB, 9)[6]);
+
+        Assert.Equal(new[] { "Ghost_CC" }, Echo("White", Conversation.ID.Ghost_CC, 9));
+        Assert.Equal(new[] { "Ghost_SB" }, Echo("Trailblazer", Conversation.ID.Ghost_SB, 5));
+    }
+
+    [Fact]
+    public void DreamerEchoesOfMoreRegionsSpeakOnlyWithTheirCampaignContent()
+    {
+        Assert.Empty(Echo("Dreamer", MoreSlugcatsEnums.ConversationID.Ghost_UG, 5));
+        ModManager.MSC = true;
+        Random.State seed = Random.state;
+        try
+        {
+            Assert.Equal(3, Echo("Dreamer", MoreSlugcatsEnums.ConversationID.Ghost_UG, 5).Length);
+            Assert.Equal("No matter the frustrations, we both remain.", Echo("Dreamer", MoreSlugcatsEnums.ConversationID.Ghost_UG, 5, 50)[^1]);
+            Assert.Equal(7, Echo("Dreamer", MoreSlugcatsEnums.ConversationID.Ghost_CL, 5).Length);
+            string[] cl = Echo("Dreamer", MoreSlugcatsEnums.ConversationID.Ghost_CL, 9);
+            Assert.Equal("The tide was never meant to be challenged.", cl[^1]);
+            Assert.Equal(7, cl.Length);
+            Assert.Equal("And you sure have struggled!", Echo("Dreamer", MoreSlugcatsEnums.ConversationID.Ghost_MS, 5, 60)[3]);
+            Random.InitState(1);
+            string closing = Echo("Dreamer", MoreSlugcatsEnums.ConversationID.Ghost_SL, 5)[^1];
+            Random.InitState(1);
+            Assert.Equal(Random.value < 0.5f ? "But we speak our minds nonetheless." : "But we scream nonetheless!", closing);
+        }
+        finally { ModManager.MSC = false; Random.state = seed; }
+    }
+
+    [Fact]
+    public void PoleMimicsStayDormantForDreamerOnly()
+    {
+        foreach (string slugcat in new[] { "Dreamer", "White" })
+        {
+            Player player = Host.StorySession(slugcat);
+            var mimic = new PoleMimic(new AbstractCreature(player.room.world, new CreatureTemplate(new CreatureTemplate.Type("PoleMimic")), null, new WorldCoordinate(0, 10, 5, -1), player.room.game.GetNewID()), player.room.world) { freeStanding = true, tipAttached = true };
+            player.room.AddObject(mimic);
+            bool dreamer = slugcat == "Dreamer";
+            Assert.Equal(dreamer ? 0f : 1f, mimic.ChunkTastyness(player.bodyChunks[1]));
+            Assert.Equal(0f, mimic.ChunkTastyness(null));
+            mimic.BeingClimbedOn(player);
+            Assert.Equal(!dreamer, mimic.wantToWakeUp);
+            Assert.Equal(!dreamer, mimic.tipAttached);
+            Assert.Equal(dreamer ? 40 : 0, mimic.mimicDelayCounter);
+            Assert.Equal(dreamer ? 0.5f : 0f, mimic.mimic);
+            Assert.Equal(dreamer, player.room.playedSounds.Contains(SoundID.Player_Grab_Pole_Mimic));
+        }
+    }
+
+    [Theory]
+    [InlineData("Dreamer", 200)]
+    [InlineData("White", 0)]
+    public void MushroomIsEatenInOneBiteAndStaggersDreamer(string slugcat, int stun)
+    {
+        Player player = Host.StorySession(slugcat);
+        player.SessionRecord = new PlayerSessionRecord();
+        player.bodyChunks[0].pos = new Vector2(300f, 200f);
+        var mushroom = new Mushroom(new AbstractPhysicalObject(player.room.world, new AbstractPhysicalObject.AbstractObjectType("Mushroom"), null, new WorldCoordinate(0, 10, 5, -1), player.room.game.GetNewID()));
+        player.room.AddObject(mushroom);
+        var grasp = new Creature.Grasp(player, mushroom, 1, 0, null, 0.5f, false);
+        player.grasps[1] = grasp;
+        mushroom.grabbedBy.Add(grasp);
+        mushroom.BitByPlayer(grasp, false);
+        Assert.Equal(stun, player.stun);
+        Assert.Same(mushroom, Assert.Single(player.SessionRecord.eats));
+        Assert.Null(player.grasps[1]);
+        Assert.Empty(mushroom.grabbedBy);
+        Assert.True(mushroom.slatedForDeletetion);
+        if (stun > 0) Assert.Equal(player.mainBodyChunk.pos, mushroom.firstChunk.pos);
+    }
 }

@@ -67,7 +67,7 @@ public partial class GhostConversation : Conversation
 
     public GhostConversation(ID id, Ghost ghost, HUD.DialogBox dialogBox) : base(id, dialogBox) { this.ghost = ghost; AddEvents(); }
 
-    public override void AddEvents() => On.GhostConversation.AddEvents_Run(this, self => { });
+    public override void AddEvents() => On.GhostConversation.AddEvents_Run(this, self => self.events.Add(new TextEvent(self, 0, self.id.value, 0)));
 }
 
 namespace On
