@@ -1,13 +1,16 @@
 using System;
-using Desiccation;
 using Desiccation.Extensions;
 using Desiccation.Slugcats.Viper;
 using Menu.Remix.MixedUI;
 using Xunit;
 
 [Collection("mod")]
-public class ViperTests
+public class ViperTests : IDisposable
 {
+    readonly UnityEngine.Random.State random = UnityEngine.Random.state;
+    readonly bool friendlyFire = Host.Start().options.friendlyFire;
+    public void Dispose() { UnityEngine.Random.state = random; Host.rainWorld.options.friendlyFire = friendlyFire; }
+
     static T Spawn<T>(Player near, Func<AbstractCreature, World, T> make, float mass, CreatureTemplate.Type type = null) where T : Creature
     {
         var world = near.room.world;
@@ -26,6 +29,34 @@ public class ViperTests
         p.grasps[hand] = grasp;
         obj.grabbedBy.Add(grasp);
         return grasp;
+    }
+
+    static Player Pup(Player near)
+    {
+        var world = near.room.world;
+        var ac = new AbstractCreature(world, StaticWorld.GetCreatureTemplate(MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC), null, near.abstractCreature.pos, world.game.GetNewID());
+        ac.state = new PlayerState(ac, 0, MoreSlugcats.MoreSlugcatsEnums.SlugcatStatsName.Slugpup, false);
+        var pup = new Player(ac, world) { isNPC = true, isSlugpup = true };
+        ac.realizedObject = pup;
+        near.room.AddObject(pup);
+        return pup;
+    }
+
+    static Creature Crit(Player near, float mass, CreatureTemplate.Type type = null) => Spawn(near, (ac, w) => new Creature(ac, w), mass, type);
+
+    // Seeds UnityEngine.Random with the first seed whose rolls pass the check.
+    static void SeedWhere(Func<bool> rolls)
+    {
+        int seed = 0;
+        while (true) { UnityEngine.Random.InitState(seed); if (rolls()) break; seed++; }
+        UnityEngine.Random.InitState(seed);
+    }
+
+    static void Bite(Player viper)
+    {
+        viper.Desert().venomCooldown = 0;
+        viper.maulTimer = 36;
+        viper.MaulingUpdate(0);
     }
 
     static void WithOption(Configurable<bool> option, bool value, Action act)
@@ -86,5 +117,136 @@ public class ViperTests
             Assert.Equal("PlayerArm0", Host.Leaser.sprites[6].element.name);
             Assert.False(Host.Leaser.sprites[8].isVisible);
         });
+    }
+
+    [Fact]
+    public void ViperBiteKillsALightCreatureWithLethalVenom()
+    {
+        Player viper = Host.StorySession("Viper");
+        Creature prey = Crit(viper, 0.5f);
+        Hold(viper, prey, 0);
+        viper.maulTimer = 36;
+        viper.MaulingUpdate(0);
+        var venom = prey.PebblesCWTData();
+        Assert.True(venom.lethalVenom);
+        Assert.Equal(1, venom.bites);
+        Assert.Same(viper.abstractCreature, venom.tag);
+        Assert.Equal(45, viper.Desert().venomCooldown);
+        Assert.Contains(SoundID.Lizard_Voice_Pink_C, viper.room.playedSounds);
+        viper.Update(false);
+        Assert.Equal(44, viper.Desert().venomCooldown);
+        viper.MaulingUpdate(0);
+        Assert.Equal(1, venom.bites);
+
+        for (int i = 0; i < 299; i++) prey.Update(false);
+        Assert.False(prey.dead);
+        prey.Update(false);
+        Assert.True(prey.dead);
+        Assert.False(venom.lethalVenom);
+        Assert.Equal(0, venom.lethalVenomCounter);
+    }
+
+    [Theory]
+    [InlineData(3f, 7)]
+    [InlineData(5f, 4)]
+    public void HeavyCreaturesTurnLethalAfterEnoughBites(float mass, int lethalBite)
+    {
+        Player viper = Host.StorySession("Viper");
+        Creature prey = Crit(viper, mass);
+        Hold(viper, prey, 0);
+        var venom = prey.PebblesCWTData();
+        viper.maulTimer = 35;
+        viper.MaulingUpdate(0);
+        Assert.Equal(0, venom.bites);
+        for (int bite = 1; bite < lethalBite; bite++)
+        {
+            Bite(viper);
+            Assert.True(venom.envenomed);
+            Assert.False(venom.lethalVenom);
+        }
+        Bite(viper);
+        Assert.True(venom.lethalVenom);
+        Assert.Equal(lethalBite, venom.bites);
+    }
+
+    [Fact]
+    public void ViperMaulsWhatIsAliveAndNotFoodUnlessFull()
+    {
+        Player viper = Host.StorySession("Viper");
+        Creature prey = Crit(viper, 1f);
+        Assert.True(viper.CanMaulCreature(prey));
+        Assert.False(viper.CanMaulCreature(Spawn(viper, (ac, w) => new Fly(ac, w), 0.1f)));
+        Centipede edible = Spawn(viper, (ac, w) => new Centipede(ac, w) { Edible = true }, 0.3f);
+        Assert.False(viper.CanMaulCreature(edible));
+        Assert.True(viper.CanMaulCreature(Spawn(viper, (ac, w) => new Centipede(ac, w), 2f)));
+        Player other = Host.StorySession("Trailblazer");
+        Assert.False(viper.CanMaulCreature(other));
+        Assert.True(viper.CanMaulCreature(Pup(viper)));
+        Host.rainWorld.options.friendlyFire = true;
+        Assert.True(viper.CanMaulCreature(other));
+        viper.AddFood(viper.MaxFoodInStomach);
+        Assert.True(viper.CanMaulCreature(edible));
+        prey.Die();
+        Assert.False(viper.CanMaulCreature(prey));
+    }
+
+    [Fact]
+    public void VenomSpasmsThenKnocksOut()
+    {
+        Player viper = Host.StorySession("Viper");
+        Creature prey = Crit(viper, 0.8f);
+        var venom = prey.PebblesCWTData();
+        venom.envenomed = true;
+        venom.bites = 2;
+        venom.tagChunk = viper.mainBodyChunk;
+        venom.venomCounter = 299;
+        SeedWhere(() => UnityEngine.Random.value < 0.1f);
+        prey.Update(false);
+        Assert.DoesNotContain(prey.room.updateList, o => o is CreatureSpasmer);
+        SeedWhere(() => UnityEngine.Random.value < 0.1f);
+        prey.Update(false);
+        Assert.Contains(prey.room.updateList, o => o is CreatureSpasmer);
+        Assert.Equal(0.9f, ((HealthState)prey.State).health, 4);
+        Assert.Same(viper.abstractCreature, prey.killTag);
+
+        venom.venomCounter = 2100;
+        SeedWhere(() => UnityEngine.Random.value >= 0.1f);
+        prey.Update(false);
+        Assert.Equal(400, prey.stun);
+        Assert.Equal(0.7f, ((HealthState)prey.State).health, 4);
+        Assert.False(venom.envenomed);
+        Assert.Equal(0, venom.venomCounter);
+        Assert.Equal(2, venom.bites);
+        Assert.False(prey.dead);
+    }
+
+    [Theory]
+    [InlineData("Deer", true)]
+    [InlineData("GreenLizard", false)]
+    public void LethalVenomSparesOnlyBigDeer(string type, bool survives)
+    {
+        Player viper = Host.StorySession("Viper");
+        Creature prey = Crit(viper, 8f, new CreatureTemplate.Type(type));
+        var venom = prey.PebblesCWTData();
+        venom.envenomed = venom.lethalVenom = true;
+        venom.bites = 8;
+        venom.tagChunk = viper.mainBodyChunk;
+        for (int i = 0; i < 300; i++) prey.Update(false);
+        Assert.Equal(survives, !prey.dead);
+        Assert.Equal(survives, venom.lethalVenom);
+    }
+
+    [Fact]
+    public void DeathClearsVenom()
+    {
+        Player viper = Host.StorySession("Viper");
+        Creature prey = Crit(viper, 3f);
+        var venom = prey.PebblesCWTData();
+        venom.envenomed = venom.lethalVenom = true;
+        venom.venomCounter = 50;
+        prey.Die();
+        prey.Update(false);
+        Assert.False(venom.envenomed || venom.lethalVenom);
+        Assert.Equal(0, venom.venomCounter);
     }
 }

@@ -34,6 +34,11 @@ public partial class Centipede : Creature
     public void Shock(PhysicalObject shockObj) => On.Centipede.Shock_Run(this, shockObj, (self, o) => { if (o is Creature c) c.Stun(120); });
 }
 
+public partial class Centipede : IPlayerEdible
+{
+    public void BitByPlayer(Creature.Grasp grasp, bool eu) { }
+}
+
 public partial class PoleMimic : Creature
 {
     public int mimicDelayCounter, wakeUpCounter;
