@@ -59,6 +59,19 @@ public class ViperTests : IDisposable
         viper.MaulingUpdate(0);
     }
 
+    static MoreSlugcats.SlugNPCAI PupAI(Player near, bool tamed = true)
+    {
+        Player pup = Pup(near);
+        pup.abstractCreature.abstractAI = new MoreSlugcats.SlugNPCAbstractAI(pup.room.world, pup.abstractCreature) { isTamed = tamed };
+        return new MoreSlugcats.SlugNPCAI(pup.abstractCreature, pup.room.world);
+    }
+
+    static CreatureTemplate.Relationship Relation(MoreSlugcats.SlugNPCAI ai, Player to)
+    {
+        ai.Update();
+        return ((IUseARelationshipTracker)ai).UpdateDynamicRelationship(new RelationshipTracker.DynamicRelationship(new Tracker.CreatureRepresentation(to.abstractCreature), null));
+    }
+
     static void WithOption(Configurable<bool> option, bool value, Action act)
     {
         bool old = option.Value;
@@ -248,5 +261,61 @@ public class ViperTests : IDisposable
         prey.Update(false);
         Assert.False(venom.envenomed || venom.lethalVenom);
         Assert.Equal(0, venom.venomCounter);
+    }
+
+    [Theory]
+    [InlineData("nervous", true)]
+    [InlineData("aggression", true)]
+    [InlineData("bravery", true)]
+    [InlineData("dominance", true)]
+    [InlineData("", false)]
+    public void HeldPupBreaksFreeFromViperByPersonality(string trait, bool breaksFree)
+    {
+        Player viper = Host.StorySession("Viper");
+        var ai = PupAI(viper);
+        object personality = ai.creature.personality;
+        if (trait != "") typeof(AbstractCreature.Personality).GetField(trait).SetValue(personality, 0.9f);
+        ai.creature.personality = (AbstractCreature.Personality)personality;
+        Hold(viper, ai.cat, 0);
+        ai.behaviorType = MoreSlugcats.SlugNPCAI.BehaviorType.BeingHeld;
+        SeedWhere(() => UnityEngine.Random.value >= 0.05f && UnityEngine.Random.value < 0.02f && UnityEngine.Random.value >= 0.2f);
+        ai.Update();
+        Assert.Equal(breaksFree, viper.grasps[0] == null);
+        Assert.Equal(breaksFree, !ai.abstractAI.isTamed);
+    }
+
+    [Fact]
+    public void UntamedPupFearsOrAttacksALivingViper()
+    {
+        Player viper = Host.StorySession("Viper");
+        var ai = PupAI(viper, false);
+        ai.creature.personality = new AbstractCreature.Personality { nervous = 0.9f, energy = 0.4f, aggression = 0.5f, dominance = 0.5f, bravery = 0.5f };
+        var fear = Relation(ai, viper);
+        Assert.Equal(CreatureTemplate.Relationship.Type.Afraid, fear.type);
+        Assert.Equal(0.94f, fear.intensity, 4);
+
+        ai.creature.personality = new AbstractCreature.Personality { nervous = 0.2f, aggression = 0.4f, dominance = 0.6f };
+        var attack = Relation(ai, viper);
+        Assert.Equal(CreatureTemplate.Relationship.Type.Attacks, attack.type);
+        Assert.Equal(0.76f, attack.intensity, 4);
+
+        Assert.Equal(CreatureTemplate.Relationship.Type.Ignores, Relation(ai, Host.StorySession("Trailblazer")).type);
+        Assert.Equal(CreatureTemplate.Relationship.Type.Ignores, Relation(PupAI(viper), viper).type);
+        viper.Die();
+        Assert.Equal(CreatureTemplate.Relationship.Type.Ignores, Relation(ai, viper).type);
+    }
+
+    [Fact]
+    public void PupBefriendedByAViperInItsRoomIsUntamed()
+    {
+        Player viper = Host.StorySession("Viper");
+        var ai = PupAI(viper);
+        ai.friendTracker.friend = Host.StorySession("Viper");
+        ai.Update();
+        Assert.True(ai.abstractAI.isTamed);
+        ai.friendTracker.friend = viper;
+        ai.Update();
+        Assert.False(ai.abstractAI.isTamed);
+        Assert.Null(ai.friendTracker.friend);
     }
 }
