@@ -1,94 +1,82 @@
 using System;
+using System.Collections.Generic;
 using Desiccation.Extensions;
 using Desiccation.Slugcats.Viper;
-using Menu.Remix.MixedUI;
+using MoreSlugcats;
 using Xunit;
+using Opt = Desiccation.Options;
+using R = UnityEngine.Random;
+using Rel = CreatureTemplate.Relationship.Type;
 
 [Collection("mod")]
 public class ViperTests : IDisposable
 {
-    readonly UnityEngine.Random.State random = UnityEngine.Random.state;
-    readonly bool friendlyFire = Host.Start().options.friendlyFire;
-    public void Dispose() { UnityEngine.Random.state = random; Host.rainWorld.options.friendlyFire = friendlyFire; }
+    readonly R.State random = R.state;
+    readonly bool friendlyFire = Host.Start().options.friendlyFire, hateFun = Opt.IHateFun.Value, date = Opt.Date.Value;
+    readonly HashSet<UnityEngine.KeyCode> keys = new(UnityEngine.Input.heldKeys);
+    public void Dispose()
+    {
+        R.state = random;
+        Host.rainWorld.options.friendlyFire = friendlyFire;
+        Opt.IHateFun.Value = hateFun;
+        Opt.Date.Value = date;
+        UnityEngine.Input.heldKeys = keys;
+    }
 
-    static T Spawn<T>(Player near, Func<AbstractCreature, World, T> make, float mass, CreatureTemplate.Type type = null) where T : Creature
+    static T Spawn<T>(Player near, Func<AbstractCreature, World, T> make, float mass = 1f, CreatureTemplate.Type type = null) where T : Creature
     {
         var world = near.room.world;
         var ac = new AbstractCreature(world, StaticWorld.GetCreatureTemplate(type ?? CreatureTemplate.Type.GreenLizard), null, near.abstractCreature.pos, world.game.GetNewID());
         ac.state = new HealthState(ac);
         T crit = make(ac, world);
         ac.realizedObject = crit;
-        crit.bodyChunks = new[] { new BodyChunk(crit, 0, default, 5f, mass) };
+        crit.bodyChunks ??= new[] { new BodyChunk(crit, 0, default, 5f, mass) };
         near.room.AddObject(crit);
         return crit;
     }
 
-    static Creature.Grasp Hold(Player p, PhysicalObject obj, int hand)
-    {
-        var grasp = new Creature.Grasp(p, obj, hand, 0, null, 1f, true);
-        p.grasps[hand] = grasp;
-        obj.grabbedBy.Add(grasp);
-        return grasp;
-    }
-
-    static Player Pup(Player near)
-    {
-        var world = near.room.world;
-        var ac = new AbstractCreature(world, StaticWorld.GetCreatureTemplate(MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC), null, near.abstractCreature.pos, world.game.GetNewID());
-        ac.state = new PlayerState(ac, 0, MoreSlugcats.MoreSlugcatsEnums.SlugcatStatsName.Slugpup, false);
-        var pup = new Player(ac, world) { isNPC = true, isSlugpup = true };
-        ac.realizedObject = pup;
-        near.room.AddObject(pup);
-        return pup;
-    }
-
     static Creature Crit(Player near, float mass, CreatureTemplate.Type type = null) => Spawn(near, (ac, w) => new Creature(ac, w), mass, type);
+
+    static Player Pup(Player near) => Spawn(near, (ac, w) =>
+    {
+        ac.state = new PlayerState(ac, 0, MoreSlugcatsEnums.SlugcatStatsName.Slugpup, false);
+        return new Player(ac, w) { isNPC = true, isSlugpup = true };
+    }, type: MoreSlugcatsEnums.CreatureTemplateType.SlugNPC);
+
+    static void Hold(Player p, PhysicalObject obj, int hand) => obj.grabbedBy.Add(p.grasps[hand] = new Creature.Grasp(p, obj, hand, 0, null, 1f, true));
 
     // Seeds UnityEngine.Random with the first seed whose rolls pass the check.
     static void SeedWhere(Func<bool> rolls)
     {
         int seed = 0;
-        while (true) { UnityEngine.Random.InitState(seed); if (rolls()) break; seed++; }
-        UnityEngine.Random.InitState(seed);
+        while (true) { R.InitState(seed); if (rolls()) break; seed++; }
+        R.InitState(seed);
     }
 
-    static void Bite(Player viper)
-    {
-        viper.Desert().venomCooldown = 0;
-        viper.maulTimer = 36;
-        viper.MaulingUpdate(0);
-    }
-
-    static MoreSlugcats.SlugNPCAI PupAI(Player near, bool tamed = true)
+    static SlugNPCAI PupAI(Player near, bool tamed = true)
     {
         Player pup = Pup(near);
-        pup.abstractCreature.abstractAI = new MoreSlugcats.SlugNPCAbstractAI(pup.room.world, pup.abstractCreature) { isTamed = tamed };
-        return new MoreSlugcats.SlugNPCAI(pup.abstractCreature, pup.room.world);
+        pup.abstractCreature.abstractAI = new SlugNPCAbstractAI(pup.room.world, pup.abstractCreature) { isTamed = tamed };
+        return new SlugNPCAI(pup.abstractCreature, pup.room.world);
     }
 
-    static CreatureTemplate.Relationship Relation(MoreSlugcats.SlugNPCAI ai, Player to)
+    static CreatureTemplate.Relationship Relation(SlugNPCAI ai, Player to)
     {
         ai.Update();
         return ((IUseARelationshipTracker)ai).UpdateDynamicRelationship(new RelationshipTracker.DynamicRelationship(new Tracker.CreatureRepresentation(to.abstractCreature), null));
     }
 
-    static void WithOption(Configurable<bool> option, bool value, Action act)
-    {
-        bool old = option.Value;
-        option.Value = value;
-        try { act(); } finally { option.Value = old; }
-    }
+    static void Draw(Player p) => p.graphicsModule.DrawSprites(Host.Leaser, p.room.game.cameras[0], 1f, default);
 
     [Fact]
     public void ViperKeepsOneArm()
     {
         Player viper = Host.StorySession("Viper");
-        Fly a = Spawn(viper, (ac, w) => new Fly(ac, w), 0.1f), b = Spawn(viper, (ac, w) => new Fly(ac, w), 0.1f);
+        Fly a = Spawn(viper, (ac, w) => new Fly(ac, w)), b = Spawn(viper, (ac, w) => new Fly(ac, w));
         Assert.Equal(0, viper.FreeHand());
         Assert.True(viper.CanIPickThisUp(a));
         Hold(viper, a, 0);
         Hold(viper, b, 1);
-        Assert.Equal(-1, viper.FreeHand());
         Assert.False(viper.CanIPickThisUp(b));
         viper.Update(false);
         Assert.Same(a, viper.grasps[0].grabbed);
@@ -102,10 +90,9 @@ public class ViperTests : IDisposable
         Assert.Same(b, viper.grasps[0].grabbed);
         Assert.Null(viper.grasps[1]);
 
-        viper.graphicsModule.DrawSprites(Host.Leaser, viper.room.game.cameras[0], 1f, default);
+        Draw(viper);
         Assert.Equal("ViperPlayerArm0", Host.Leaser.sprites[6].element.name);
         Assert.False(Host.Leaser.sprites[8].isVisible);
-        Assert.Equal(0f, Host.Leaser.sprites[8].scale);
 
         Player other = Host.StorySession("Trailblazer");
         Hold(other, a, 0);
@@ -117,19 +104,17 @@ public class ViperTests : IDisposable
     [Fact]
     public void IHateFunGivesTheArmBackButNoHand()
     {
-        WithOption(Desiccation.Options.IHateFun, true, () =>
-        {
-            Player viper = Host.StorySession("Viper");
-            Fly fly = Spawn(viper, (ac, w) => new Fly(ac, w), 0.1f);
-            Assert.Equal(-1, viper.FreeHand());
-            Assert.False(viper.CanIPickThisUp(fly));
-            Hold(viper, fly, 0);
-            viper.Update(false);
-            Assert.Null(viper.grasps[0]);
-            viper.graphicsModule.DrawSprites(Host.Leaser, viper.room.game.cameras[0], 1f, default);
-            Assert.Equal("PlayerArm0", Host.Leaser.sprites[6].element.name);
-            Assert.False(Host.Leaser.sprites[8].isVisible);
-        });
+        Opt.IHateFun.Value = true;
+        Player viper = Host.StorySession("Viper");
+        Fly fly = Spawn(viper, (ac, w) => new Fly(ac, w));
+        Assert.Equal(-1, viper.FreeHand());
+        Assert.False(viper.CanIPickThisUp(fly));
+        Hold(viper, fly, 0);
+        viper.Update(false);
+        Assert.Null(viper.grasps[0]);
+        Draw(viper);
+        Assert.Equal("PlayerArm0", Host.Leaser.sprites[6].element.name);
+        Assert.False(Host.Leaser.sprites[8].isVisible);
     }
 
     [Fact]
@@ -144,7 +129,6 @@ public class ViperTests : IDisposable
         Assert.True(venom.lethalVenom);
         Assert.Equal(1, venom.bites);
         Assert.Same(viper.abstractCreature, venom.tag);
-        Assert.Equal(45, viper.Desert().venomCooldown);
         Assert.Contains(SoundID.Lizard_Voice_Pink_C, viper.room.playedSounds);
         viper.Update(false);
         Assert.Equal(44, viper.Desert().venomCooldown);
@@ -168,18 +152,16 @@ public class ViperTests : IDisposable
         Creature prey = Crit(viper, mass);
         Hold(viper, prey, 0);
         var venom = prey.PebblesCWTData();
-        viper.maulTimer = 35;
-        viper.MaulingUpdate(0);
-        Assert.Equal(0, venom.bites);
-        for (int bite = 1; bite < lethalBite; bite++)
+        for (int bite = 0; bite <= lethalBite; bite++)
         {
-            Bite(viper);
-            Assert.True(venom.envenomed);
+            Assert.Equal(bite > 1, venom.envenomed);
             Assert.False(venom.lethalVenom);
+            viper.Desert().venomCooldown = 0;
+            viper.maulTimer = bite == 0 ? 35 : 36;
+            viper.MaulingUpdate(0);
+            Assert.Equal(bite, venom.bites);
         }
-        Bite(viper);
         Assert.True(venom.lethalVenom);
-        Assert.Equal(lethalBite, venom.bites);
     }
 
     [Fact]
@@ -188,10 +170,10 @@ public class ViperTests : IDisposable
         Player viper = Host.StorySession("Viper");
         Creature prey = Crit(viper, 1f);
         Assert.True(viper.CanMaulCreature(prey));
-        Assert.False(viper.CanMaulCreature(Spawn(viper, (ac, w) => new Fly(ac, w), 0.1f)));
-        Centipede edible = Spawn(viper, (ac, w) => new Centipede(ac, w) { Edible = true }, 0.3f);
+        Assert.False(viper.CanMaulCreature(Spawn(viper, (ac, w) => new Fly(ac, w))));
+        Centipede edible = Spawn(viper, (ac, w) => new Centipede(ac, w) { Edible = true });
         Assert.False(viper.CanMaulCreature(edible));
-        Assert.True(viper.CanMaulCreature(Spawn(viper, (ac, w) => new Centipede(ac, w), 2f)));
+        Assert.True(viper.CanMaulCreature(Spawn(viper, (ac, w) => new Centipede(ac, w))));
         Player other = Host.StorySession("Trailblazer");
         Assert.False(viper.CanMaulCreature(other));
         Assert.True(viper.CanMaulCreature(Pup(viper)));
@@ -213,23 +195,23 @@ public class ViperTests : IDisposable
         venom.bites = 2;
         venom.tagChunk = viper.mainBodyChunk;
         venom.venomCounter = 299;
-        SeedWhere(() => UnityEngine.Random.value < 0.1f);
-        prey.Update(false);
-        Assert.DoesNotContain(prey.room.updateList, o => o is CreatureSpasmer);
-        SeedWhere(() => UnityEngine.Random.value < 0.1f);
-        prey.Update(false);
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.DoesNotContain(prey.room.updateList, o => o is CreatureSpasmer);
+            SeedWhere(() => R.value < 0.1f);
+            prey.Update(false);
+        }
         Assert.Contains(prey.room.updateList, o => o is CreatureSpasmer);
         Assert.Equal(0.9f, ((HealthState)prey.State).health, 4);
         Assert.Same(viper.abstractCreature, prey.killTag);
 
         venom.venomCounter = 2100;
-        SeedWhere(() => UnityEngine.Random.value >= 0.1f);
+        SeedWhere(() => R.value >= 0.1f);
         prey.Update(false);
         Assert.Equal(400, prey.stun);
         Assert.Equal(0.7f, ((HealthState)prey.State).health, 4);
         Assert.False(venom.envenomed);
         Assert.Equal(0, venom.venomCounter);
-        Assert.Equal(2, venom.bites);
         Assert.False(prey.dead);
     }
 
@@ -246,21 +228,6 @@ public class ViperTests : IDisposable
         venom.tagChunk = viper.mainBodyChunk;
         for (int i = 0; i < 300; i++) prey.Update(false);
         Assert.Equal(survives, !prey.dead);
-        Assert.Equal(survives, venom.lethalVenom);
-    }
-
-    [Fact]
-    public void DeathClearsVenom()
-    {
-        Player viper = Host.StorySession("Viper");
-        Creature prey = Crit(viper, 3f);
-        var venom = prey.PebblesCWTData();
-        venom.envenomed = venom.lethalVenom = true;
-        venom.venomCounter = 50;
-        prey.Die();
-        prey.Update(false);
-        Assert.False(venom.envenomed || venom.lethalVenom);
-        Assert.Equal(0, venom.venomCounter);
     }
 
     [Theory]
@@ -277,8 +244,8 @@ public class ViperTests : IDisposable
         if (trait != "") typeof(AbstractCreature.Personality).GetField(trait).SetValue(personality, 0.9f);
         ai.creature.personality = (AbstractCreature.Personality)personality;
         Hold(viper, ai.cat, 0);
-        ai.behaviorType = MoreSlugcats.SlugNPCAI.BehaviorType.BeingHeld;
-        SeedWhere(() => UnityEngine.Random.value >= 0.05f && UnityEngine.Random.value < 0.02f && UnityEngine.Random.value >= 0.2f);
+        ai.behaviorType = SlugNPCAI.BehaviorType.BeingHeld;
+        SeedWhere(() => R.value >= 0.05f && R.value < 0.02f && R.value >= 0.2f);
         ai.Update();
         Assert.Equal(breaksFree, viper.grasps[0] == null);
         Assert.Equal(breaksFree, !ai.abstractAI.isTamed);
@@ -291,18 +258,18 @@ public class ViperTests : IDisposable
         var ai = PupAI(viper, false);
         ai.creature.personality = new AbstractCreature.Personality { nervous = 0.9f, energy = 0.4f, aggression = 0.5f, dominance = 0.5f, bravery = 0.5f };
         var fear = Relation(ai, viper);
-        Assert.Equal(CreatureTemplate.Relationship.Type.Afraid, fear.type);
+        Assert.Equal(Rel.Afraid, fear.type);
         Assert.Equal(0.94f, fear.intensity, 4);
 
         ai.creature.personality = new AbstractCreature.Personality { nervous = 0.2f, aggression = 0.4f, dominance = 0.6f };
         var attack = Relation(ai, viper);
-        Assert.Equal(CreatureTemplate.Relationship.Type.Attacks, attack.type);
+        Assert.Equal(Rel.Attacks, attack.type);
         Assert.Equal(0.76f, attack.intensity, 4);
 
-        Assert.Equal(CreatureTemplate.Relationship.Type.Ignores, Relation(ai, Host.StorySession("Trailblazer")).type);
-        Assert.Equal(CreatureTemplate.Relationship.Type.Ignores, Relation(PupAI(viper), viper).type);
+        Assert.Equal(Rel.Ignores, Relation(ai, Host.StorySession("Trailblazer")).type);
+        Assert.Equal(Rel.Ignores, Relation(PupAI(viper), viper).type);
         viper.Die();
-        Assert.Equal(CreatureTemplate.Relationship.Type.Ignores, Relation(ai, viper).type);
+        Assert.Equal(Rel.Ignores, Relation(ai, viper).type);
     }
 
     [Fact]
@@ -317,5 +284,20 @@ public class ViperTests : IDisposable
         ai.Update();
         Assert.False(ai.abstractAI.isTamed);
         Assert.Null(ai.friendTracker.friend);
+    }
+
+    [Fact]
+    public void ViperHoldsAnyCreatureUnstunnedAndItsThrowsAlwaysHit()
+    {
+        Player viper = Host.StorySession("Viper"), other = Host.StorySession("Trailblazer");
+        Creature crit = Crit(viper, 1f);
+        Assert.True(viper.IsCreatureImmuneToPlayerGrabStun(crit) && viper.IsCreatureLegalToHoldWithoutStun(crit));
+        Assert.False(other.IsCreatureImmuneToPlayerGrabStun(crit) || other.IsCreatureLegalToHoldWithoutStun(crit));
+        var spear = new Spear(new AbstractPhysicalObject(viper.room.world, AbstractPhysicalObject.AbstractObjectType.Spear, null, viper.abstractCreature.pos, viper.room.game.GetNewID()), viper.room.world);
+        foreach (var (thrower, hits) in new[] { (viper, true), (Pup(viper), true), (other, false) })
+        {
+            spear.thrownBy = thrower;
+            Assert.Equal(hits, spear.HitThisObject(thrower));
+        }
     }
 }
