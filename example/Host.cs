@@ -45,7 +45,7 @@ public static class Host
 
     public static RoomCamera.SpriteLeaser Leaser;
 
-    // Input as written on the command line: directions and buttons joined by '+'.
+    // Input as written on the command line: directions, buttons and the shift key joined by '+'.
     public static Player.InputPackage Input(string text)
     {
         var input = new Player.InputPackage();
@@ -58,6 +58,7 @@ public static class Host
             else if (part == "right") input.x = 1;
             else if (part == "up") input.y = 1;
             else if (part == "down") input.y = -1;
+            else if (part == "shift") UnityEngine.Input.heldKeys.Add(KeyCode.LeftShift);
             else throw new ArgumentException("unknown input: " + part);
         }
         return input;

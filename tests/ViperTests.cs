@@ -300,4 +300,35 @@ public class ViperTests : IDisposable
             Assert.Equal(hits, spear.HitThisObject(thrower));
         }
     }
+
+    [Theory]
+    [InlineData(1, 39f)]
+    [InlineData(0, 18f)]
+    [InlineData(-1, -9f)]
+    public void ViperDashesAlongItsFacingWithTheKeyThenWaits(int y, float lift)
+    {
+        Player viper = Host.StorySession("Viper"), other = Host.StorySession("Trailblazer");
+        viper.flipDirection = -1;
+        viper.input[0].y = y;
+        viper.MovementUpdate(false);
+        Assert.Equal(default, viper.bodyChunks[0].vel);
+        UnityEngine.Input.heldKeys = new() { Opt.JumpSuper.Value };
+        for (int t = 0; t <= 40; t++)
+        {
+            viper.bodyChunks[0].vel = default;
+            viper.MovementUpdate(false);
+            Assert.Equal(t % 40 == 0 ? new UnityEngine.Vector2(-15f, lift) : default, viper.bodyChunks[0].vel);
+        }
+        Assert.Equal(Player.AnimationIndex.Flip, viper.animation);
+        Assert.Contains(SoundID.Slugcat_Super_Jump, viper.room.playedSounds);
+        Assert.Contains(viper.room.updateList, o => o is ShockWave);
+        other.MovementUpdate(false);
+        other.feetStuckPos = viper.feetStuckPos = default(UnityEngine.Vector2);
+        viper.Desert().dashing = false;
+        viper.bodyChunks[0].vel = default;
+        viper.MovementUpdate(false);
+        Assert.Equal(default, other.bodyChunks[0].vel);
+        Assert.Equal(default, viper.bodyChunks[0].vel);
+        Assert.Equal(39, viper.Desert().dashTimer);
+    }
 }

@@ -7,11 +7,9 @@ namespace Desiccation.Slugcats.Viper
 {
     internal class Dash
     {
-        /// <summary>
-        /// Registers no hooks, so the dash hook below is never attached.
-        /// </summary>
         public static void OnEnable()
         {
+            On.Player.MovementUpdate += Player_MovementUpdate;
         }
 
         private static void Player_MovementUpdate(On.Player.orig_MovementUpdate orig, Player self, bool eu)
