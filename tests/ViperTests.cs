@@ -331,4 +331,19 @@ public class ViperTests : IDisposable
         Assert.Equal(default, viper.bodyChunks[0].vel);
         Assert.Equal(39, viper.Desert().dashTimer);
     }
+
+    [Fact]
+    public void ViperHeadAndFaceArtReplaceTheBaseNamesOnceButNotForPups()
+    {
+        Player viper = Host.StorySession("Viper");
+        Draw(viper);
+        Draw(viper);
+        Assert.Equal("ViperHeadA0", Host.Leaser.sprites[3].element.name);
+        Assert.Equal("ViperFaceA0", Host.Leaser.sprites[9].element.name);
+        viper = Host.StorySession("Viper");
+        ((PlayerGraphics)viper.graphicsModule).RenderAsPup = true;
+        Draw(viper);
+        Assert.Equal("HeadA0", Host.Leaser.sprites[3].element.name);
+        Assert.Equal("FaceA0", Host.Leaser.sprites[9].element.name);
+    }
 }
