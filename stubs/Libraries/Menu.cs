@@ -95,13 +95,18 @@ namespace MoreSlugcats
     public partial class DatingSim : Menu.Menu
     {
         public List<string> loadedFiles = new List<string>();
+        public string[] lines;
 
         public DatingSim(ProcessManager manager) : base(manager, MoreSlugcatsEnums.ProcessID.DatingSim)
         {
             On.MoreSlugcats.DatingSim.ctor_Run(this, manager, (self, m) => { });
         }
 
-        public void InitNextFile(string filename) => On.MoreSlugcats.DatingSim.InitNextFile_Run(this, filename, (self, f) => self.loadedFiles.Add(f));
+        public void InitNextFile(string filename) => On.MoreSlugcats.DatingSim.InitNextFile_Run(this, filename, (self, f) =>
+        {
+            self.lines = System.IO.File.ReadAllLines(AssetManager.ResolveFilePath(System.IO.Path.Combine("datingsim", f)));
+            self.loadedFiles.Add(f);
+        });
     }
 }
 
