@@ -443,9 +443,7 @@ namespace Desiccation.Trailblazer
                         {
                             data.SafetyCrouching = true;
                             grasp.grabber.Violence(self.bodyChunks[1], new Vector2?(new Vector2(0f, 0.4f)), grasp.grabber.bodyChunks[0], null, Creature.DamageType.Stab, 0.22f, 90);
-                            // This reads the first grasp in the list, which may belong to a
-                            // different grabber than the one just hurt.
-                            self.grabbedBy[0].grabber.LoseAllGrasps();
+                            grasp.grabber.LoseAllGrasps();
                             // Trailblazer stuns itself for 100 ticks as the cost of breaking free.
                             self.Stun(100);
                             self.room.AddObject(new ExplosionSpikes(self.room, self.bodyChunks[1].pos + new Vector2(0f, -self.bodyChunks[1].rad), 8, 7f, 5f, 5.5f, 40f, new Color(1f, 1f, 1f, 0.5f)));

@@ -6,7 +6,12 @@ public partial class Scavenger : Creature
 
     public Scavenger(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {
-        On.Scavenger.ctor_Run(this, abstractCreature, world, (self, ac, w) => { });
+        On.Scavenger.ctor_Run(this, abstractCreature, world, (self, ac, w) =>
+        {
+            self.bodyChunks = new[] { new BodyChunk(self, 0, default, 9.5f, 0.5f), new BodyChunk(self, 1, default, 8.5f, 0.4f), new BodyChunk(self, 2, default, 6f, 0.1f) };
+            self.grasps = new Creature.Grasp[2];
+            self.AI = new ScavengerAI(ac, w);
+        });
     }
 
     public override void Update(bool eu) => On.Scavenger.Update_Run(this, eu, (self, e) => self.UpdateBase(e));

@@ -12,6 +12,8 @@ namespace HUD
         public TextPrompt textPrompt;
         public HUD(RainWorld rainWorld, object owner) { this.rainWorld = rainWorld; this.owner = owner; textPrompt = new TextPrompt(this); AddPart(textPrompt); }
         public void AddPart(HudPart part) { parts.Add(part); }
+        public void Update() { foreach (HudPart p in parts.ToArray()) p.Update(); parts.RemoveAll(p => p.slatedForDeletion); }
+        public void Draw(float timeStacker) { foreach (HudPart p in parts.ToArray()) p.Draw(timeStacker); }
     }
 
     public partial class HudPart
@@ -35,6 +37,7 @@ namespace HUD
         public override void Update()
         {
             if (messages.Count > 0 && ++messages[0].shown > messages[0].text.Length + messages[0].linger) messages.RemoveAt(0);
+            if (messages.Count == 0) { slatedForDeletion = true; if (hud.dialogBox == this) hud.dialogBox = null; }
         }
 
         public partial class Message

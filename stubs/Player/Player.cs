@@ -153,7 +153,7 @@ public partial class Player : Creature
     public bool SaintTongueCheck() => On.Player.SaintTongueCheck_Run(this, self => self.SlugCatClass == MoreSlugcats.MoreSlugcatsEnums.SlugcatStatsName.Saint && self.tongue != null && self.tongue.mode == Tongue.Mode.Retracted);
     public override void Die() => On.Player.Die_Run(this, self => self.DieBase());
     void DieBase() => base.Die();
-    public void Grabbed(Creature.Grasp grasp) => On.Player.Grabbed_Run(this, grasp, (self, g) => { });
+    public void Grabbed(Creature.Grasp grasp) => On.Player.Grabbed_Run(this, grasp, (self, g) => self.grabbedBy.Add(g));
     public void Collide(PhysicalObject otherObject, int myChunk, int otherChunk) => On.Player.Collide_Run(this, otherObject, myChunk, otherChunk, (self, o, m, c) => { });
 }
 
