@@ -4,6 +4,9 @@ using UnityEngine;
 
 public partial class Creature : PhysicalObject
 {
+    public virtual Vector2 DangerPos => mainBodyChunk.pos;
+    public bool Stunned => stun > 0;
+    public virtual Color ShortCutColor() => Color.white;
     public AbstractCreature abstractCreature;
     public Grasp[] grasps = new Grasp[0];
     public bool dead;

@@ -5,6 +5,8 @@ using UnityEngine;
 
 public partial class PhysicalObject : UpdatableAndDeletable
 {
+    public float EffectiveRoomGravity => room == null ? 1f : room.gravity;
+    public virtual void HitByWeapon(Weapon weapon) { }
     public AbstractPhysicalObject abstractPhysicalObject;
     public BodyChunk[] bodyChunks;
     public BodyChunkConnection[] bodyChunkConnections;

@@ -1,4 +1,4 @@
-// Stands in for the Futile renderer (FNode, FContainer, FSprite, TriangleMesh, FAtlasManager, FShader): plain fields, least behaviour.
+// Stands in for the Futile renderer (FNode, FContainer, FLabel, FSprite, TriangleMesh, FAtlasManager, FShader): plain fields, least behaviour.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -31,6 +31,11 @@ public partial class FFacetNode : FNode
     public FAtlasElement element;
     public FShader shader = FShader.defaultShader;
     public Color color = Color.white;
+}
+
+public partial class FLabel : FFacetNode
+{
+    public string text = "";
 }
 
 public partial class FSprite : FFacetNode

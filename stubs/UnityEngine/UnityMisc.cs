@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's Input, KeyCode and Debug (keys come from a set the host fills; Debug writes to the console).
+// Stands in for UnityEngine's Input, KeyCode, Debug and MonoBehaviour (keys come from a set the host fills; Debug writes to the console).
 using System;
 using System.Collections.Generic;
 
@@ -15,7 +15,10 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) => downKeys.Contains(name == "1" ? KeyCode.Alpha1 : Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None);
     }
 
-    public partial class MonoBehaviour { }
+    public partial class MonoBehaviour
+    {
+        public string name;
+    }
 
     public static partial class Debug
     {

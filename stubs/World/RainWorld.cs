@@ -42,6 +42,7 @@ public partial class ProcessManager
     {
         public ProcessID(string value, bool register = false) : base(value, register) { }
         public static readonly ProcessID SlugcatSelect = new ProcessID("SlugcatSelect", true);
+        public static readonly ProcessID MainMenu = new ProcessID("MainMenu", true);
     }
 }
 
@@ -74,7 +75,14 @@ public partial class MainLoopProcess
 
 public partial class InGameTranslator
 {
+    public LanguageID currentLanguage = LanguageID.English;
     public string Translate(string s) => s;
+
+    public partial class LanguageID : ExtEnum<LanguageID>
+    {
+        public LanguageID(string value, bool register = false) : base(value, register) { }
+        public static readonly LanguageID English = new LanguageID("English", true);
+    }
 }
 
 public partial class AssetManager
