@@ -7,7 +7,6 @@ namespace RWCustom
     {
         public int x, y;
         public IntVector2(int x, int y) { this.x = x; this.y = y; }
-        public Vector2 ToVector2() => new Vector2(x, y);
         public static bool operator ==(IntVector2 a, IntVector2 b) => a.x == b.x && a.y == b.y;
         public static bool operator !=(IntVector2 a, IntVector2 b) => !(a == b);
         public override bool Equals(object o) => o is IntVector2 v && v == this;
@@ -18,7 +17,6 @@ namespace RWCustom
     {
         public static RainWorld rainWorld;
         public static Vector2 DegToVec(float deg) => new Vector2(Mathf.Sin(deg * Mathf.Deg2Rad), Mathf.Cos(deg * Mathf.Deg2Rad));
-        public static float VecToDeg(Vector2 v) => Mathf.Atan2(v.x, v.y) * Mathf.Rad2Deg;
         public static Vector2 RNV() => DegToVec(Random.value * 360f);
         public static Vector2 DirVec(Vector2 from, Vector2 to) => (to - from).normalized;
         public static Vector2 PerpendicularVector(Vector2 v) { v = v.normalized; return new Vector2(-v.y, v.x); }
