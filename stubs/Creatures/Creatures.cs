@@ -27,15 +27,11 @@ public partial class OverseerAbstractAI : AbstractCreatureAI
     public OverseerAbstractAI(World world, AbstractCreature parent) : base(world, parent) { }
 }
 
-public partial class Centipede : Creature
+public partial class Centipede : Creature, IPlayerEdible
 {
     public bool Edible;
     public Centipede(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
     public void Shock(PhysicalObject shockObj) => On.Centipede.Shock_Run(this, shockObj, (self, o) => { if (o is Creature c) c.Stun(120); });
-}
-
-public partial class Centipede : IPlayerEdible
-{
     public void BitByPlayer(Creature.Grasp grasp, bool eu) { }
 }
 
