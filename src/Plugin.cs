@@ -179,7 +179,6 @@ internal class Plugin : BaseUnityPlugin
     #endregion
 
     #endregion
-    public bool done = false;
     #region Extra Hooks
     private void Player_MovementUpdate(On.Player.orig_MovementUpdate orig, Player self, bool eu)
     {
@@ -188,6 +187,7 @@ internal class Plugin : BaseUnityPlugin
 
     private void Creature_Die(On.Creature.orig_Die orig, Creature self)
     {
+        bool wasDead = self.dead;
         orig.Invoke(self);
 
         // Counts only kills credited to a realized player, in a story session, with a room
@@ -200,15 +200,11 @@ internal class Plugin : BaseUnityPlugin
             {
                 if (self.room.game.world.region.name == "MA")
                 {
-                    // The done flag lives on the plugin instance and is never reset here, so at
-                    // most one quest kill is counted for the whole lifetime of the plugin, not per
-                    // cycle or per save.
-                    if (!done && self.dead)
+                    if (!wasDead && self.dead)
                     {
                         Vector2 ba = self.killTag.realizedCreature.bodyChunks[1].pos;
                         DesiccationSaveData.DSave(self.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData).KillsActual += 1;
                         Debug.Log("Quest point added!");
-                        done = true;
                     }
                 }
             }

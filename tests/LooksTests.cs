@@ -47,6 +47,9 @@ public class LooksTests
         Graphics(player).useJollyColor = true;
         Graphics(player).ApplyPalette(Host.Leaser, Cam(player), palette);
         Assert.Equal(Color.Lerp(Color.black, Custom.HSL2RGB(0.95f, 1f, 0.85f), 0.7f), tongue.verticeColors[0]);
+
+        Assert.Equal(new[] { "Body", "Eyes", "Rags", "Rags Pearl" }, PlayerGraphics.ColoredBodyPartList(player.SlugCatClass));
+        Assert.Equal(new[] { "Body", "Eyes" }, PlayerGraphics.ColoredBodyPartList(new SlugcatStats.Name("White")));
     }
 
     [Fact]

@@ -178,6 +178,12 @@ public class OracleDialogueTests : IDisposable
         var white = Behavior<CLOracleBehavior>("White", "CL_AI", out _);
         white.oracle.Update(false);
         Assert.False(white.initiated);
+
+        var alone = Behavior<CLOracleBehavior>("Dreamer", "CL_AI", out var gone);
+        gone.room.RemoveObject(gone);
+        alone.oracle.Update(false); // no player in the room: the game's update runs
+        Assert.Equal(-1, alone.dehabilitateTime);
+        Assert.False(alone.initiated);
     }
 
     [Fact]

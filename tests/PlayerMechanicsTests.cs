@@ -235,8 +235,13 @@ public class PlayerMechanicsTests
     public void Job13_ViperDrags()
     {
         var viper = Session("Viper");
+        var world = viper.room.world;
+        var lizard = new Lizard(new AbstractCreature(world, StaticWorld.GetCreatureTemplate(new CreatureTemplate.Type("GreenLizard")), null, viper.abstractCreature.pos, world.game.GetNewID()), world);
+        Assert.Equal(Drag, viper.Grabability(lizard)); // it can maul
         var pup = Slugcat(viper, "Slugpup");
         pup.standing = true;
+        viper.dontGrabStuff = 1; // no mauling now: only grown pups, the dead and, in co-op, fallen players
+        Assert.Equal(CantGrab, viper.Grabability(lizard));
         Assert.Equal(CantGrab, viper.Grabability(pup));
         pup.playerState.forceFullGrown = true;
         Assert.Equal(Drag, viper.Grabability(pup));
@@ -250,6 +255,13 @@ public class PlayerMechanicsTests
         viper.playerState.isGhost = true;
         Assert.Equal(CantGrab, viper.Grabability(pup));
         ModManager.CoopAvailable = false;
+
+        viper.dontGrabStuff = 0;
+        var features = SlugBase.SlugBaseCharacter.registry["Viper"].features;
+        var canMaul = features["can_maul"];
+        features.Remove("can_maul"); // a slugcat file without the feature
+        try { Assert.Equal(CantGrab, viper.Grabability(lizard)); }
+        finally { features["can_maul"] = canMaul; }
     }
 
     static Player Spawn(string slugcat, int savedKarma, CreatureTemplate.Type template = null)

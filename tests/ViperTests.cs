@@ -174,6 +174,35 @@ public class ViperTests : IDisposable
     }
 
     [Fact]
+    public void ViperEatingAMaskedVulturesHeadKnocksTheMaskOff()
+    {
+        Player viper = Host.StorySession("Viper");
+        var features = SlugBase.SlugBaseCharacter.registry["Viper"].features;
+        var canMaul = features["can_maul"];
+        bool msc = ModManager.MSC;
+        ModManager.MSC = true;
+        try
+        {
+            foreach (bool maul in new[] { true, false })
+            {
+                if (!maul) features.Remove("can_maul"); // a slugcat file without the feature
+                Vulture vulture = Spawn(viper, (ac, w) =>
+                {
+                    ac.state = new Vulture.VultureState(ac);
+                    var v = new Vulture(ac, w) { bodyChunks = new BodyChunk[5], bodyChunkConnections = new PhysicalObject.BodyChunkConnection[0] };
+                    for (int i = 0; i < 5; i++) v.bodyChunks[i] = new BodyChunk(v, i, default, 5f, 1f);
+                    return v;
+                }, type: CreatureTemplate.Type.Vulture);
+                viper.grasps[0] = new Creature.Grasp(viper, vulture, 0, 4, null, 1f, true);
+                viper.eatMeat = 21;
+                viper.EatMeatUpdate(0);
+                Assert.Equal(!maul, ((Vulture.VultureState)vulture.State).mask);
+            }
+        }
+        finally { features["can_maul"] = canMaul; ModManager.MSC = msc; }
+    }
+
+    [Fact]
     public void VenomSpasmsThenKnocksOut()
     {
         Player viper = Host.StorySession("Viper");

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using BepInEx.Bootstrap;
 using Desiccation;
 using Desiccation.SaveData;
 using RWCustom;
@@ -242,30 +241,25 @@ public class WorldTests
 
     // Job 8
     [Theory]
-    [InlineData("MA", true, true, 1)]
+    [InlineData("MA", true, true, 3)]
     [InlineData("SU", true, true, 0)]
     [InlineData("MA", false, true, 0)]
     [InlineData("MA", true, false, 0)]
-    public void PlayerKillsInMACountForAnActiveQuestOnce(string region, bool quest, bool byPlayer, int expected)
+    public void PlayerKillsInMACountForAnActiveQuestOnceEach(string region, bool quest, bool byPlayer, int expected)
     {
         var player = Host.StorySession("Dreamer", region);
         var room = player.room;
         var record = DesiccationSaveData.DSave(Host.rainWorld.progression.currentSaveState.miscWorldSaveData);
         record.QuestActive = quest;
-        var plugin = (Plugin)Chainloader.Plugins[0];
-        bool done = plugin.done;
-        try // two kills: the plug-in counts one quest kill in its lifetime
+        Lizard victim = null;
+        for (int i = 0; i < 3; i++)
         {
-            plugin.done = false;
-            for (int i = 0; i < 2; i++)
-            {
-                var victim = Put(room, new Lizard(Abstract(room, T("GreenLizard")), room.world));
-                victim.SetKillTag(byPlayer ? player.abstractCreature : victim.abstractCreature);
-                victim.Die();
-                Assert.True(victim.dead);
-            }
-            Assert.Equal(expected, record.KillsActual);
+            victim = Put(room, new Lizard(Abstract(room, T("GreenLizard")), room.world));
+            victim.SetKillTag(byPlayer ? player.abstractCreature : victim.abstractCreature);
+            victim.Die();
+            Assert.True(victim.dead);
         }
-        finally { plugin.done = done; }
+        victim.Die(); // a creature already dead doesn't count again
+        Assert.Equal(expected, record.KillsActual);
     }
 }

@@ -290,12 +290,12 @@ namespace Desiccation.Cosmetics
         {
             if (slugcatID == (SlugcatStats.Name)Slugcat.Trailblazer)
             {
-                // The list built here is never returned; Trailblazer still gets the list from the
-                // original method.
                 List<string> list = new List<string> () {
                 "Rags",
                 "Rags Pearl"
                 };
+                list.InsertRange(0, orig.Invoke(slugcatID));
+                return list;
             }
             return orig.Invoke(slugcatID);
         }

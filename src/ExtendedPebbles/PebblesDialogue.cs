@@ -914,7 +914,7 @@ internal class PebblesDialogue
     /// </summary>
     private static void CLOracleBehavior_Update(On.MoreSlugcats.CLOracleBehavior.orig_Update orig, CLOracleBehavior self, bool eu)
     {
-        if (!PlayerExtension.IsDesertCat(self.player, out DesiccationData DesiccationData))
+        if (self.player == null || !PlayerExtension.IsDesertCat(self.player, out DesiccationData DesiccationData))
         {
             orig(self, eu);
             return;

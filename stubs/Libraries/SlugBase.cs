@@ -17,6 +17,8 @@ namespace SlugBase
         // Reads every loaded mod's slugbase/*.json and registers each slugcat's name.
         public static void LoadAll()
         {
+            On.SlugcatStats.SlugcatCanMaul -= CanMaul;
+            On.SlugcatStats.SlugcatCanMaul += CanMaul;
             foreach (string folder in AssetManager.modFolders)
             {
                 if (!Directory.Exists(Path.Combine(folder, "slugbase"))) continue;
@@ -31,6 +33,10 @@ namespace SlugBase
                 }
             }
         }
+
+        // A slugcat file's "can_maul" feature answers whether it can maul; without one the game's answer stands.
+        static bool CanMaul(On.SlugcatStats.orig_SlugcatCanMaul orig, SlugcatStats.Name slugcat)
+            => slugcat != null && registry.TryGetValue(slugcat.value, out var character) && character.features.TryGetValue("can_maul", out JsonElement json) ? json.GetBoolean() : orig(slugcat);
     }
 }
 

@@ -15,7 +15,7 @@ namespace MoreSlugcats
 
         public bool FocusedOnHalcyon => halcyon != null && halcyon.room == oracle.room;
 
-        public override void Update(bool eu) => On.MoreSlugcats.CLOracleBehavior.Update_Run(this, eu, (self, e) => self.UpdateNormal(e));
+        public override void Update(bool eu) => On.MoreSlugcats.CLOracleBehavior.Update_Run(this, eu, (self, e) => { self.dehabilitateTime--; self.UpdateNormal(e); });
         public void UpdateNormal(bool eu) { }
         public void Pain() => On.MoreSlugcats.CLOracleBehavior.Pain_Run(this, self => { self.dehabilitateTime = 900; });
         public void InterruptRain() => On.MoreSlugcats.CLOracleBehavior.InterruptRain_Run(this, self => { self.rainInterrupt = true; });

@@ -16,7 +16,7 @@ public partial class SlugcatStats
         this.malnourished = malnourished;
     }
 
-    public static bool SlugcatCanMaul(Name slugcatNum) => false;
+    public static bool SlugcatCanMaul(Name slugcatNum) => On.SlugcatStats.SlugcatCanMaul_Run(slugcatNum, n => false);
 }
 
 public partial class PlayerState : CreatureState
@@ -30,5 +30,17 @@ public partial class PlayerState : CreatureState
         this.playerNumber = playerNumber;
         this.slugcatCharacter = slugcatCharacter;
         this.isGhost = isGhost;
+    }
+}
+
+namespace On
+{
+    public static partial class SlugcatStats
+    {
+        public delegate bool orig_SlugcatCanMaul(global::SlugcatStats.Name slugcatNum);
+        public delegate bool hook_SlugcatCanMaul(orig_SlugcatCanMaul orig, global::SlugcatStats.Name slugcatNum);
+        public static event hook_SlugcatCanMaul SlugcatCanMaul;
+        internal static bool SlugcatCanMaul_Run(global::SlugcatStats.Name n, orig_SlugcatCanMaul body)
+            => HookChain.Build(SlugcatCanMaul, body, (h, o) => x => h(o, x))(n);
     }
 }

@@ -15,6 +15,7 @@ internal class ViperVenom
         On.Creature.Update += Creature_Update;
         On.Player.CanMaulCreature += Player_CanMaulCreature;
         On.Player.MaulingUpdate += Player_MaulingUpdate;
+        On.Player.EatMeatUpdate += Player_EatMeatUpdate;
         On.Menu.MainMenu.ctor += MainMenu_ctor;
         On.MoreSlugcats.DatingSim.ctor += DatingSim_ctor;
         On.MoreSlugcats.SlugNPCAI.Update += SlugNPCAI_Update;
