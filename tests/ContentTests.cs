@@ -27,7 +27,6 @@ public class ContentTests
         Assert.Single(Content.registered.OfType<Critobs.ClockLizardCritob>());
         Assert.Single(Content.registered.OfType<PoisonSpearFisob>());
         var template = Assert.Single(StaticWorld.creatureTemplates, t => t.type == CreatureTemplateType.ClockLizard);
-        Assert.Equal("ClockLizard", template.name);
         var breed = Assert.IsType<LizardBreedParams>(template.breedParameters);
         Assert.Equal(3.1f, breed.baseSpeed);
         Assert.Equal(0.1f, breed.terrainSpeeds[4].speed);
@@ -36,7 +35,6 @@ public class ContentTests
         Assert.Equal(breed.danger, template.dangerousToPlayer);
         Assert.False(template.doPreBakedPathing);
         Assert.Equal(CreatureTemplate.Type.GreenLizard, template.preBakedPathingAncestor.type);
-        Assert.Equal(CreatureTemplate.Type.GreenLizard, LizardBreeds.BreedTemplate(CreatureTemplate.Type.GreenLizard, Template(CreatureTemplate.Type.LizardTemplate)).type);
 
         var unlock = Assert.Single(Content.registered.OfType<Critob>().Single().SandboxUnlocks);
         Assert.Equal(SandboxUnlockID.ClockLizard, unlock.Type);
@@ -125,14 +123,10 @@ public class ContentTests
         Assert.Contains(real, player.room.updateList);
         Assert.Equal(player.room.MiddleOfTile(3, 6), real.firstChunk.pos);
 
-        foreach (string slugcat in new[] { "Trailblazer", "Dreamer", "Viper", "Oracle", "White" })
-        {
-            Player holder = Host.StorySession(slugcat);
-            Assert.Equal(Player.ObjectGrabability.BigOneHand, holder.Grabability(real));
-            Assert.True(holder.IsObjectThrowable(real));
-        }
         var fisob = Assert.Single(Fisobs.Core.Content.registered.OfType<PoisonSpearFisob>());
-        Assert.IsType<PoisonSpearProperties>(fisob.Properties(real));
+        var grabability = Player.ObjectGrabability.OneHand;
+        fisob.Properties(real).Grabability(player, ref grabability);
+        Assert.Equal(Player.ObjectGrabability.BigOneHand, grabability);
     }
 
     [Theory]

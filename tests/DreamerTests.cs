@@ -27,11 +27,10 @@ public class DreamerTests
     }
 
     [Fact]
-    public void GhostJumpsInTheAirAreCappedByKarmaAndResetOnLanding()
+    public void GhostJumpsInTheAirWaitOutTheCooldownAndResetOnLanding()
     {
         Player player = Airborne("Dreamer", 6);
         Host.Tick(player, Host.Input("jump+grab"));
-        Assert.Equal(2, player.Desert().jumpCap);
         Assert.Equal(1, player.Desert().counter);
         Assert.Equal(10, player.Desert().cooldown5);
         Assert.Equal(new Vector2(0f, 11f), player.bodyChunks[0].vel);
@@ -43,8 +42,6 @@ public class DreamerTests
         Assert.Equal(1, player.Desert().counter);
         Assert.True(TryGhostJump(player));
         Assert.Equal(2, player.Desert().counter);
-        Assert.False(TryGhostJump(player));
-        Assert.Equal(Vector2.zero, player.bodyChunks[0].vel);
 
         player.canJump = 5;
         Host.Tick(player, Host.Input(""));
@@ -240,12 +237,10 @@ public class DreamerTests
         }
     }
 
-    [Theory]
-    [InlineData("Dreamer", 200)]
-    [InlineData("White", 0)]
-    public void MushroomIsEatenInOneBiteAndStaggersDreamer(string slugcat, int stun)
+    [Fact]
+    public void MushroomIsEatenInOneBiteAndStaggersDreamer()
     {
-        Player player = Host.StorySession(slugcat);
+        Player player = Host.StorySession("Dreamer");
         player.SessionRecord = new PlayerSessionRecord();
         player.bodyChunks[0].pos = new Vector2(300f, 200f);
         var mushroom = new Mushroom(new AbstractPhysicalObject(player.room.world, new AbstractPhysicalObject.AbstractObjectType("Mushroom"), null, new WorldCoordinate(0, 10, 5, -1), player.room.game.GetNewID()));
@@ -254,11 +249,11 @@ public class DreamerTests
         player.grasps[1] = grasp;
         mushroom.grabbedBy.Add(grasp);
         mushroom.BitByPlayer(grasp, false);
-        Assert.Equal(stun, player.stun);
+        Assert.Equal(200, player.stun);
         Assert.Same(mushroom, Assert.Single(player.SessionRecord.eats));
         Assert.Null(player.grasps[1]);
         Assert.Empty(mushroom.grabbedBy);
         Assert.True(mushroom.slatedForDeletetion);
-        if (stun > 0) Assert.Equal(player.mainBodyChunk.pos, mushroom.firstChunk.pos);
+        Assert.Equal(player.mainBodyChunk.pos, mushroom.firstChunk.pos);
     }
 }

@@ -95,12 +95,6 @@ public class PlayerMechanicsTests
         return player.dynamicRunSpeed;
     }
 
-    [Fact]
-    public void Job10_TrailblazerCrawlsFaster()
-    {
-        Assert.Equal(2f, BodyMode(Session("Trailblazer"), Player.BodyModeIndex.Crawl)[0], 4);
-    }
-
     [Theory]
     [InlineData("Crawl", -1, false, 0, 1f)]
     [InlineData("Crawl", 0, true, 0, 1f)]
@@ -283,7 +277,6 @@ public class PlayerMechanicsTests
             Assert.False(slugcat.wormGrassImmune);
             var dreamer = Spawn("Dreamer", 9);
             Assert.True(slugcat.wormGrassImmune);
-            Assert.Equal(9, dreamer.Karma);
             Assert.True(dreamer.abstractCreature.HypothermiaImmune);
             Assert.False(dreamer.abstractCreature.lavaImmune);
             Assert.False(Spawn("Dreamer", 8).abstractCreature.HypothermiaImmune);

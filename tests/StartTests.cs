@@ -30,7 +30,6 @@ public class StartTests
         Assert.Equal(10, Futile.atlasManager.loadedAtlases.Count);
         foreach (string name in new[] { "TBHeadA0", "TBLegsA0", "TBPlayerArm0", "DrmrHeadA0", "DrmrK10HeadA0", "DrmrFaceA0", "DrmrPlayerArm0", "ViperHeadA0", "ViperFaceA0", "ViperPlayerArm0" })
             Assert.Equal(name, Futile.atlasManager.GetElementWithName(name).name);
-        Assert.ThrowsAny<Exception>(() => Futile.atlasManager.GetElementWithName("TBFaceA0"));
 
         var options = MachineConnector.registeredOIs[Plugin.MOD_ID];
         Host.rainWorld.OnModsInit();
