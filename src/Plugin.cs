@@ -367,9 +367,8 @@ internal class Plugin : BaseUnityPlugin
             public static void YeekGraphics_DrawSprites(On.MoreSlugcats.YeekGraphics.orig_DrawSprites orig, MoreSlugcats.YeekGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos)
             {
                 orig.Invoke(self, sLeaser, rCam, timeStacker, camPos);
-                // DesertPlayer is passed the constant Dreamer, so this check is always true; only
-                // the region test actually gates the recolor.
-                if (NSHworld(rCam.room.world.region) == true && DesertPlayer(Enums.Slugcat.Dreamer) == true)
+                // Only desert campaigns in that region get the recolor.
+                if (NSHworld(rCam.room.world.region) == true && DesertPlayer(rCam.room.game.StoryCharacter) == true)
                 {
                     for (int i = 0; i < 2; i++)
                     {
@@ -382,9 +381,8 @@ internal class Plugin : BaseUnityPlugin
             public static void YeekGraphics_ctor(On.MoreSlugcats.YeekGraphics.orig_ctor orig, MoreSlugcats.YeekGraphics self, PhysicalObject ow)
             {
                 orig.Invoke(self, ow);
-                // As in DrawSprites, the second condition is always true, so every yeek in region
-                // "MA" is recolored regardless of the story character.
-                if (NSHworld(ow.room.world.region) == true && DesertPlayer(Enums.Slugcat.Dreamer))
+                // As in DrawSprites, only yeeks in region "MA" of a desert campaign are recolored.
+                if (NSHworld(ow.room.world.region) == true && DesertPlayer(ow.room.game.StoryCharacter))
                 {
                     Color yellowgreen = new Color(0.43222f, 0.7455f, 0.12567f);
 
@@ -445,9 +443,9 @@ internal class Plugin : BaseUnityPlugin
                     // the flag and never clears it.
                     if (crtm.BlizzardAdapted)
                         self.HypothermiaImmune = true;
-                    // Lizards are winterized everywhere except regions SB, OE, UG and MA, and only
-                    // in desert story sessions.
-                    if (crtm.type == CreatureTemplate.Type.LizardTemplate && self.world.region.name is not "SB" && self.world.region.name is not "OE" && self.world.region.name is not "UG" && self.world.region.name is not "MA")
+                    // Lizards (every breed descends from the lizard template) are winterized
+                    // everywhere except regions SB, OE, UG and MA, and only in desert story sessions.
+                    if (crtm.TopAncestor().type == CreatureTemplate.Type.LizardTemplate && self.world.region.name is not "SB" && self.world.region.name is not "OE" && self.world.region.name is not "UG" && self.world.region.name is not "MA")
                         self.Winterized = true;
                 }
             }
@@ -604,7 +602,7 @@ internal class Plugin : BaseUnityPlugin
                 if (obj is Weapon && self.slugcatStats.name == Enums.Slugcat.Dreamer)
                 {
                     if ((obj as Weapon).mode == Weapon.Mode.StuckInWall && dreamer.holdingSomething == false)
-                        if (obj is Spear || (obj as Spear).abstractSpear.electric)
+                        if (obj is Spear || (obj as Spear)?.abstractSpear.electric == true)
                             return true;
                     // A Dreamer can't catch weapons in flight or pick up ones still forbidden;
                     // every other case falls back to orig.
@@ -785,11 +783,11 @@ internal class Plugin : BaseUnityPlugin
             public static void Player_ctor1(On.Player.orig_ctor orig, Player self, AbstractCreature abstractCreature, World world)
             {
                 orig.Invoke(self, abstractCreature, world);
+                // Worm grass immunity sits on the shared Slugcat template, so it holds for every
+                // slugcat of a Dreamer's game and is set back by any player of another game.
+                StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Slugcat).wormGrassImmune = world.game.StoryCharacter == Enums.Slugcat.Dreamer || self.slugcatStats.name == Enums.Slugcat.Dreamer;
                 if (self.slugcatStats.name == Enums.Slugcat.Dreamer)
                 {
-                    // This sets worm grass immunity on the shared Slugcat template, so it applies
-                    // to every slugcat in the game, not just this player, and it is never reset.
-                    StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Slugcat).wormGrassImmune = true;
                     // Hypothermia immunity for Dreamer requires karma 9 or higher at spawn time.
                     if (self.Karma >= 9)
                     {

@@ -2,15 +2,13 @@ using Desiccation.Extensions;
 using MoreSlugcats;
 using UnityEngine;
 using Xunit;
-using Jumps = Desiccation.Dreamer.DreamerDynamics.DreamerJumps;
+using Desiccation.Dreamer;
 
 [Collection("mod")]
 public class DreamerTests
 {
     static Player Airborne(string slugcat, int karma)
     {
-        Jumps.dreamerJumpCounter = 0;
-        Jumps.dreamerJumped = false;
         Player player = Host.StorySession(slugcat);
         player.Karma = karma;
         return player;
@@ -30,6 +28,7 @@ public class DreamerTests
     public void GhostJumpsInTheAirWaitOutTheCooldownAndResetOnLanding()
     {
         Player player = Airborne("Dreamer", 6);
+        Assert.True(player.IsDreamer());
         Host.Tick(player, Host.Input("jump+grab"));
         Assert.Equal(1, player.Desert().counter);
         Assert.Equal(10, player.Desert().cooldown5);
@@ -46,10 +45,41 @@ public class DreamerTests
         player.canJump = 5;
         Host.Tick(player, Host.Input(""));
         Assert.Equal(0, player.Desert().counter);
-        Assert.False(Jumps.dreamerJumped);
+        Assert.False(player.Desert().dreamerJumped);
         player.canJump = 0;
         Assert.True(TryGhostJump(player));
-        Jumps.dreamerJumpCounter = 0;
+    }
+
+    [Fact]
+    public void GhostJumpCountRecoversAndIsKeptPerPlayer()
+    {
+        Player player = Airborne("Dreamer", 9), other = Airborne("Dreamer", 9);
+        Assert.True(TryGhostJump(player));
+        Assert.Equal(1f, player.Desert().dreamerJumpCounter);
+        other.canJump = 5;
+        Host.Tick(other, Host.Input(""));
+        Assert.True(player.Desert().dreamerJumped);
+        for (int i = 0; i < 150; i++) Host.Tick(player, Host.Input(""));
+        Assert.Equal(0f, player.Desert().dreamerJumpCounter);
+    }
+
+    [Fact]
+    public void RainSpellTakesTheCycleTimeAndGivesItBack()
+    {
+        Player player = Airborne("Dreamer", 9);
+        var cycle = player.room.world.rainCycle;
+        cycle.timer = 500;
+        cycle.cycleLength = 2000;
+        DreamerDynamics.beginRain = true;
+        try
+        {
+            DreamerDynamics.BeginRain(player, false);
+            Assert.Equal(2000, cycle.timer);
+            DreamerDynamics.BeginRain(player, player.Desert().returnRain);
+            Assert.Equal(500, cycle.timer);
+            Assert.False(player.Desert().returnRain);
+        }
+        finally { DreamerDynamics.beginRain = false; }
     }
 
     [Theory]
@@ -64,7 +94,6 @@ public class DreamerTests
         int made = 0;
         while (made < 8 && TryGhostJump(player)) made++;
         Assert.Equal(jumps, made);
-        Jumps.dreamerJumpCounter = 0;
     }
 
     [Theory]
@@ -102,7 +131,6 @@ public class DreamerTests
         Assert.True(TryGhostJump(player, direction + "+jump+grab"));
         Assert.Equal(new Vector2(x0, y0), player.bodyChunks[0].vel);
         Assert.Equal(new Vector2(x1, y1), player.bodyChunks[1].vel);
-        Jumps.dreamerJumpCounter = 0;
     }
 
     [Fact]

@@ -46,7 +46,7 @@ public class LooksTests
         Assert.Equal(Color.Lerp(Color.black, Custom.HSL2RGB(0.95f, 1f, 0.75f), 0.7f), tongue.verticeColors[0]);
         Graphics(player).useJollyColor = true;
         Graphics(player).ApplyPalette(Host.Leaser, Cam(player), palette);
-        Assert.Equal(Color.Lerp(Color.black, Custom.HSL2RGB(0.95f, 1f, 0.85f), 0.7f), tongue.verticeColors[0]);
+        Assert.Equal(Color.Lerp(Color.black, Custom.HSL2RGB(0f, 0f, 0.85f), 0.7f), tongue.verticeColors[0]);
 
         Assert.Equal(new[] { "Body", "Eyes", "Rags", "Rags Pearl" }, PlayerGraphics.ColoredBodyPartList(player.SlugCatClass));
         Assert.Equal(new[] { "Body", "Eyes" }, PlayerGraphics.ColoredBodyPartList(new SlugcatStats.Name("White")));
@@ -92,6 +92,8 @@ public class LooksTests
         Assert.InRange(Vector2.Distance(attach, desert.Scarf[0, 0]), 0f, 3.5f);
         Assert.True(desert.Scarf[5, 0].y < attach.y - 10f);
         Assert.InRange(Vector2.Distance(desert.Scarf[1, 0], desert.Scarf[2, 0]), 5f, 9f);
+        var scarf = (TriangleMesh)Host.Leaser.sprites[desert.ScarfSprite];
+        Assert.InRange(Vector2.Distance((scarf.vertices[20] + scarf.vertices[21]) / 2f, desert.Scarf[4, 0]), 0f, 3f);
 
         g.ropeSegments[4].vel = new Vector2(3f, 3f);
         g.Reset();

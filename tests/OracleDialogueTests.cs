@@ -11,6 +11,9 @@ using Moon = SLOracleBehaviorHasMark;
 using Item = SLOracleBehaviorHasMark.MiscItemType;
 using ID = Conversation.ID;
 using R = UnityEngine.Random;
+using Cecil = Mono.Cecil;
+using Mono.Cecil.Cil;
+using MonoMod.Cil;
 
 [Collection("mod")]
 public class OracleDialogueTests : IDisposable
@@ -42,7 +45,7 @@ public class OracleDialogueTests : IDisposable
     }
 
     [Fact]
-    public void T7OracleSpawnsColouredAndCountsEachSightingOfANearPlayer()
+    public void T7OracleSpawnsColouredCountsASightingOfANearPlayerAndKeepsItsDistance()
     {
         R.InitState(1);
         var p = Host.StorySession("Trailblazer", "T7", "T7_AI");
@@ -65,12 +68,13 @@ public class OracleDialogueTests : IDisposable
         foreach (var c in p.bodyChunks) c.pos = new Vector2(350f, 300f);
         o.Update(false);
         o.Update(false);
-        Assert.Equal(2, Save(p).DSave().DustyConversationsHad);
-        Assert.Equal(2, b.chats);
+        Assert.Equal(1, Save(p).DSave().DustyConversationsHad);
+        Assert.Equal(1, b.chats);
         Assert.Same(DustOracleBehavior.MovementBehavior.Investigate, b.movementBehavior);
 
         // Past 220 ticks a near player is not noticed; no player is no crash.
         for (int i = 0; i < 220; i++) o.Update(false);
+        Assert.InRange(Vector2.Distance(b.OracleGetToPos, p.firstChunk.pos), 300f, 500f); // it keeps its distance
         int had = Save(p).DSave().DustyConversationsHad;
         o.Update(false);
         Assert.Equal(had, Save(p).DSave().DustyConversationsHad);
@@ -80,6 +84,26 @@ public class OracleDialogueTests : IDisposable
         var r = Host.StorySession("Viper", "T7", "T7_B01").room;
         r.ReadyForAI();
         Assert.Empty(r.updateList.OfType<Oracle>());
+    }
+
+    [Fact]
+    public void OracleCtorManipulatorBranchesPastTheChalAICheck()
+    {
+        var module = Cecil.ModuleDefinition.CreateModule("Probe", Cecil.ModuleKind.Dll);
+        var method = new Cecil.MethodDefinition("Ctor", Cecil.MethodAttributes.Static, module.TypeSystem.Void);
+        var il = method.Body.GetILProcessor();
+        var end = il.Create(OpCodes.Ret);
+        il.Emit(OpCodes.Ldsfld, module.ImportReference(typeof(ModManager).GetField("MSC")));
+        il.Emit(OpCodes.Brfalse_S, end);
+        il.Emit(OpCodes.Ldarg_2);
+        il.Emit(OpCodes.Callvirt, new Cecil.MethodReference("get_abstractRoom", module.ImportReference(typeof(AbstractRoom)), module.ImportReference(typeof(Room))) { HasThis = true });
+        il.Emit(OpCodes.Ldfld, module.ImportReference(typeof(AbstractRoom).GetField("name")));
+        il.Emit(OpCodes.Ldstr, "Chal_AI");
+        il.Append(end);
+        typeof(OracleBuilder).GetMethod("Oracle_ctor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { new ILContext(method) });
+        var code = method.Body.Instructions;
+        Assert.Equal(new[] { OpCodes.Pop, OpCodes.Br, OpCodes.Ldstr }, new[] { code[5].OpCode, code[6].OpCode, code[7].OpCode });
+        Assert.Same(end, ((ILLabel)code[6].Operand).Target);
     }
 
     [Theory]
@@ -163,7 +187,7 @@ public class OracleDialogueTests : IDisposable
         b.oracle.Update(false);
         Assert.True(b.initiated && b.hasNoticedPlayer && b.halcyon == pearl);
         Assert.Empty(Lines(b));
-        b.oracle.Update(false);
+        for (int i = 0; i <= 40; i++) b.oracle.Update(false);
         Assert.Contains("I... allow.", Lines(b).Last());
         Assert.Equal(1, Save(p).SSaiConversationsHad);
         Assert.Equal(240, p.stun);

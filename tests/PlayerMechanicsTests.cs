@@ -135,6 +135,8 @@ public class PlayerMechanicsTests
         forbidden.forbiddenToPlayer = 10;
         Assert.False(player.CanIPickThisUp(forbidden));
         Assert.True(player.CanIPickThisUp(Spear(player, Weapon.Mode.Free)));
+        var bomb = new Weapon(new AbstractPhysicalObject(player.room.world, AbstractPhysicalObject.AbstractObjectType.ScavengerBomb, null, player.abstractCreature.pos, player.room.game.GetNewID()), player.room.world) { mode = Weapon.Mode.StuckInWall };
+        Assert.False(player.CanIPickThisUp(bomb));
 
         var other = Session("White");
         Assert.False(other.CanIPickThisUp(Spear(other, Weapon.Mode.StuckInWall)));
@@ -280,6 +282,8 @@ public class PlayerMechanicsTests
             Assert.True(dreamer.abstractCreature.HypothermiaImmune);
             Assert.False(dreamer.abstractCreature.lavaImmune);
             Assert.False(Spawn("Dreamer", 8).abstractCreature.HypothermiaImmune);
+            Spawn("White", 9);
+            Assert.False(slugcat.wormGrassImmune);
         }
         finally { slugcat.wormGrassImmune = was; }
 

@@ -302,6 +302,9 @@ public class TrailblazerTests : IDisposable
         s.grabbedBy.Add(Grasp(p, s));
         s.Update(false);
         Assert.Equal(new[] { 0.05f, 0.05f, 0.01f }, s.bodyChunks.Select(c => c.mass));
+        s.grabbedBy.Clear();
+        s.Update(false);
+        Assert.Equal(new[] { 0.5f, 0.4f, 0.1f }, s.bodyChunks.Select(c => c.mass));
 
         var d = Host.StorySession("Dreamer");
         s = Scav(d);

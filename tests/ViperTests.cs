@@ -112,9 +112,9 @@ public class ViperTests : IDisposable
     {
         Player viper = Host.StorySession("Viper");
         Creature prey = Crit(viper, 0.5f);
-        Hold(viper, prey, 0);
+        Hold(viper, prey, 1); // in the second hand, before the update moves it to the first
         viper.maulTimer = 36;
-        viper.MaulingUpdate(0);
+        viper.MaulingUpdate(1);
         var venom = prey.PebblesCWTData();
         Assert.True(venom.lethalVenom);
         Assert.Equal(1, venom.bites);
@@ -269,6 +269,13 @@ public class ViperTests : IDisposable
         ai.creature.personality = new AbstractCreature.Personality { nervous = 0.2f, aggression = 0.4f, dominance = 0.6f };
         r = Relation(ai, viper);
         Assert.Equal((Rel.Attacks, 0.76f), (r.type, MathF.Round(r.intensity, 4)));
+        var timid = PupAI(viper, false); // another pup updating after this one
+        timid.creature.personality = new AbstractCreature.Personality { nervous = 0.9f };
+        timid.Update();
+        var toViper = new RelationshipTracker.DynamicRelationship(new Tracker.CreatureRepresentation(viper.abstractCreature), null);
+        Assert.Equal(Rel.Attacks, ((IUseARelationshipTracker)ai).UpdateDynamicRelationship(toViper).type);
+        var unrealized = new AbstractCreature(viper.room.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Slugcat), null, viper.abstractCreature.pos, viper.room.game.GetNewID());
+        Assert.Equal(Rel.Ignores, ((IUseARelationshipTracker)ai).UpdateDynamicRelationship(new RelationshipTracker.DynamicRelationship(new Tracker.CreatureRepresentation(unrealized), null)).type);
 
         Assert.Equal(Rel.Ignores, Relation(PupAI(viper), viper).type);
         viper.Die();

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Desiccation;
+using Desiccation.Extensions;
 using Desiccation.SaveData;
 using RWCustom;
 using UnityEngine;
@@ -135,7 +136,7 @@ public class WorldTests
     }
 
     [Theory]
-    [InlineData("White", "MA", true)]
+    [InlineData("Dreamer", "MA", true)]
     [InlineData("Dreamer", "SU", false)]
     public void YeeksInMAAreGreen(string slugcat, string region, bool changed)
     {
@@ -182,7 +183,7 @@ public class WorldTests
     public void DesertSessionsWinterizeLizardsAndShieldBlizzardCreatures(string slugcat, string region, bool winterized)
     {
         var room = Room(slugcat, region);
-        Assert.Equal(winterized, Abstract(room, T("LizardTemplate")).Winterized);
+        Assert.Equal(winterized, Abstract(room, T("ClockLizard")).Winterized);
         var adapted = Abstract(room, new CreatureTemplate(CreatureTemplate.Type.Centipede) { BlizzardAdapted = true });
         Assert.Equal(slugcat != "White", adapted.HypothermiaImmune);
         Assert.False(Abstract(room, T("Centipede")).HypothermiaImmune);
@@ -237,6 +238,11 @@ public class WorldTests
         Assert.True(abstractMask.scavKing);
         Assert.Contains(abstractMask, room.abstractRoom.entities);
         Assert.Equal(new Vector2(110f, 70f), mask.firstChunk.pos);
+
+        var p = Host.StorySession("Dreamer");
+        p.grasps[1] = new Creature.Grasp(p, mask, 1, 0, null, 1f, false);
+        p.Desert().KingCheck(p);
+        Assert.True(p.Desert().maskHeld && p.Desert().kingHeld);
     }
 
     // Job 8

@@ -214,7 +214,7 @@ namespace Desiccation.Cosmetics
                     if (self.useJollyColor)
                     {
                         Color color5 = PlayerGraphics.JollyColor(self.player.playerState.playerNumber, 2);
-                        vector = new Vector3(color5.r, color5.g, color5.b);
+                        vector = Custom.RGB2HSL(color5);
                     }
                     else
                     {
@@ -339,6 +339,8 @@ namespace Desiccation.Cosmetics
                 triangleMesh.MoveVertice(i * 4 + 1, vector - normalized * num4 + vector3 * (num3 + num) * 0.5f - camPos);
                 triangleMesh.MoveVertice(i * 4 + 2, vector2 + normalized * num4 - vector3 * num3 - camPos);
                 triangleMesh.MoveVertice(i * 4 + 3, vector2 + normalized * num4 + vector3 * num3 - camPos);
+                vector = vector2;
+                num = num3;
             }
         }
         /// <summary>

@@ -218,22 +218,21 @@ internal class DreamerDynamics
         {
             if (!desiccationData.hasRainCalled)
             {
-                // The current cycle time is saved before either branch overwrites it.
-                desiccationData.timer = self.room.world.rainCycle.timer;
                 if (i)
                 {
                     Debug.Log("RAINSPELL Dreamer Cycle jumper called! Bringing back time! " + self.room.world.rainCycle.timer.ToString());
+                    self.room.world.rainCycle.timer = desiccationData.timer;
                     desiccationData.timer = 0;
                     desiccationData.returnRain = false;
-                    return;
                 }
-                // Both branches return, so the blizzard refresh below never runs.
+                // Either branch then has the blizzard refresh below run.
                 if (!i)
                 {
+                    // The current cycle time is saved before it is overwritten, to be given back.
+                    desiccationData.timer = self.room.world.rainCycle.timer;
                     self.room.world.rainCycle.timer = self.room.world.rainCycle.cycleLength;
                     Debug.Log("RAINSPELL Dreamer Cycle jumper called! Taking time! " + self.room.world.rainCycle.timer.ToString());
                     desiccationData.returnRain = true;
-                    return;
                 }
                 if (self.room.game.cameras[0].blizzardGraphics != null)
                 {
@@ -298,10 +297,6 @@ internal class DreamerDynamics
     }
     internal class DreamerJumps
     {
-        public static float dreamerJumpDropLock;
-        public static float dreamerJumpCooldown;
-        public static float dreamerJumpCounter;
-        public static bool dreamerJumped;
         public static void CapCheck(Player self)
         {
             if (!self.IsDesertCat(out var desiccationData))
@@ -326,7 +321,7 @@ internal class DreamerDynamics
         {
             if (!self.IsDesertCat(out var desiccationData))
                 return;
-            dreamerJumped = true;
+            desiccationData.dreamerJumped = true;
             Debug.Log("Jump initiated. Counter = " + desiccationData.counter.ToString() + "! Cap = " + desiccationData.jumpCap.ToString());
 
             self.pyroJumpDropLock = 40;
@@ -364,8 +359,8 @@ internal class DreamerDynamics
                 self.bodyChunks[0].vel.y = 9f * num2;
                 self.bodyChunks[1].vel.x = 8f * num;
                 self.bodyChunks[1].vel.y = 8f * num2;
-                dreamerJumpCooldown = 150;
-                dreamerJumpCounter++;
+                desiccationData.dreamerJumpCooldown = 150;
+                desiccationData.dreamerJumpCounter++;
                 desiccationData.Cooldown = 1f;
             }
             else
@@ -383,7 +378,7 @@ internal class DreamerDynamics
                 // launch is stronger still (16/15 instead of 11/10).
                 if (self.input[0].x == 0 || self.input[0].y == 1)
                 {
-                    if (dreamerJumpCounter >= airCap)
+                    if (desiccationData.dreamerJumpCounter >= airCap)
                     {
                         self.bodyChunks[0].vel.y = 16f;
                         self.bodyChunks[1].vel.y = 15f;
@@ -407,17 +402,15 @@ internal class DreamerDynamics
                     self.bodyChunks[1].vel.x = 13f * (float)self.input[0].x;
                 }
                 self.animation = Player.AnimationIndex.Flip;
-                dreamerJumpCounter++;
+                desiccationData.dreamerJumpCounter++;
                 desiccationData.Cooldown = 1f;
-                dreamerJumpCooldown = 150;
+                desiccationData.dreamerJumpCooldown = 150;
                 self.bodyMode = Player.BodyModeIndex.Default;
             }
-            if (dreamerJumpCounter >= airCap)
+            if (desiccationData.dreamerJumpCounter >= airCap)
             {
-                // The stun length comes from pyroJumpCounter, not dreamerJumpCounter. With airCap
-                // 12, a pyroJumpCounter of 14 gives 60 * (14 - 11) = 180 frames. A pyroJumpCounter
-                // below 11 gives a negative argument.
-                self.Stun(60 * (self.pyroJumpCounter - (airCap - 1)));
+                // With airCap 12, a dreamerJumpCounter of 14 gives 60 * (14 - 11) = 180 frames.
+                self.Stun(60 * ((int)desiccationData.dreamerJumpCounter - (airCap - 1)));
             }
         }
         public static void DreamerJumpMechanics(Player self)
@@ -428,11 +421,11 @@ internal class DreamerDynamics
             // jump has happened since the last reset, and cooldown5 has run down to zero. The
             // first jump after a reset is gated by !dreamerJumped at the call site, not by this
             // value.
-            desiccationData.doubleCheck = desiccationData.counter < desiccationData.jumpCap && dreamerJumped && desiccationData.cooldown5 == 0;
+            desiccationData.doubleCheck = desiccationData.counter < desiccationData.jumpCap && desiccationData.dreamerJumped && desiccationData.cooldown5 == 0;
 
-            if (dreamerJumpDropLock > 0f)
+            if (desiccationData.dreamerJumpDropLock > 0f)
             {
-                dreamerJumpDropLock--;
+                desiccationData.dreamerJumpDropLock--;
             }
             if (self.SlugCatClass == Desiccation.Enums.Slugcat.Dreamer)
             {
@@ -445,18 +438,18 @@ internal class DreamerDynamics
                 if (desiccationData.holoCount > 0)
                     desiccationData.holoCount--;
 
-                // Recovery reads and decrements the player's pyroJumpCounter and pyroJumpCooldown
-                // but changes the static dreamerJumpCounter. The two counters move independently.
-                if (self.pyroJumpCounter > 0 && (self.Consious || self.dead))
+                // Recovery counts dreamerJumpCooldown down while jumps are counted, and each time
+                // it runs out the count comes down by one.
+                if (desiccationData.dreamerJumpCounter > 0 && (self.Consious || self.dead))
                 {
-                    self.pyroJumpCooldown--;
-                    if (self.pyroJumpCooldown <= 0f)
+                    desiccationData.dreamerJumpCooldown--;
+                    if (desiccationData.dreamerJumpCooldown <= 0f)
                     {
-                        if (dreamerJumpCounter >= airCap)
-                            dreamerJumpCooldown = 40;
+                        if (desiccationData.dreamerJumpCounter >= airCap)
+                            desiccationData.dreamerJumpCooldown = 40;
                         else
-                            dreamerJumpCooldown = 60;
-                        dreamerJumpCounter--;
+                            desiccationData.dreamerJumpCooldown = 60;
+                        desiccationData.dreamerJumpCounter--;
                         desiccationData.Cooldown = -0.05f;
                     }
                 }
@@ -465,7 +458,7 @@ internal class DreamerDynamics
                 // doubleCheck. Holding down only triggers a jump in zero or low gravity, and any
                 // climbing, crawling, swimming, shortcut entry or being carried on a back blocks
                 // it.
-                if (reg && (!dreamerJumped || desiccationData.doubleCheck) && self.canJump <= 0 && !wallOverride && (self.input[0].y >= 0 || (self.input[0].y < 0 && (self.bodyMode == Player.BodyModeIndex.ZeroG || self.gravity <= 0.1f))) && self.Consious && self.bodyMode != Player.BodyModeIndex.Crawl && self.bodyMode != Player.BodyModeIndex.CorridorClimb && self.bodyMode != Player.BodyModeIndex.ClimbIntoShortCut && self.animation != Player.AnimationIndex.HangFromBeam && self.animation != Player.AnimationIndex.ClimbOnBeam && self.bodyMode != Player.BodyModeIndex.WallClimb && self.bodyMode != Player.BodyModeIndex.Swimming && self.animation != Player.AnimationIndex.AntlerClimb && self.animation != Player.AnimationIndex.VineGrab && self.animation != Player.AnimationIndex.ZeroGPoleGrab && self.onBack == null)
+                if (reg && (!desiccationData.dreamerJumped || desiccationData.doubleCheck) && self.canJump <= 0 && !wallOverride && (self.input[0].y >= 0 || (self.input[0].y < 0 && (self.bodyMode == Player.BodyModeIndex.ZeroG || self.gravity <= 0.1f))) && self.Consious && self.bodyMode != Player.BodyModeIndex.Crawl && self.bodyMode != Player.BodyModeIndex.CorridorClimb && self.bodyMode != Player.BodyModeIndex.ClimbIntoShortCut && self.animation != Player.AnimationIndex.HangFromBeam && self.animation != Player.AnimationIndex.ClimbOnBeam && self.bodyMode != Player.BodyModeIndex.WallClimb && self.bodyMode != Player.BodyModeIndex.Swimming && self.animation != Player.AnimationIndex.AntlerClimb && self.animation != Player.AnimationIndex.VineGrab && self.animation != Player.AnimationIndex.ZeroGPoleGrab && self.onBack == null)
                 {
                     GhostJump(self);
                     // Each jump adds 10 to cooldown5. It only counts down on frames where pickup
@@ -474,7 +467,7 @@ internal class DreamerDynamics
                     // GhostJump sets dreamerJumped before this check, so counter rises on every
                     // jump including the first. With jumpCap 1 (karma 5), the first jump makes
                     // counter 1 and doubleCheck then fails, so only one mid-air jump is possible.
-                    if (dreamerJumped)
+                    if (desiccationData.dreamerJumped)
                     {
                         desiccationData.counter++;
                         Debug.Log("Counter increased to " + desiccationData.counter.ToString() + "!");
@@ -490,7 +483,7 @@ internal class DreamerDynamics
             // there lasts only while both stay pressed.
             if (self.canJump > 0 || !self.Consious || self.Stunned || self.animation == Player.AnimationIndex.HangFromBeam || self.animation == Player.AnimationIndex.ClimbOnBeam || self.bodyMode == Player.BodyModeIndex.WallClimb || self.animation == Player.AnimationIndex.AntlerClimb || self.animation == Player.AnimationIndex.VineGrab || self.animation == Player.AnimationIndex.ZeroGPoleGrab || self.bodyMode == Player.BodyModeIndex.Swimming || ((self.bodyMode == Player.BodyModeIndex.ZeroG || self.room.gravity <= 0.5f || self.gravity <= 0.5f) && (self.wantToJump == 0 || !self.input[0].pckp)))
             {
-                dreamerJumped = false;
+                desiccationData.dreamerJumped = false;
                 desiccationData.counter = 0;
             }
         }

@@ -12,7 +12,7 @@ namespace Desiccation.Enums
         public static CreatureTemplate.Type ScavLiz = new CreatureTemplate.Type("ScavLiz", true);
 
         /// <summary>
-        /// Unregisters ClockLizard and nulls it, so a second call does nothing.
+        /// Unregisters ClockLizard and ScavLiz and nulls them, so a second call does nothing.
         /// </summary>
         public static void UnregisterValues()
         {
@@ -20,6 +20,11 @@ namespace Desiccation.Enums
             {
                 ClockLizard.Unregister();
                 ClockLizard = null;
+            }
+            if (ScavLiz != null)
+            {
+                ScavLiz.Unregister();
+                ScavLiz = null;
             }
         }
     }

@@ -1039,9 +1039,9 @@ internal class PebblesDialogue
         }
         else if (!self.saidHello)
         {
-            // Greets only when the player has the mark. saidHello is set either way, so a player
-            // without the mark is never greeted later during the same stay.
-            if (self.helloDelay < 40)
+            // Greets 40 ticks after noticing, only when the player has the mark. saidHello is set
+            // either way, so a player without the mark is never greeted later during the same stay.
+            if (self.helloDelay >= 40)
             {
                 if (pebbles.playerHasMark)
                 {

@@ -17,6 +17,7 @@ public class DesiccationData
                || player.slugcatStats.name == Enums.Slugcat.Trailblazer
                || player.slugcatStats.name == Enums.Slugcat.Viper
                || player.slugcatStats.name == Enums.Slugcat.Oracle;
+        Drmr = player.slugcatStats.name == Enums.Slugcat.Dreamer;
         // Weak so this data never holds the player alive; Get returns null once it's collected.
         playerRef = new WeakReference<Player>(player);
     }
@@ -84,6 +85,10 @@ public class DesiccationData
     public int holoCount;
     public float haloDrain = 0; // Drain counter for Halo
     public int jumpCap = 0; //Jump Calculator
+    public float dreamerJumpDropLock;
+    public float dreamerJumpCooldown;
+    public float dreamerJumpCounter;
+    public bool dreamerJumped;
     public UnityEngine.Color venomColour = RWCustom.Custom.HSL2RGB(0.2543f, 0.7f, 0.6f); //PBH Halo Colour   
     public float drencherFade = 0; //Trbzr Death
     public int justiceHaloStart = 0; //Trbzr Death
@@ -128,11 +133,11 @@ public class DesiccationData
     /// </summary>
     public void KingCheck(Player self) {
         for (int i = 0; i < self.grasps.Length; i++) {
-            if (self.grasps[i].grabbed is VultureMask && (self.grasps[i].grabbed as VultureMask).maskGfx.ScavKing) {
+            if (self.grasps[i]?.grabbed is VultureMask && (self.grasps[i].grabbed as VultureMask).maskGfx.ScavKing) {
                 maskHeld = true;
                 kingHeld = true;
             }
-            if (self.grasps[i].grabbed is VultureMask) {
+            if (self.grasps[i]?.grabbed is VultureMask) {
                 maskHeld = true;
             }
         }

@@ -229,11 +229,9 @@ namespace Desiccation.PlayablePebbles
                         if (!Custom.DistLess(self.mainBodyChunk.pos, self.room.abstractRoom.creatures[i].realizedCreature.mainBodyChunk.pos, 20f))
                         {
                             var creature = self.room.abstractRoom.creatures[i];
-                            // The damage uses the distance between the normalized positions, which
-                            // can range from 0 to 2. Lerp clamps its factor to 1, so any value of
-                            // 1 or more gives 0 damage, and the damage is never above 0.05. The
-                            // stun value is fixed at 4.
-                            creature.realizedCreature.Violence(creature.realizedCreature.mainBodyChunk, null, creature.realizedCreature.mainBodyChunk, null, Creature.DamageType.Electric, Mathf.Lerp(0.05f, 0f, Custom.Dist(self.mainBodyChunk.pos.normalized, creature.realizedCreature.mainBodyChunk.pos.normalized)), 4f);
+                            // The damage falls off with the distance over the 200-unit reach, from
+                            // 0.05 close by to 0 at the edge. The stun value is fixed at 4.
+                            creature.realizedCreature.Violence(creature.realizedCreature.mainBodyChunk, null, creature.realizedCreature.mainBodyChunk, null, Creature.DamageType.Electric, Mathf.Lerp(0.05f, 0f, Custom.Dist(self.mainBodyChunk.pos, creature.realizedCreature.mainBodyChunk.pos) / 200f), 4f);
                             self.room.AddObject(new MouseSpark(new Vector2(creature.realizedCreature.mainBodyChunk.pos.x + UnityEngine.Random.value, creature.realizedCreature.mainBodyChunk.pos.y + UnityEngine.Random.value), Custom.DegToVec(UnityEngine.Random.value * 360f), 20f, new Color(0.7f, 1f, 1f)));
                             self.room.AddObject(new ShockWave(creature.realizedCreature.mainBodyChunk.pos, 80f, 0.02f, 4, false));
                             self.room.AddObject(new CreatureSpasmer(creature.realizedCreature, false, 10));

@@ -48,79 +48,80 @@ namespace Desiccation.TopmostDuststorms
             {
                 if (this.player == null)
                     this.movementBehavior = MovementBehavior.Idle;
-                if (this.movementBehavior == MovementBehavior.Idle)
-                {
+            }
+            if (this.movementBehavior == MovementBehavior.Idle)
+            {
 
-                    // A random pearl is picked only when none is being investigated.
-                    if (investigateMarble == null && this.oracle.marbles.Count > 0)
-                        this.investigateMarble = this.oracle.marbles[UnityEngine.Random.Range(0, this.oracle.marbles.Count)];
-                    // A pearl already orbiting the oracle, or within 100 px of (250,150), is
-                    // dropped as a target.
-                    if (this.investigateMarble != null && (this.investigateMarble.orbitObj == this.oracle || RWCustom.Custom.DistLess(new Vector2(250f, 150f), this.investigateMarble.firstChunk.pos, 100f)))
-                        this.investigateMarble = null;
-                    if (this.investigateMarble != null)
-                    {
-                        this.lookPoint = this.investigateMarble.firstChunk.pos;
-                        // Within 100 px it floats straight to a spot 50 px off the pearl. Farther
-                        // away it plans a curved path instead.
-                        if (RWCustom.Custom.DistLess(this.nextPos, this.investigateMarble.firstChunk.pos, 100f))
-                        {
-                            this.floatyMovement = true;
-                            this.nextPos = this.investigateMarble.firstChunk.pos - RWCustom.Custom.DegToVec(this.investigateAngle) * 50f;
-                        }
-                        else
-                            this.SetNewDestination(this.investigateMarble.firstChunk.pos - RWCustom.Custom.DegToVec(this.investigateAngle) * 50f);
-                        // pathProgression reaches exactly 1 because Update clamps it with
-                        // Mathf.Min. After arrival there is a 0.5% chance per tick of losing
-                        // interest.
-                        if (pathProgression == 1 && UnityEngine.Random.value < 0.005f)
-                            investigateMarble = null;
-                    }
-                    // Only the DM oracle under MSC starts meditating, with a 0.1% chance per tick.
-                    if(ModManager.MSC && oracle.ID == MoreSlugcatsEnums.OracleID.DM && UnityEngine.Random.value < 0.001f)
-                    {
-                        movementBehavior = MovementBehavior.Meditate;
-                    }
-                }
-                else if (this.movementBehavior == MovementBehavior.Meditate)
+                // A random pearl is picked only when none is being investigated.
+                if (investigateMarble == null && this.oracle.marbles.Count > 0)
+                    this.investigateMarble = this.oracle.marbles[UnityEngine.Random.Range(0, this.oracle.marbles.Count)];
+                // A pearl already orbiting the oracle, or within 100 px of (250,150), is
+                // dropped as a target.
+                if (this.investigateMarble != null && (this.investigateMarble.orbitObj == this.oracle || RWCustom.Custom.DistLess(new Vector2(250f, 150f), this.investigateMarble.firstChunk.pos, 100f)))
+                    this.investigateMarble = null;
+                if (this.investigateMarble != null)
                 {
-                    // It re-plans only when the target differs, so the path is not restarted every
-                    // tick.
-                    if (this.nextPos != this.oracle.room.MiddleOfTile(24, 17))
-                        this.SetNewDestination(this.oracle.room.MiddleOfTile(24, 17));
-                    this.investigateAngle = 0.0f;
-                    this.lookPoint = this.oracle.firstChunk.pos + new Vector2(0.0f, -40f);
-                    // With MMF there is a 0.1% chance per tick of leaving meditation.
-                    if(ModManager.MMF && UnityEngine.Random.value < 0.001f)
+                    this.lookPoint = this.investigateMarble.firstChunk.pos;
+                    // Within 100 px it floats straight to a spot 50 px off the pearl. Farther
+                    // away it plans a curved path instead.
+                    if (RWCustom.Custom.DistLess(this.nextPos, this.investigateMarble.firstChunk.pos, 100f))
                     {
-                        this.movementBehavior = MovementBehavior.Idle;
+                        this.floatyMovement = true;
+                        this.nextPos = this.investigateMarble.firstChunk.pos - RWCustom.Custom.DegToVec(this.investigateAngle) * 50f;
                     }
-                    
-                }
-                else if (this.movementBehavior == MovementBehavior.KeepDistance)
-                {
-                    if (this.player == null)
-                        this.movementBehavior = MovementBehavior.Idle;
                     else
-                    {
-                        this.lookPoint = this.player.DangerPos;
-                        Vector2 vector2 = new Vector2(UnityEngine.Random.value * this.oracle.room.PixelWidth, UnityEngine.Random.value * this.oracle.room.PixelHeight);
-                        // A random point is accepted only if it is open, more than 2 tiles from
-                        // terrain, and at least 100 px farther from the player than the current
-                        // target.
-                        if (!this.oracle.room.GetTile(vector2).Solid && this.oracle.room.aimap.getAItile(vector2).terrainProximity > 2 && (double)Vector2.Distance(vector2, this.player.DangerPos) > (double)Vector2.Distance(this.nextPos, this.player.DangerPos) + 100.0)
-                            this.SetNewDestination(vector2);
-                    }
+                        this.SetNewDestination(this.investigateMarble.firstChunk.pos - RWCustom.Custom.DegToVec(this.investigateAngle) * 50f);
+                    // pathProgression reaches exactly 1 because Update clamps it with
+                    // Mathf.Min. After arrival there is a 0.5% chance per tick of losing
+                    // interest.
+                    if (pathProgression == 1 && UnityEngine.Random.value < 0.005f)
+                        investigateMarble = null;
                 }
+                // Only the DM oracle under MSC starts meditating, with a 0.1% chance per tick.
+                if(ModManager.MSC && oracle.ID == MoreSlugcatsEnums.OracleID.DM && UnityEngine.Random.value < 0.001f)
+                {
+                    movementBehavior = MovementBehavior.Meditate;
+                }
+            }
+            else if (this.movementBehavior == MovementBehavior.Meditate)
+            {
+                // It re-plans only when the target differs, so the path is not restarted every
+                // tick.
+                if (this.nextPos != this.oracle.room.MiddleOfTile(24, 17))
+                    this.SetNewDestination(this.oracle.room.MiddleOfTile(24, 17));
+                this.investigateAngle = 0.0f;
+                this.lookPoint = this.oracle.firstChunk.pos + new Vector2(0.0f, -40f);
+                // With MMF there is a 0.1% chance per tick of leaving meditation.
+                if(ModManager.MMF && UnityEngine.Random.value < 0.001f)
+                {
+                    this.movementBehavior = MovementBehavior.Idle;
+                }
+                
+            }
+            else if (this.movementBehavior == MovementBehavior.KeepDistance)
+            {
+                if (this.player == null)
+                    this.movementBehavior = MovementBehavior.Idle;
                 else
                 {
-                    // A random point replaces the target only if it scores at least 40 better and
-                    // lies 30 px or more away, which stops flipping between near-equal spots.
                     this.lookPoint = this.player.DangerPos;
                     Vector2 vector2 = new Vector2(UnityEngine.Random.value * this.oracle.room.PixelWidth, UnityEngine.Random.value * this.oracle.room.PixelHeight);
-                    if ((double)this.CommunicatePosScore(vector2) + 40.0 < (double)this.CommunicatePosScore(this.nextPos) && !RWCustom.Custom.DistLess(vector2, this.nextPos, 30f))
+                    // A random point is accepted only if it is open, more than 2 tiles from
+                    // terrain, and at least 100 px farther from the player than the current
+                    // target.
+                    if (!this.oracle.room.GetTile(vector2).Solid && this.oracle.room.aimap.getAItile(vector2).terrainProximity > 2 && (double)Vector2.Distance(vector2, this.player.DangerPos) > (double)Vector2.Distance(this.nextPos, this.player.DangerPos) + 100.0)
                         this.SetNewDestination(vector2);
                 }
+            }
+            else if (this.player != null)
+            {
+                // Any other state follows the player while there is one. A random point replaces
+                // the target only if it scores at least 40 better and lies 30 px or more away,
+                // which stops flipping between near-equal spots.
+                this.lookPoint = this.player.DangerPos;
+                Vector2 vector2 = new Vector2(UnityEngine.Random.value * this.oracle.room.PixelWidth, UnityEngine.Random.value * this.oracle.room.PixelHeight);
+                if ((double)this.CommunicatePosScore(vector2) + 40.0 < (double)this.CommunicatePosScore(this.nextPos) && !RWCustom.Custom.DistLess(vector2, this.nextPos, 30f))
+                    this.SetNewDestination(vector2);
             }
 
         }
@@ -173,14 +174,13 @@ namespace Desiccation.TopmostDuststorms
         }
         public void SeePlayer()
         {
-            // -1 means never seen. The first sighting starts the count, and Update advances it
-            // from then on.
+            // -1 means never seen. The first sighting starts the count, which Update advances
+            // from then on, and adds one to the saved conversation count.
             if(timeSinceSeenPlayer < 0)
             {
                 timeSinceSeenPlayer = 0;
+                oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData.DSave().DustyConversationsHad = oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData.DSave().DustyConversationsHad + 1;
             }
-            // Adds one to the saved conversation count on every call.
-            oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData.DSave().DustyConversationsHad = oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData.DSave().DustyConversationsHad + 1;
             this.movementBehavior = MovementBehavior.Investigate;
         }
         public int discoverCounter;

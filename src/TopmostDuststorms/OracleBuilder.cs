@@ -26,9 +26,11 @@ namespace Desiccation.TopmostDuststorms
                 x => x.MatchLdstr("Chal_AI")//Find where names are compared
                 );
             // Five steps past the match start, the cursor sits just before the name string is
-            // loaded.
+            // loaded; the room name already loaded is dropped, and the branch goes where the
+            // MSC check's brfalse (the match's second instruction) goes.
             cursor.Index += 5;
-            var destination = (ILLabel)cursor.Next.Operand;
+            var destination = (ILLabel)cursor.Context.Instrs[cursor.Index - 4].Operand;
+            cursor.Emit(OpCodes.Pop);
             cursor.Emit(OpCodes.Br, destination);//Branch the if check
             Debug.Log("quameren.desiccation- IL hooking for OracleCtor. Index " + cursor.Index);
         }

@@ -293,6 +293,8 @@ namespace Desiccation.Trailblazer
             {
                 if (SlugStabConditions(self, otherObject))
                 {
+                    // Each slam starts the cooldown that SlugStabConditions checks.
+                    self.gourmandAttackNegateTime = 80;
                     // Defaults for a plain fall: 4 damage and 120 stun ticks, both then scaled
                     // below.
                     float damage = 4f;
@@ -497,11 +499,18 @@ namespace Desiccation.Trailblazer
             if (self.grabbedBy.Count > 0 && self.grabbedBy[0] != null && self.grabbedBy[0].grabber is Player player && player.SlugCatClass == Slugcat.Trailblazer)
             {
                 // A held scavenger becomes almost weightless so Trailblazer can carry it easily;
-                // the masses are not restored here after release.
+                // its own masses are kept and given back once it is let go.
+                heldScavMasses.GetValue(self, s => s.bodyChunks.Select(c => c.mass).ToArray());
                 self.bodyChunks[0].mass = 0.05f;
                 self.bodyChunks[1].mass = 0.05f;
                 self.bodyChunks[2].mass = 0.01f;
             }
+            else if (heldScavMasses.TryGetValue(self, out float[] masses))
+            {
+                for (int i = 0; i < masses.Length; i++) self.bodyChunks[i].mass = masses[i];
+                heldScavMasses.Remove(self);
+            }
         }
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Scavenger, float[]> heldScavMasses = new();
     }
 }

@@ -6,12 +6,14 @@ public partial class CreatureTemplate
     public Type type;
     public string name;
     public BreedParameters breedParameters;
-    public CreatureTemplate preBakedPathingAncestor;
+    public CreatureTemplate preBakedPathingAncestor, ancestor;
     public float visualRadius, waterVision, throughSurfaceVision, movementBasedVision, waterPathingResistance, dangerousToPlayer;
     public bool doPreBakedPathing, requireAImap, wormGrassImmune, smallCreature, BlizzardAdapted;
     public Dictionary<Type, Relationship> relationships = new Dictionary<Type, Relationship>();
 
     public CreatureTemplate(Type type) { this.type = type; name = type?.value; }
+
+    public CreatureTemplate TopAncestor() => ancestor == null ? this : ancestor.TopAncestor();
 
     public Relationship CreatureRelationship(CreatureTemplate crit)
         => crit != null && relationships.TryGetValue(crit.type, out var r) ? r : new Relationship(Relationship.Type.Ignores, 0f);

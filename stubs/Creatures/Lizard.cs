@@ -63,7 +63,7 @@ public static partial class LizardBreeds
 {
     public static CreatureTemplate BreedTemplate(CreatureTemplate.Type type, CreatureTemplate lizardAncestor, CreatureTemplate pinkTemplate = null, CreatureTemplate blueTemplate = null, CreatureTemplate greenTemplate = null)
         => On.LizardBreeds.BreedTemplate_Type_CreatureTemplate_CreatureTemplate_CreatureTemplate_CreatureTemplate_Run(type, lizardAncestor, pinkTemplate, blueTemplate, greenTemplate,
-            (t, a, p, b, g) => new CreatureTemplate(t) { breedParameters = new LizardBreedParams(t), preBakedPathingAncestor = a });
+            (t, a, p, b, g) => new CreatureTemplate(t) { breedParameters = new LizardBreedParams(t), preBakedPathingAncestor = a, ancestor = a });
 }
 
 namespace On

@@ -54,6 +54,12 @@ namespace MonoMod.Cil
             throw new KeyNotFoundException("ILCursor.GotoNext: no match");
         }
 
+        public ILCursor Emit(OpCode opcode)
+        {
+            Context.Instrs.Insert(Index++, Instruction.Create(opcode));
+            return this;
+        }
+
         public ILCursor Emit(OpCode opcode, ILLabel label)
         {
             var ins = Instruction.Create(OpCodes.Nop);

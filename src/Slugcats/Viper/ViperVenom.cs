@@ -157,8 +157,8 @@ internal class ViperVenom
     private static void SlugNPCAI_Update(On.MoreSlugcats.SlugNPCAI.orig_Update orig, MoreSlugcats.SlugNPCAI self)
     {
         orig(self);
-        // These static fields are overwritten by each slugpup that updates, and the relationship
-        // hook reads them, so they hold the personality of the most recently updated pup.
+        // These static fields are overwritten by each slugpup that updates; the relationship hook
+        // sets them again from its own pup before reading them.
         agg = self.creature.personality.aggression;
         brv = self.creature.personality.bravery;
         nrv = self.creature.personality.nervous;
@@ -241,11 +241,17 @@ internal class ViperVenom
     {
         // Overrides the relationship only for an untamed pup, not 3104, toward a living Viper
         // player.
-        if (self.creature.ID.number != 3104 && !dRelation.trackerRep.representedCreature.realizedCreature.dead
+        if (self.creature.ID.number != 3104 && dRelation.trackerRep.representedCreature.realizedCreature?.dead == false
         && !self.abstractAI.isTamed
         && dRelation.trackerRep.representedCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat
         && dRelation.trackerRep.representedCreature.realizedCreature is Player && (dRelation.trackerRep.representedCreature.realizedCreature as Player)!.slugcatStats.name == Enums.Slugcat.Viper)
         {
+            agg = self.creature.personality.aggression;
+            brv = self.creature.personality.bravery;
+            nrv = self.creature.personality.nervous;
+            dom = self.creature.personality.dominance;
+            nrg = self.creature.personality.energy;
+            sym = self.creature.personality.sympathy;
             // A timid, submissive or nervous pup fears the Viper; the rest attack it.
             if (agg < 0.3f || dom < 0.3f || nrv > 0.5f)
             {
@@ -435,8 +441,8 @@ internal class ViperVenom
             // limits bites per hold.
             if (self.maulTimer > 35)
             {
-                Creature? crit = self.grasps[0].grabbed as Creature;
-                BodyChunk critchunk = self.grasps[0].grabbedChunk;
+                Creature? crit = self.grasps[graspIndex].grabbed as Creature;
+                BodyChunk critchunk = self.grasps[graspIndex].grabbedChunk;
                 BodyChunk mainBodyChunk = self.bodyChunks[0];
 
                 CreatureCwt.Crit critCwt = CreatureCwt.PebblesCWTData(crit!);
@@ -453,6 +459,7 @@ internal class ViperVenom
                         {
                             UnityEngine.Debug.Log("Lethal Venom! Current bite count = " + critCwt.bites.ToString() + " Crit mass = " + crit.TotalMass.ToString() + ". Time until Death = " + (1400 - critCwt.venomCounter).ToString());
                             critCwt.lethalVenom = true;
+                            critCwt.envenomed = true;
                             dat.venomCooldown = 45;
                             critCwt.bites++;
                             // The tag chunk is the damage source passed to Violence in
