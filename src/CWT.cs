@@ -12,6 +12,7 @@ public static class CreatureCwt
     {
         public int stage;
         public int venomCounter;
+        public float[] heldMasses;
     }
     public static readonly ConditionalWeakTable<Creature, Crit> CWT = new();
 

@@ -500,17 +500,16 @@ namespace Desiccation.Trailblazer
             {
                 // A held scavenger becomes almost weightless so Trailblazer can carry it easily;
                 // its own masses are kept and given back once it is let go.
-                heldScavMasses.GetValue(self, s => s.bodyChunks.Select(c => c.mass).ToArray());
+                self.PebblesCWTData().heldMasses ??= self.bodyChunks.Select(c => c.mass).ToArray();
                 self.bodyChunks[0].mass = 0.05f;
                 self.bodyChunks[1].mass = 0.05f;
                 self.bodyChunks[2].mass = 0.01f;
             }
-            else if (heldScavMasses.TryGetValue(self, out float[] masses))
+            else if (self.PebblesCWTData().heldMasses is float[] masses)
             {
                 for (int i = 0; i < masses.Length; i++) self.bodyChunks[i].mass = masses[i];
-                heldScavMasses.Remove(self);
+                self.PebblesCWTData().heldMasses = null;
             }
         }
-        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Scavenger, float[]> heldScavMasses = new();
     }
 }
