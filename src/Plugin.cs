@@ -745,7 +745,7 @@ internal class Plugin : BaseUnityPlugin
                     }
                     if (ModManager.CoopAvailable)
                     {
-                        Player player = (Player)(obj as Player);
+                        Player player = obj as Player;
                         if (player != null && player != self && !player.standing && !self.isSlugpup && (self.playerState == null || !self.playerState.isGhost))
                         {
                             return Player.ObjectGrabability.Drag;

@@ -48,7 +48,7 @@ namespace Desiccation.Cosmetics
         private static void PlayerGraphics_MSCUpdate1(On.PlayerGraphics.orig_MSCUpdate orig, PlayerGraphics self)
         {
             orig.Invoke(self);
-            if (self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Trailblazer)
+            if (self.player.slugcatStats.name == Slugcat.Trailblazer)
             {
                 Tongue.TongueUpdate(self);
             }
@@ -61,7 +61,7 @@ namespace Desiccation.Cosmetics
             {
                 return;
             }
-            if (self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Trailblazer)
+            if (self.player.slugcatStats.name == Slugcat.Trailblazer)
             {
                 // Trailblazer gets its own 20-segment rope; the tongue mesh size, TongueUpdate and
                 // TrailblazerReset all rely on this array, so it must exist before InitiateSprites
@@ -81,7 +81,7 @@ namespace Desiccation.Cosmetics
             {
                 return;
             }
-            if(self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Trailblazer)
+            if(self.player.slugcatStats.name == Slugcat.Trailblazer)
             {
                 Trailblazer.TrailblazerReset(self, desert);
             }
@@ -94,7 +94,7 @@ namespace Desiccation.Cosmetics
             {
                 return;
             }
-            if (self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Trailblazer)
+            if (self.player.slugcatStats.name == Slugcat.Trailblazer)
             {
                 Trailblazer.ApplyRagMovement(self, desert);
                 // The head rotation is stored after the rag step, so ScarfAttachPos can blend
@@ -112,7 +112,7 @@ namespace Desiccation.Cosmetics
             }
             // The bounds check leaves out leasers that TrailblazerInitiate has not grown yet, for
             // example during the vanilla AddToContainer call inside InitiateSprites.
-            if (self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Trailblazer && desert.ScarfSprite < sLeaser.sprites.Length)
+            if (self.player.slugcatStats.name == Slugcat.Trailblazer && desert.ScarfSprite < sLeaser.sprites.Length)
             {
                 sLeaser.sprites[desert.ScarfSprite].RemoveFromContainer();
                 sLeaser.sprites[desert.ScarfPorl].RemoveFromContainer();
@@ -124,7 +124,7 @@ namespace Desiccation.Cosmetics
                 sLeaser.sprites[desert.ScarfPorl].MoveBehindOtherNode(sLeaser.sprites[9]);
                 OrderScarf(self, sLeaser, desert);
             }
-            if (self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Dreamer && desert.DreamerEye < sLeaser.sprites.Length)
+            if (self.player.slugcatStats.name == Slugcat.Dreamer && desert.DreamerEye < sLeaser.sprites.Length)
                 {
                 sLeaser.sprites[desert.DreamerEye].RemoveFromContainer();
 
@@ -146,12 +146,12 @@ namespace Desiccation.Cosmetics
             {
                 return;
             }
-            if (self.player.SlugCatClass == (SlugcatStats.Name)Slugcat.Trailblazer)
+            if (self.player.SlugCatClass == Slugcat.Trailblazer)
             {
                 Trailblazer.TrailblazerInitiate(self, desert, sLeaser, rCam);
 
             }
-            if (self.player.SlugCatClass == (SlugcatStats.Name)Slugcat.Dreamer)
+            if (self.player.SlugCatClass == Slugcat.Dreamer)
             {
                 Dreamer.DreamerInitiate(self, desert, sLeaser, rCam);
             }
@@ -170,11 +170,11 @@ namespace Desiccation.Cosmetics
                 return;
             }
             
-            if(self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Dreamer)
+            if(self.player.slugcatStats.name == Slugcat.Dreamer)
             {
                 Dreamer.DreamerDrawSprites(self, sLeaser, rCam, timeStacker, camPos, desert);
             }
-            if (self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Trailblazer)
+            if (self.player.slugcatStats.name == Slugcat.Trailblazer)
             {
                 Trailblazer.TrailblazerDrawSprites(self, sLeaser, rCam, timeStacker, camPos, desert);
             }
@@ -200,7 +200,7 @@ namespace Desiccation.Cosmetics
             Color color4 = new Color(color.r, color.g, color.b);
             desert.markcolor = color3;
 
-            if (self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Trailblazer)
+            if (self.player.slugcatStats.name == Slugcat.Trailblazer)
             {
                 float num = 0.95f;
                 float num2 = 1f;
@@ -250,11 +250,11 @@ namespace Desiccation.Cosmetics
                 // colour and 30% toward the palette black.
                 for (int m = 0; m < (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).verticeColors.Length; m++)
                 {
-                    float num6 = Mathf.Clamp(Mathf.Sin((float)m / (float)((sLeaser.sprites[desert.tongueSprite] as TriangleMesh).verticeColors.Length - 1) * 3.1415927f), 0f, 1f);
+                    float num6 = Mathf.Clamp(Mathf.Sin((float)m / ((sLeaser.sprites[desert.tongueSprite] as TriangleMesh).verticeColors.Length - 1) * Mathf.PI), 0f, 1f);
                     (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).verticeColors[m] = Color.Lerp(palette.blackColor, Custom.HSL2RGB(Mathf.Lerp(num, num2, num6), num3, Mathf.Lerp(num4, num5, Mathf.Pow(num6, 0.15f))), 0.7f);
                 }
             }
-            if (self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Dreamer)
+            if (self.player.slugcatStats.name == Slugcat.Dreamer)
             {
 
                 // In arena, the Dreamer recolour applies only to player number 3. At karma 9 or
@@ -288,7 +288,7 @@ namespace Desiccation.Cosmetics
         }
         private static List<string> PlayerGraphics_ColoredBodyPartList(On.PlayerGraphics.orig_ColoredBodyPartList orig, SlugcatStats.Name slugcatID)
         {
-            if (slugcatID == (SlugcatStats.Name)Slugcat.Trailblazer)
+            if (slugcatID == Slugcat.Trailblazer)
             {
                 List<string> list = new List<string> () {
                 "Rags",
@@ -326,9 +326,9 @@ namespace Desiccation.Cosmetics
                 // num2 runs from 0 at the root to 1 at the tip. The width is 2 + 2·sin(num2²·π)
                 // times the x part of the blended direction, so the scarf is widest past the
                 // middle and pinches off at both ends.
-                float num2 = (float)i / (float)(scarf.GetLength(0) - 1);
+                float num2 = (float)i / (scarf.GetLength(0) - 1);
                 Vector2 vector2 = Vector2.Lerp(scarf[i, 1], scarf[i, 0], timeStacker);
-                float num3 = (2f + 2f * Mathf.Sin(Mathf.Pow(num2, 2f) * 3.1415927f)) * Vector3.Slerp(scarf[i, 4], scarf[i, 3], timeStacker).x;
+                float num3 = (2f + 2f * Mathf.Sin(Mathf.Pow(num2, 2f) * Mathf.PI)) * Vector3.Slerp(scarf[i, 4], scarf[i, 3], timeStacker).x;
                 Vector2 normalized = (vector - vector2).normalized;
                 Vector2 vector3 = Custom.PerpendicularVector(normalized);
                 // Each quad is stretched by a fifth of its length at both ends so neighbouring
@@ -413,13 +413,13 @@ namespace Desiccation.Cosmetics
                 // sets the scarf length; with a single row, num2 becomes 0/0.
                 for (int j = 0; j < scarf.GetLength(0); j++)
                 {
-                    float num2 = (float)j / (float)(scarf.GetLength(0) - 1);
+                    float num2 = (float)j / (scarf.GetLength(0) - 1);
                     scarf[j, 1] = scarf[j, 0];
                     scarf[j, 0] += scarf[j, 2];
                     // InverseLerp(1, 0, j) is 1 at j = 0 and 0 for every j of 1 or more, so the
                     // body rotation only pushes the root node, and that node is pinned again below
                     // anyway.
-                    scarf[j, 2] -= self.player.firstChunk.Rotation * Mathf.InverseLerp(1f, 0f, (float)j) * 0.8f;
+                    scarf[j, 2] -= self.player.firstChunk.Rotation * Mathf.InverseLerp(1f, 0f, j) * 0.8f;
                     scarf[j, 4] = scarf[j, 3];
                     scarf[j, 3] = (scarf[j, 3] + scarf[j, 5] * Custom.LerpMap(Vector2.Distance(scarf[j, 0], scarf[j, 1]), 1f, 18f, 0.05f, 0.3f)).normalized;
                     scarf[j, 5] = (scarf[j, 5] + Custom.RNV() * UnityEngine.Random.value * Mathf.Pow(Mathf.InverseLerp(1f, 18f, Vector2.Distance(scarf[j, 0], scarf[j, 1])), 0.3f)).normalized;
@@ -539,7 +539,7 @@ namespace Desiccation.Cosmetics
                 // Substring(5) throws if the head element name has fewer than five characters.
                 string spritename = head.element.name.Substring(5);
                 Vector2 v = new Vector2(sLeaser.sprites[3].x + desert.scarfX + 0.29f, sLeaser.sprites[3].y + desert.scarfY - 0.5f);
-                if (self.player.slugcatStats.name == (SlugcatStats.Name)Slugcat.Trailblazer && self.player.room != null)
+                if (self.player.slugcatStats.name == Slugcat.Trailblazer && self.player.room != null)
                 {
                     Vector2 vector = Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker);
                     Vector2 vector2 = Vector2.Lerp(self.drawPositions[1, 1], self.drawPositions[1, 0], timeStacker);
@@ -550,7 +550,7 @@ namespace Desiccation.Cosmetics
                     float num2 = 0f;
                     for (int j = 1; j < self.ropeSegments.Length; j++)
                     {
-                        float num3 = (float)j / (float)(self.ropeSegments.Length - 1);
+                        float num3 = (float)j / (self.ropeSegments.Length - 1);
                         // The last two tongue quads end at the face sprite, turned back into world
                         // space by adding camPos, so the tongue seems to come out of the mouth and
                         // not from the rope end.
@@ -566,7 +566,7 @@ namespace Desiccation.Cosmetics
                         // The tongue is 0.2 + 1.6 wide at its ends; in the middle the width moves
                         // toward the stretch factor num, so a stretched tongue gets thinner around
                         // its midpoint.
-                        float num4 = 0.2f + 1.6f * Mathf.Lerp(1f, num, Mathf.Pow(Mathf.Sin(num3 * 3.1415927f), 0.7f));
+                        float num4 = 0.2f + 1.6f * Mathf.Lerp(1f, num, Mathf.Pow(Mathf.Sin(num3 * Mathf.PI), 0.7f));
                         Vector2 vector4 = vector - vector3 * num4;
                         Vector2 vector5 = vector2 + vector3 * num4;
                         float num5 = Mathf.Sqrt(Mathf.Pow(vector4.x - vector5.x, 2f) + Mathf.Pow(vector4.y - vector5.y, 2f));

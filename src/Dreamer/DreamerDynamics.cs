@@ -393,13 +393,13 @@ internal class DreamerDynamics
                 }
                 if (self.input[0].y == 1)
                 {
-                    self.bodyChunks[0].vel.x = 10f * (float)self.input[0].x;
-                    self.bodyChunks[1].vel.x = 8f * (float)self.input[0].x;
+                    self.bodyChunks[0].vel.x = 10f * self.input[0].x;
+                    self.bodyChunks[1].vel.x = 8f * self.input[0].x;
                 }
                 else
                 {
-                    self.bodyChunks[0].vel.x = 15f * (float)self.input[0].x;
-                    self.bodyChunks[1].vel.x = 13f * (float)self.input[0].x;
+                    self.bodyChunks[0].vel.x = 15f * self.input[0].x;
+                    self.bodyChunks[1].vel.x = 13f * self.input[0].x;
                 }
                 self.animation = Player.AnimationIndex.Flip;
                 desiccationData.dreamerJumpCounter++;

@@ -52,11 +52,11 @@ namespace Desiccation.PlayablePebbles
                 // With no direction held the push is only 2.
                 if (self.input[0].x != 0)
                 {
-                    self.bodyChunks[1].vel.x += 15f * (float)self.flipDirection;
+                    self.bodyChunks[1].vel.x += 15f * self.flipDirection;
                 }
                 else
                 {
-                    self.bodyChunks[1].vel.x += 2f * (float)self.flipDirection;
+                    self.bodyChunks[1].vel.x += 2f * self.flipDirection;
                 }
             }
             self.room.AddObject(new MouseSpark(new Vector2(self.firstChunk.pos.x + UnityEngine.Random.value, self.firstChunk.pos.y + UnityEngine.Random.value), self.firstChunk.vel * RWCustom.Custom.RNV(), 20f, new Color(0.7f, 1f, 1f)));
@@ -718,82 +718,82 @@ namespace Desiccation.PlayablePebbles
             string msg;
             string thing;
 
-            if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.DataPearl)
+            if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.DataPearl)
             {
                 thing = "pearl";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.VultureMask)
+            else if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.VultureMask)
             {
                 thing = "bone mask";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.KarmaFlower)
+            else if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.KarmaFlower)
             {
                 thing = "wheel flower";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.Spear)
+            else if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.Spear)
             {
                 thing = "spear";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.PuffBall)
+            else if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.PuffBall)
             {
                 thing = "puff ball";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == MoreSlugcatsEnums.AbstractObjectType.FireEgg)
+            else if (want.abstractPhysicalObject.type == MoreSlugcatsEnums.AbstractObjectType.FireEgg)
             {
                 thing = "warm bug eye";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == MoreSlugcatsEnums.AbstractObjectType.GlowWeed)
+            else if (want.abstractPhysicalObject.type == MoreSlugcatsEnums.AbstractObjectType.GlowWeed)
             {
                 thing = "glow egg";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == MoreSlugcatsEnums.AbstractObjectType.LillyPuck)
+            else if (want.abstractPhysicalObject.type == MoreSlugcatsEnums.AbstractObjectType.LillyPuck)
             {
                 thing = "glass flower";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == MoreSlugcatsEnums.AbstractObjectType.SingularityBomb)
+            else if (want.abstractPhysicalObject.type == MoreSlugcatsEnums.AbstractObjectType.SingularityBomb)
             {
                 thing = "cycle bomb";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == MoreSlugcatsEnums.AbstractObjectType.DandelionPeach)
+            else if (want.abstractPhysicalObject.type == MoreSlugcatsEnums.AbstractObjectType.DandelionPeach)
             {
                 thing = "float peach";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.Lantern)
+            else if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.Lantern)
             {
                 thing = "lantern";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.OverseerCarcass)
+            else if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.OverseerCarcass)
             {
                 thing = "watcher eye";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.ScavengerBomb)
+            else if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.ScavengerBomb)
             {
                 thing = "explode bomb";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.WaterNut)
+            else if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.WaterNut)
             {
                 thing = "bubble nut";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.EggBugEgg)
+            else if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.EggBugEgg)
             {
                 thing = "bug eye";
 
             }
-            else if ((AbstractPhysicalObject.AbstractObjectType)want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.BubbleGrass)
+            else if (want.abstractPhysicalObject.type == AbstractPhysicalObject.AbstractObjectType.BubbleGrass)
             {
                 thing = "air grass";
 

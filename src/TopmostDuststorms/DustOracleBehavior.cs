@@ -135,7 +135,7 @@ namespace Desiccation.TopmostDuststorms
             if (this.oracle.room.GetTile(tryPos).Solid || this.player == null)
                 return float.MaxValue;
             float num = Mathf.Abs(Vector2.Distance(tryPos, this.player.DangerPos) - (this.movementBehavior == MovementBehavior.Talk ? 250f : 400f));
-            return num - (float)RWCustom.Custom.IntClamp(this.oracle.room.aimap.getAItile(tryPos).terrainProximity, 0, 8) * 10f;
+            return num - RWCustom.Custom.IntClamp(this.oracle.room.aimap.getAItile(tryPos).terrainProximity, 0, 8) * 10f;
         }
         /// <summary>
         /// Keeps a point 10 px inside the arm corners. Corners 0 and 1 bound x; corners 2 and 1

@@ -175,7 +175,7 @@ namespace Desiccation.Trailblazer
 
                     // Aims forward and up by default, straight up when up is held, then leans
                     // twenty percent toward current motion before normalizing.
-                    Vector2 vector = new Vector2((float)self.flipDirection, 0.7f);
+                    Vector2 vector = new Vector2(self.flipDirection, 0.7f);
                     Vector2 vector2 = vector.normalized;
                     if (self.input[0].y > 0)
                     {
@@ -375,7 +375,7 @@ namespace Desiccation.Trailblazer
                                 self.room.ScreenMovement(new Vector2?(self.bodyChunks[0].pos), self.mainBodyChunk.vel * damage * self.bodyChunks[0].mass * 0.1f, Mathf.Max((damage * self.bodyChunks[0].mass - 30f) / 50f, 0f));
                                 self.room.PlaySound(SoundID.Slugcat_Terrain_Impact_Hard, self.mainBodyChunk);
                                 weenie.SetKillTag(self.abstractCreature);
-                                weenie.Violence(self.mainBodyChunk, new Vector2?(new Vector2(self.mainBodyChunk.vel.x, self.mainBodyChunk.vel.y)), otherObject.firstChunk, null, Creature.DamageType.Stab, damage, (float)num);
+                                weenie.Violence(self.mainBodyChunk, new Vector2?(new Vector2(self.mainBodyChunk.vel.x, self.mainBodyChunk.vel.y)), otherObject.firstChunk, null, Creature.DamageType.Stab, damage, num);
                                 // Big jellyfish die outright on any slam and are treated as small
                                 // so the player is not bounced back.
                                 if (weenie is BigJellyFish)
