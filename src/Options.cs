@@ -91,8 +91,8 @@ public class Options : OptionInterface
                 new OpLabel(50f, 520f, "Trailblazer Grapple When Full", false),
                 new OpCheckBox(UnnerfTrailblazer, new Vector2(10f, 520f)),
 
-                new OpLabel(50f, 520f - minus, "Trailblazer Dual Spears", false),
-                new OpCheckBox(TrailblazerDuoSpears, new Vector2(10f, 520f - minus)),
+                new OpLabel(50f, 520f - rowSpacing, "Trailblazer Dual Spears", false),
+                new OpCheckBox(TrailblazerDuoSpears, new Vector2(10f, 520f - rowSpacing)),
         };
         
         UIArrPlayerOptions3 = new UIelement[]
@@ -110,5 +110,5 @@ public class Options : OptionInterface
     /// <summary>
     /// Vertical gap between option rows; rows are placed below 520 by this much.
     /// </summary>
-    public static float minus = 30f;
+    public static float rowSpacing = 30f;
 }

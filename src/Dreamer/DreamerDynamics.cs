@@ -418,10 +418,10 @@ internal class DreamerDynamics
             if (!self.IsDesertCat(out var desiccationData))
                 return;
             // A further mid-air jump is allowed only while counter is below jumpCap, an earlier
-            // jump has happened since the last reset, and cooldown5 has run down to zero. The
+            // jump has happened since the last reset, and jumpRepeatCooldown has run down to zero. The
             // first jump after a reset is gated by !dreamerJumped at the call site, not by this
             // value.
-            desiccationData.doubleCheck = desiccationData.counter < desiccationData.jumpCap && desiccationData.dreamerJumped && desiccationData.cooldown5 == 0;
+            desiccationData.canJumpAgain = desiccationData.counter < desiccationData.jumpCap && desiccationData.dreamerJumped && desiccationData.jumpRepeatCooldown == 0;
 
             if (desiccationData.dreamerJumpDropLock > 0f)
             {
@@ -455,18 +455,18 @@ internal class DreamerDynamics
                 }
 
                 // The first jump after touching down passes on !dreamerJumped; later ones need
-                // doubleCheck. Holding down only triggers a jump in zero or low gravity, and any
+                // canJumpAgain. Holding down only triggers a jump in zero or low gravity, and any
                 // climbing, crawling, swimming, shortcut entry or being carried on a back blocks
                 // it.
-                if (reg && (!desiccationData.dreamerJumped || desiccationData.doubleCheck) && self.canJump <= 0 && !wallOverride && (self.input[0].y >= 0 || (self.input[0].y < 0 && (self.bodyMode == Player.BodyModeIndex.ZeroG || self.gravity <= 0.1f))) && self.Consious && self.bodyMode != Player.BodyModeIndex.Crawl && self.bodyMode != Player.BodyModeIndex.CorridorClimb && self.bodyMode != Player.BodyModeIndex.ClimbIntoShortCut && self.animation != Player.AnimationIndex.HangFromBeam && self.animation != Player.AnimationIndex.ClimbOnBeam && self.bodyMode != Player.BodyModeIndex.WallClimb && self.bodyMode != Player.BodyModeIndex.Swimming && self.animation != Player.AnimationIndex.AntlerClimb && self.animation != Player.AnimationIndex.VineGrab && self.animation != Player.AnimationIndex.ZeroGPoleGrab && self.onBack == null)
+                if (reg && (!desiccationData.dreamerJumped || desiccationData.canJumpAgain) && self.canJump <= 0 && !wallOverride && (self.input[0].y >= 0 || (self.input[0].y < 0 && (self.bodyMode == Player.BodyModeIndex.ZeroG || self.gravity <= 0.1f))) && self.Consious && self.bodyMode != Player.BodyModeIndex.Crawl && self.bodyMode != Player.BodyModeIndex.CorridorClimb && self.bodyMode != Player.BodyModeIndex.ClimbIntoShortCut && self.animation != Player.AnimationIndex.HangFromBeam && self.animation != Player.AnimationIndex.ClimbOnBeam && self.bodyMode != Player.BodyModeIndex.WallClimb && self.bodyMode != Player.BodyModeIndex.Swimming && self.animation != Player.AnimationIndex.AntlerClimb && self.animation != Player.AnimationIndex.VineGrab && self.animation != Player.AnimationIndex.ZeroGPoleGrab && self.onBack == null)
                 {
                     GhostJump(self);
-                    // Each jump adds 10 to cooldown5. It only counts down on frames where pickup
+                    // Each jump adds 10 to jumpRepeatCooldown. It only counts down on frames where pickup
                     // is released, so holding the button cannot chain jumps.
-                    desiccationData.cooldown5 += 10;
+                    desiccationData.jumpRepeatCooldown += 10;
                     // GhostJump sets dreamerJumped before this check, so counter rises on every
                     // jump including the first. With jumpCap 1 (karma 5), the first jump makes
-                    // counter 1 and doubleCheck then fails, so only one mid-air jump is possible.
+                    // counter 1 and canJumpAgain then fails, so only one mid-air jump is possible.
                     if (desiccationData.dreamerJumped)
                     {
                         desiccationData.counter++;
@@ -474,8 +474,8 @@ internal class DreamerDynamics
                     }
                 }
 
-                if (!self.input[0].pckp && desiccationData.cooldown5 != 0)
-                    desiccationData.cooldown5--;
+                if (!self.input[0].pckp && desiccationData.jumpRepeatCooldown != 0)
+                    desiccationData.jumpRepeatCooldown--;
             }
 
             // Any grounded, climbing, swimming or stunned state resets the jump chain. In zero or

@@ -35,7 +35,7 @@ public class DesiccationData
     public int counter = 0;
     
     public int DreamerEye = 0; //Dreamer Timers
-    public bool doubleCheck = false;
+    public bool canJumpAgain = false;
 
     public float burn = 0;
     public float speed = 0;
@@ -78,7 +78,7 @@ public class DesiccationData
     public float haloJumpCount = 0; //Trbzr Halo
     public bool isJudge = true;
     public bool uhhh = false;
-    public int cooldown5 = 0;
+    public int jumpRepeatCooldown = 0;
     public int tongueSprite;
     public bool holdingSomething;
     public int spriteCount;

@@ -158,11 +158,11 @@ namespace Desiccation.Trailblazer
             orig(self, otherObject, myChunk, otherChunk);
             if (self.slugcatStats.name == Enums.Slugcat.Trailblazer)
             {
-                FuckTheWorld(self, otherObject, myChunk, otherChunk);
+                SlugSlam(self, otherObject, myChunk, otherChunk);
             }
         }
 
-        public static void tonguestuff(Player self)
+        public static void ShootTongue(Player self)
         {
             if (!self.IsDesertCat(out var data)) return;
             else
@@ -200,7 +200,7 @@ namespace Desiccation.Trailblazer
                     // for co-op pointing and input.
                     self.JollyPointUpdate();
                     self.JollyInputUpdate();
-                    tonguestuff(self);
+                    ShootTongue(self);
                     // This counter is also the slam cooldown checked in SlugStabConditions.
                     self.gourmandAttackNegateTime--;
                     if (data.tongueCounter > 0) data.tongueCounter--;
@@ -269,14 +269,14 @@ namespace Desiccation.Trailblazer
                 {
                     return false;
                 }
-                Creature otherCretau = otherObject as Creature;
+                Creature otherCreature = otherObject as Creature;
                 using (List<Creature.Grasp>.Enumerator enumerator = self.grabbedBy.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
                         // No slam on a creature that holds the player, or while any grasp on the
                         // player is pacifying.
-                        if (enumerator.Current.pacifying || enumerator.Current.grabber == otherCretau)
+                        if (enumerator.Current.pacifying || enumerator.Current.grabber == otherCreature)
                         {
                             return false;
                         }
@@ -287,7 +287,7 @@ namespace Desiccation.Trailblazer
             }
         }
 
-        public static void FuckTheWorld(Player self, PhysicalObject otherObject, int myChunk, int otherChunk)
+        public static void SlugSlam(Player self, PhysicalObject otherObject, int myChunk, int otherChunk)
         {
             if (otherObject is Creature)
             {
@@ -298,11 +298,11 @@ namespace Desiccation.Trailblazer
                     // Defaults for a plain fall: 4 damage and 120 stun ticks, both then scaled
                     // below.
                     float damage = 4f;
-                    int num = 120;
+                    int stun = 120;
                     if (self.animation == Player.AnimationIndex.BellySlide || self.animation == Player.AnimationIndex.RocketJump)
                     {
                         damage = 0.25f;
-                        num = 50;
+                        stun = 50;
                     }
                     else
                     {
@@ -312,7 +312,7 @@ namespace Desiccation.Trailblazer
                         float slugSlamFac = self.lastGroundY - self.firstChunk.pos.y;
                         // Stun grows in whole steps of speed over seven, so at speed 20 it becomes
                         // 240; under speed 7 it drops to zero.
-                        num *= (int)Mathf.Floor(Mathf.Abs(self.mainBodyChunk.vel.magnitude) / 7f);
+                        stun *= (int)Mathf.Floor(Mathf.Abs(self.mainBodyChunk.vel.magnitude) / 7f);
                         if (slugSlamFac < 100f)
                         {
                             damage /= 2;
@@ -335,19 +335,19 @@ namespace Desiccation.Trailblazer
                         }
                     }
                     // Stun is capped at 240 ticks, and anything under 25 is dropped entirely.
-                    if (num > 240)
+                    if (stun > 240)
                     {
-                        num = 240;
+                        stun = 240;
                     }
                     if (damage < 0)
                     {
                         damage = 0f;
                     }
-                    if (num < 25)
+                    if (stun < 25)
                     {
-                        num = 0;
+                        stun = 0;
                     }
-                    if (damage != 0f || num != 0f)
+                    if (damage != 0f || stun != 0f)
                     {
                         bool isSmall = (otherObject as Creature).abstractCreature.creatureTemplate.smallCreature;
                         if (!(otherObject as Creature).dead)
@@ -363,27 +363,27 @@ namespace Desiccation.Trailblazer
                             " dist: ",
                             self.lastGroundY - self.firstChunk.pos.y,
                             " stun: ",
-                            num,
+                            stun,
                             " damage: ",
                             damage
                                 }));
                             }
-                            if (otherObject is Creature weenie)
+                            if (otherObject is Creature victim)
                             {
                                 // Screen shake scales with damage times head mass and only starts
                                 // once that product passes 30.
                                 self.room.ScreenMovement(new Vector2?(self.bodyChunks[0].pos), self.mainBodyChunk.vel * damage * self.bodyChunks[0].mass * 0.1f, Mathf.Max((damage * self.bodyChunks[0].mass - 30f) / 50f, 0f));
                                 self.room.PlaySound(SoundID.Slugcat_Terrain_Impact_Hard, self.mainBodyChunk);
-                                weenie.SetKillTag(self.abstractCreature);
-                                weenie.Violence(self.mainBodyChunk, new Vector2?(new Vector2(self.mainBodyChunk.vel.x, self.mainBodyChunk.vel.y)), otherObject.firstChunk, null, Creature.DamageType.Stab, damage, num);
+                                victim.SetKillTag(self.abstractCreature);
+                                victim.Violence(self.mainBodyChunk, new Vector2?(new Vector2(self.mainBodyChunk.vel.x, self.mainBodyChunk.vel.y)), otherObject.firstChunk, null, Creature.DamageType.Stab, damage, stun);
                                 // Big jellyfish die outright on any slam and are treated as small
                                 // so the player is not bounced back.
-                                if (weenie is BigJellyFish)
+                                if (victim is BigJellyFish)
                                 {
                                     isSmall = true;
-                                    weenie.Die();
+                                    victim.Die();
                                 }
-                                if ((weenie.State is HealthState && (weenie.State as HealthState).ClampedHealth == 0f) || weenie.State.dead)
+                                if ((victim.State is HealthState && (victim.State as HealthState).ClampedHealth == 0f) || victim.State.dead)
                                 {
                                     self.room.PlaySound(SoundID.Spear_Stick_In_Creature, self.mainBodyChunk, false, 1.7f, 1f);
                                 }
