@@ -31,7 +31,7 @@ public class DreamerTests
         Assert.True(player.IsDreamer());
         Host.Tick(player, Host.Input("jump+grab"));
         Assert.Equal(1, player.Desert().counter);
-        Assert.Equal(10, player.Desert().cooldown5);
+        Assert.Equal(10, player.Desert().jumpRepeatCooldown);
         Assert.Equal(new Vector2(0f, 11f), player.bodyChunks[0].vel);
         Assert.Equal(new Vector2(0f, 10f), player.bodyChunks[1].vel);
         Assert.Equal(Player.AnimationIndex.Flip, player.animation);

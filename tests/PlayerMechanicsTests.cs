@@ -4,7 +4,7 @@ using Xunit;
 using static Player.ObjectGrabability;
 using Grab = Player.ObjectGrabability;
 
-// Jobs 9-14: Plugin.UnsortedPlayerMechanics.
+// Plugin.UnsortedPlayerMechanics.
 [Collection("mod")]
 public class PlayerMechanicsTests
 {
@@ -41,7 +41,7 @@ public class PlayerMechanicsTests
     }
 
     [Fact]
-    public void Job9_JumpAndGrabGivesStrongJump()
+    public void JumpAndGrabGivesStrongJump()
     {
         var player = Session("Dreamer");
         Jump(player, "jump+grab");
@@ -56,7 +56,7 @@ public class PlayerMechanicsTests
     [InlineData("jump+grab+right", 1)]
     [InlineData("jump+grab+right", -1)]
     [InlineData("jump+grab+left", 1)]
-    public void Job9_LongJumpGoesAlongFlipDirection(string input, int flip)
+    public void LongJumpGoesAlongFlipDirection(string input, int flip)
     {
         var player = Session("Trailblazer");
         player.flipDirection = flip;
@@ -74,7 +74,7 @@ public class PlayerMechanicsTests
     [InlineData("Dreamer", "jump+grab", -1, false)]
     [InlineData("Dreamer", "jump", 0, false)]
     [InlineData("Dreamer", "grab+jump", -1, true)]
-    public void Job9_PlainJumpUnlessBoosted(string slugcat, string input, int karma, bool arena)
+    public void PlainJumpUnlessBoosted(string slugcat, string input, int karma, bool arena)
     {
         var player = Session(slugcat, karma, arena);
         Jump(player, input);
@@ -103,7 +103,7 @@ public class PlayerMechanicsTests
     [InlineData("WallClimb", 0, false, 2400, 3.5f)]
     [InlineData("Crawl", 0, false, 2400, 2f)]
     [InlineData("ZeroG", 0, false, 2400, 1f)]
-    public void Job10_TrailblazerBonuses(string mode, int y, bool standing, int immunity, float speed)
+    public void TrailblazerBonuses(string mode, int y, bool standing, int immunity, float speed)
     {
         var player = Session("Trailblazer", 5);
         Assert.Equal(speed, BodyMode(player, new Player.BodyModeIndex(mode), y, standing, immunity)[0], 4);
@@ -118,7 +118,7 @@ public class PlayerMechanicsTests
     [InlineData(1, false, "Crawl", 1, 1f)]
     [InlineData(1, true, "Crawl", 1, 3.5f)]
     [InlineData(4, false, "Swimming", 1, 1f)]
-    public void Job10_DreamerKarmaMovement(int karma, bool arena, string mode, int y, float speed)
+    public void DreamerKarmaMovement(int karma, bool arena, string mode, int y, float speed)
     {
         var player = Session("Dreamer", karma, arena);
         Jump(player, "");
@@ -126,7 +126,7 @@ public class PlayerMechanicsTests
     }
 
     [Fact]
-    public void Job11_DreamerPicksUpStuckSpearsOnly()
+    public void DreamerPicksUpStuckSpearsOnly()
     {
         var player = Session("Dreamer");
         Assert.True(player.CanIPickThisUp(Spear(player, Weapon.Mode.StuckInWall)));
@@ -153,7 +153,7 @@ public class PlayerMechanicsTests
     [InlineData("Viper", 5, false, true, false)]
     [InlineData("Dreamer", 2, true, true, true)]
     [InlineData("White", 2, false, true, true)]
-    public void Job11_MeatRule(string slugcat, int karma, bool arena, bool dead, bool eats)
+    public void MeatRule(string slugcat, int karma, bool arena, bool dead, bool eats)
     {
         var player = Session(slugcat, karma, arena);
         var mouse = Mouse(player);
@@ -168,7 +168,7 @@ public class PlayerMechanicsTests
     }
 
     [Fact]
-    public void Job12_DreamerThrowAtKarmaFour()
+    public void DreamerThrowAtKarmaFour()
     {
         var player = Session("Dreamer", 4);
         var spear = Spear(player, Weapon.Mode.Thrown);
@@ -189,7 +189,7 @@ public class PlayerMechanicsTests
     [InlineData("Dreamer", 3, false, 1f, 40f)]
     [InlineData("Dreamer", 0, true, 1.1f, 56f)]
     [InlineData("Trailblazer", 9, false, 1f, 40f)]
-    public void Job12_ThrowBonusByKarma(string slugcat, int karma, bool arena, float bonus, float speed)
+    public void ThrowBonusByKarma(string slugcat, int karma, bool arena, float bonus, float speed)
     {
         var player = Session(slugcat, karma, arena);
         player.standing = true;
@@ -203,7 +203,7 @@ public class PlayerMechanicsTests
     }
 
     [Fact]
-    public void Job13_DreamerHoldsLanternMouseAndKarmaFlower()
+    public void DreamerHoldsLanternMouseAndKarmaFlower()
     {
         var player = Session("Dreamer");
         var flower = new KarmaFlower(new AbstractPhysicalObject(player.room.world, AbstractPhysicalObject.AbstractObjectType.KarmaFlower, null, player.abstractCreature.pos, player.room.game.GetNewID()));
@@ -215,7 +215,7 @@ public class PlayerMechanicsTests
     }
 
     [Fact]
-    public void Job13_TrailblazerDualSpearsOption()
+    public void TrailblazerDualSpearsOption()
     {
         var player = Session("Trailblazer");
         var spear = Spear(player, Weapon.Mode.Free);
@@ -228,7 +228,7 @@ public class PlayerMechanicsTests
     }
 
     [Fact]
-    public void Job13_ViperDrags()
+    public void ViperDrags()
     {
         var viper = Session("Viper");
         var world = viper.room.world;
@@ -268,7 +268,7 @@ public class PlayerMechanicsTests
     }
 
     [Fact]
-    public void Job14_SpawnImmunities()
+    public void SpawnImmunities()
     {
         var slugcat = StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Slugcat);
         bool was = slugcat.wormGrassImmune;

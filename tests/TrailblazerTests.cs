@@ -42,7 +42,6 @@ public class TrailblazerTests : IDisposable
     static HUD.HUD Hud(Player p, object owner = null) => p.room.game.cameras[0].hud = new HUD.HUD(Host.rainWorld, owner ?? p);
     static string[] Lines(HUD.HUD hud) => hud.parts.OfType<CreatureDialog>().Select(d => d.messages[0].text).ToArray();
 
-    // Job 17
     [Fact]
     public void CombatLineShowsOnCameraHudNearSpeakerUntilCameraLeaves()
     {
@@ -134,7 +133,6 @@ public class TrailblazerTests : IDisposable
         Assert.Empty(Lines(hud));
     }
 
-    // Job 18
     [Fact]
     public void TongueShortRopeShotOnFreshJumpInAirWithCooldown()
     {
@@ -175,7 +173,6 @@ public class TrailblazerTests : IDisposable
         Assert.Equal(shoots, p.tongue.mode == Mode.ShootingOut);
     }
 
-    // Job 19
     static Player Falling(float vy, float height)
     {
         var p = TB();
@@ -232,7 +229,6 @@ public class TrailblazerTests : IDisposable
         Assert.Equal(99, p.rollCounter);
     }
 
-    // Job 20
     [Fact]
     public void SpearsShruggedOffFifteenPercentAndSpareScavengers()
     {
@@ -283,7 +279,6 @@ public class TrailblazerTests : IDisposable
         Assert.Single(p.room.updateList.OfType<CreatureSpasmer>());
     }
 
-    // Job 21
     [Fact]
     public void ScavengersTreatTrailblazerAsPackAndCarryLight()
     {

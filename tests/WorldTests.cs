@@ -25,7 +25,6 @@ public class WorldTests
         try { body(); } finally { UnityEngine.Random.state = state; }
     }
 
-    // Job 4
     [Theory]
     [InlineData("Dreamer", "DS", "UG")]
     [InlineData("Oracle", "SH", "CL")]
@@ -96,7 +95,6 @@ public class WorldTests
             save.deathPersistentSaveData.ripMoon, save.deathPersistentSaveData.ripPebbles));
     }
 
-    // Job 5
     [Theory]
     [InlineData("Dreamer", "Salamander", true, true)]
     [InlineData("Viper", "Salamander", false, false)]
@@ -209,7 +207,6 @@ public class WorldTests
         Assert.Equal(expected, ai.ownerIterator);
     }
 
-    // Job 6
     [Theory]
     [InlineData("Dreamer", "SB_E05SAINT", true)]
     [InlineData("Oracle", "SB_E05SAINT", true)]
@@ -223,7 +220,6 @@ public class WorldTests
         Assert.Equal(added ? new[] { "VS_E05WrapAround", "SB_A14KarmaIncrease" } : new string[0], room.updateList.Skip(before).Select(o => o.GetType().Name));
     }
 
-    // Job 7
     [Fact]
     public void PlacedKingScavengerMaskPutsAMaskInItsRoom()
     {
@@ -245,7 +241,6 @@ public class WorldTests
         Assert.True(p.Desert().maskHeld && p.Desert().kingHeld);
     }
 
-    // Job 8
     [Theory]
     [InlineData("MA", true, true, 3)]
     [InlineData("SU", true, true, 0)]
