@@ -232,10 +232,10 @@ internal class Plugin : BaseUnityPlugin
     public void MirosBirdGraphics_ctor(On.MirosBirdGraphics.orig_ctor orig, MirosBirdGraphics self, PhysicalObject ow)
     {
         orig.Invoke(self, ow);
-        // Hue 0.17 to 0.31 on the HSV wheel runs from yellow into green; val2 covers the narrower
+        // Hue 0.17 to 0.31 on the HSV wheel runs from yellow into green; bigEyeHue covers the narrower
         // 0.19 to 0.26 band.
-        float val = UnityEngine.Mathf.Lerp(0.17f, 0.31f, UnityEngine.Random.value);
-        float val2 = UnityEngine.Mathf.Lerp(0.19f, 0.26f, UnityEngine.Random.value);
+        float hue = UnityEngine.Mathf.Lerp(0.17f, 0.31f, UnityEngine.Random.value);
+        float bigEyeHue = UnityEngine.Mathf.Lerp(0.19f, 0.26f, UnityEngine.Random.value);
         // Random hues are drawn before the region check so every bird consumes the same random
         // calls; only birds in region "MA" during a desert story session that are not blinded are
         // altered.
@@ -247,12 +247,12 @@ internal class Plugin : BaseUnityPlugin
             // by half, e.g. 20 becomes 30.
             if (self.eyeSize <= 1.4f)
             {
-                self.eyeCol = Color.HSVToRGB(val, 1f, 1f);
+                self.eyeCol = Color.HSVToRGB(hue, 1f, 1f);
             }
             if (self.eyeSize > 1.4f)
             {
                 self.eyeSize = 1.5f;
-                self.eyeCol = Color.HSVToRGB(val2, 1f, 1f);
+                self.eyeCol = Color.HSVToRGB(bigEyeHue, 1f, 1f);
                 self.plumageLength = self.plumageLength * 1.5f;
             }
         }

@@ -210,7 +210,7 @@ internal class DreamerDynamics
             BeginRain(self, desiccationData.returnRain);
         }
     }
-    public static void BeginRain(Player self, bool i)
+    public static void BeginRain(Player self, bool returnRain)
     {
         if (!self.IsDesertCat(out var desiccationData))
             return;
@@ -218,7 +218,7 @@ internal class DreamerDynamics
         {
             if (!desiccationData.hasRainCalled)
             {
-                if (i)
+                if (returnRain)
                 {
                     Debug.Log("RAINSPELL Dreamer Cycle jumper called! Bringing back time! " + self.room.world.rainCycle.timer.ToString());
                     self.room.world.rainCycle.timer = desiccationData.timer;
@@ -226,7 +226,7 @@ internal class DreamerDynamics
                     desiccationData.returnRain = false;
                 }
                 // Either branch then has the blizzard refresh below run.
-                if (!i)
+                if (!returnRain)
                 {
                     // The current cycle time is saved before it is overwritten, to be given back.
                     desiccationData.timer = self.room.world.rainCycle.timer;
@@ -328,37 +328,37 @@ internal class DreamerDynamics
             desiccationData.holoCount = 20;
             desiccationData.haloDrain = 18;
             self.noGrabCounter = 5;
-            Vector2 vector = self.firstChunk.pos;
+            Vector2 pos = self.firstChunk.pos;
             self.mushroomCounter += 15;
             self.room.AddObject(new WaterDrip(self.bodyChunks[1].pos, RWCustom.Custom.DegToVec(UnityEngine.Random.value * 360f) * UnityEngine.Mathf.Lerp(4f, 21f, UnityEngine.Random.value), false));
             self.room.AddObject(new ShockWave(self.bodyChunks[1].pos, 150f, 0.02f, 4, false));
-            self.room.AddObject(new Explosion.ExplosionLight(vector, 160f, 1f, 3, desiccationData.EyeColor));
+            self.room.AddObject(new Explosion.ExplosionLight(pos, 160f, 1f, 3, desiccationData.EyeColor));
             for (int i = 0; i < 10; i++)
             {
                 Vector2 a = Custom.RNV();
             }
-            self.room.PlaySound(SoundID.HUD_Karma_Reinforce_Bump, vector, 0.3f + UnityEngine.Random.value * 0.3f, 1.5f);
-            self.room.PlaySound(SoundID.SS_AI_Give_The_Mark_Boom, vector, 0.1f + UnityEngine.Random.value * 0.3f, 1.5f);
-            self.room.InGameNoise(new Noise.InGameNoise(vector, 8000f, self, 1f));
+            self.room.PlaySound(SoundID.HUD_Karma_Reinforce_Bump, pos, 0.3f + UnityEngine.Random.value * 0.3f, 1.5f);
+            self.room.PlaySound(SoundID.SS_AI_Give_The_Mark_Boom, pos, 0.1f + UnityEngine.Random.value * 0.3f, 1.5f);
+            self.room.InGameNoise(new Noise.InGameNoise(pos, 8000f, self, 1f));
             // Mathf.Max with constants always yields 12, and this cap does not depend on karma.
             int airCap = Mathf.Max(1, 12);
             if (self.bodyMode == Player.BodyModeIndex.ZeroG || self.room.gravity == 0f || self.gravity == 0f)
             {
-                float num = self.input[0].x;
-                float num2 = self.input[0].y;
+                float dirX = self.input[0].x;
+                float dirY = self.input[0].y;
                 // In zero gravity with no directional input, a random direction is picked for each
                 // axis until at least one is nonzero, so the jump always moves the player.
-                for (; num == 0f && num2 == 0f;)
+                for (; dirX == 0f && dirY == 0f;)
                 {
                     // Each axis is 0 with chance 0.33, otherwise +1 or -1 with equal odds, because
                     // the second draw is independent.
-                    num = ((UnityEngine.Random.value <= 0.33) ? 0 : ((UnityEngine.Random.value <= 0.5) ? 1 : (-1)));
-                    num2 = ((UnityEngine.Random.value <= 0.33) ? 0 : ((UnityEngine.Random.value <= 0.5) ? 1 : (-1)));
+                    dirX = ((UnityEngine.Random.value <= 0.33) ? 0 : ((UnityEngine.Random.value <= 0.5) ? 1 : (-1)));
+                    dirY = ((UnityEngine.Random.value <= 0.33) ? 0 : ((UnityEngine.Random.value <= 0.5) ? 1 : (-1)));
                 }
-                self.bodyChunks[0].vel.x = 9f * num;
-                self.bodyChunks[0].vel.y = 9f * num2;
-                self.bodyChunks[1].vel.x = 8f * num;
-                self.bodyChunks[1].vel.y = 8f * num2;
+                self.bodyChunks[0].vel.x = 9f * dirX;
+                self.bodyChunks[0].vel.y = 9f * dirY;
+                self.bodyChunks[1].vel.x = 8f * dirX;
+                self.bodyChunks[1].vel.y = 8f * dirY;
                 desiccationData.dreamerJumpCooldown = 150;
                 desiccationData.dreamerJumpCounter++;
                 desiccationData.Cooldown = 1f;

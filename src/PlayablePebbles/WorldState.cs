@@ -104,10 +104,10 @@ namespace Desiccation.PlayablePebbles
                 if (desert.burn > 0f && desert.burn < 1f)
                 {
                     desert.burn += 0.005f;
-                    float num = Mathf.Lerp(15.5f, 0f, desert.burn);
+                    float speedBonus = Mathf.Lerp(15.5f, 0f, desert.burn);
 
-                    self.dynamicRunSpeed[0] += num;
-                    self.dynamicRunSpeed[1] += num;
+                    self.dynamicRunSpeed[0] += speedBonus;
+                    self.dynamicRunSpeed[1] += speedBonus;
                     self.customPlayerGravity = Mathf.Lerp(0f, 0.9f, desert.burn);
                     // About 3% of active ticks play a shock sound and throw sparks. That is
                     // roughly five or six times over a full burst.
@@ -365,8 +365,7 @@ namespace Desiccation.PlayablePebbles
             this.cam = null;
             this.messages.Clear();
             this.label.RemoveFromContainer();
-            bool flag = hud.dialogBox == this;
-            if (flag)
+            if (hud.dialogBox == this)
             {
                 this.hud.dialogBox = null;
             }
@@ -379,22 +378,20 @@ namespace Desiccation.PlayablePebbles
         /// </summary>
         public override void Draw(float timeStacker)
         {
-            bool flag = this.cam == null || this.cam.room != this.room;
-            if (flag)
+            if (this.cam == null || this.cam.room != this.room)
             {
                 this.DeleteDialogBox();
             }
             else
             {
-                bool flag2 = this.messages.Count > 0;
-                if (flag2)
+                if (this.messages.Count > 0)
                 {
                     // The world position is turned into camera space. yPos takes the screen y
                     // directly, and xOrientation is the x position as a fraction of screen width,
                     // for example 480 / 1366 ≈ 0.35.
-                    Vector2 vector = this.pos - this.cam.pos;
-                    this.messages[0].yPos = vector.y;
-                    this.messages[0].xOrientation = vector.x / this.hud.rainWorld.screenSize.x;
+                    Vector2 screenPos = this.pos - this.cam.pos;
+                    this.messages[0].yPos = screenPos.y;
+                    this.messages[0].xOrientation = screenPos.x / this.hud.rainWorld.screenSize.x;
                 }
             }
             base.Draw(timeStacker);
@@ -483,9 +480,9 @@ namespace Desiccation.PlayablePebbles
             // exists and is owned by a Player.
             Room room1 = target.room;
             HUD.HUD hud = room1.game.cameras[0].hud;
-            bool flag = hud != null && hud.owner is Player;
+            bool hasPlayerHud = hud != null && hud.owner is Player;
             CreatureDialog result;
-            if (flag)
+            if (hasPlayerHud)
             {
                 RoomCamera camera = room1.game.cameras[0];
 
@@ -587,9 +584,9 @@ namespace Desiccation.PlayablePebbles
             }
             Room room1 = target.room;
             HUD.HUD hud = room1.game.cameras[0].hud;
-            bool flag = hud != null && hud.owner is Player;
+            bool hasPlayerHud = hud != null && hud.owner is Player;
             CreatureDialog result;
-            if (flag)
+            if (hasPlayerHud)
             {
                 RoomCamera camera = room1.game.cameras[0];
 
@@ -690,9 +687,9 @@ namespace Desiccation.PlayablePebbles
             }
             Room room1 = target.room;
             HUD.HUD hud = room1.game.cameras[0].hud;
-            bool flag = hud != null && hud.owner is Player;
+            bool hasPlayerHud = hud != null && hud.owner is Player;
             CreatureDialog result;
-            if (flag)
+            if (hasPlayerHud)
             {
                 RoomCamera camera = room1.game.cameras[0];
 
@@ -823,9 +820,9 @@ namespace Desiccation.PlayablePebbles
             }
             Room room1 = target.room;
             HUD.HUD hud = room1.game.cameras[0].hud;
-            bool flag = hud != null && hud.owner is Player;
+            bool hasPlayerHud = hud != null && hud.owner is Player;
             CreatureDialog result;
-            if (flag)
+            if (hasPlayerHud)
             {
                 RoomCamera camera = room1.game.cameras[0];
                 CreatureDialog pebblesSay = new CreatureDialog(hud, camera, target, msg);
@@ -1005,9 +1002,9 @@ namespace Desiccation.PlayablePebbles
             // null.
             Room room1 = target.room;
             HUD.HUD hud = room1.game.cameras[0].hud;
-            bool flag = hud != null && hud.owner is Player;
+            bool hasPlayerHud = hud != null && hud.owner is Player;
             CreatureDialog result;
-            if (flag)
+            if (hasPlayerHud)
             {
                 RoomCamera camera = room1.game.cameras[0];
                 AbstractCreature followAbstractCreature = camera.followAbstractCreature;
@@ -1032,8 +1029,7 @@ namespace Desiccation.PlayablePebbles
         public override void Update()
         {
             base.Update();
-            bool flag = this.room == null || this.cam.room != this.room || this.messages.Count == 0;
-            if (flag)
+            if (this.room == null || this.cam.room != this.room || this.messages.Count == 0)
             {
                 this.DeleteDialogBox();
             }

@@ -27,9 +27,9 @@ namespace Desiccation.Regions
             {
                 playerChar = Enums.Slugcat.Dreamer;
 
-                var list = new[] { playerChar.value, "saint", "rivulet" };
+                var names = new[] { playerChar.value, "saint", "rivulet" };
 
-                foreach (var name in list)
+                foreach (var name in names)
                 {
                     var filePath = WorldLoader.FindRoomFile(self.name, false, $"_settings-{name}.txt");
                     if (System.IO.File.Exists(filePath))

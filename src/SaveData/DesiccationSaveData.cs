@@ -28,12 +28,12 @@ public int DustyConversationsHad {get; set;} = 0;
   /// </summary>
   public CLOracleState CLOracleState {
     get {
-      return privSlOracleState ??
-             (privSlOracleState = new CLOracleState(false, saveStateNumber));
+      return clOracleState ??
+             (clOracleState = new CLOracleState(false, saveStateNumber));
     }
   }
 
-  private CLOracleState privSlOracleState;
+  private CLOracleState clOracleState;
 
   public SlugcatStats.Name saveStateNumber;
 }

@@ -175,14 +175,13 @@ namespace Desiccation.Trailblazer
 
                     // Aims forward and up by default, straight up when up is held, then leans
                     // twenty percent toward current motion before normalizing.
-                    Vector2 vector = new Vector2(self.flipDirection, 0.7f);
-                    Vector2 vector2 = vector.normalized;
+                    Vector2 dir = new Vector2(self.flipDirection, 0.7f).normalized;
                     if (self.input[0].y > 0)
                     {
-                        vector2 = new Vector2(0f, 1f);
+                        dir = new Vector2(0f, 1f);
                     }
-                    vector2 = (vector2 + self.mainBodyChunk.vel.normalized * 0.2f).normalized;
-                    self.tongue.Shoot(vector2);
+                    dir = (dir + self.mainBodyChunk.vel.normalized * 0.2f).normalized;
+                    self.tongue.Shoot(dir);
                 }
             }
         }
@@ -372,10 +371,10 @@ namespace Desiccation.Trailblazer
                             {
                                 // Screen shake scales with damage times head mass and only starts
                                 // once that product passes 30.
-                                self.room.ScreenMovement(new Vector2?(self.bodyChunks[0].pos), self.mainBodyChunk.vel * damage * self.bodyChunks[0].mass * 0.1f, Mathf.Max((damage * self.bodyChunks[0].mass - 30f) / 50f, 0f));
+                                self.room.ScreenMovement(self.bodyChunks[0].pos, self.mainBodyChunk.vel * damage * self.bodyChunks[0].mass * 0.1f, Mathf.Max((damage * self.bodyChunks[0].mass - 30f) / 50f, 0f));
                                 self.room.PlaySound(SoundID.Slugcat_Terrain_Impact_Hard, self.mainBodyChunk);
                                 victim.SetKillTag(self.abstractCreature);
-                                victim.Violence(self.mainBodyChunk, new Vector2?(new Vector2(self.mainBodyChunk.vel.x, self.mainBodyChunk.vel.y)), otherObject.firstChunk, null, Creature.DamageType.Stab, damage, stun);
+                                victim.Violence(self.mainBodyChunk, new Vector2(self.mainBodyChunk.vel.x, self.mainBodyChunk.vel.y), otherObject.firstChunk, null, Creature.DamageType.Stab, damage, stun);
                                 // Big jellyfish die outright on any slam and are treated as small
                                 // so the player is not bounced back.
                                 if (victim is BigJellyFish)
@@ -416,8 +415,8 @@ namespace Desiccation.Trailblazer
                     // counter forced high.
                     if (self.animation == Player.AnimationIndex.BellySlide)
                     {
-                        BodyChunk bodyChunk2 = self.mainBodyChunk;
-                        bodyChunk2.vel.x = bodyChunk2.vel.x / 3f;
+                        BodyChunk mainChunk = self.mainBodyChunk;
+                        mainChunk.vel.x = mainChunk.vel.x / 3f;
                         self.rollCounter = 99;
                     }
                 }
@@ -444,7 +443,7 @@ namespace Desiccation.Trailblazer
                         if (self.input[0].y < 0 || self.bodyMode == Player.BodyModeIndex.Crawl)
                         {
                             data.SafetyCrouching = true;
-                            grasp.grabber.Violence(self.bodyChunks[1], new Vector2?(new Vector2(0f, 0.4f)), grasp.grabber.bodyChunks[0], null, Creature.DamageType.Stab, 0.22f, 90);
+                            grasp.grabber.Violence(self.bodyChunks[1], new Vector2(0f, 0.4f), grasp.grabber.bodyChunks[0], null, Creature.DamageType.Stab, 0.22f, 90);
                             grasp.grabber.LoseAllGrasps();
                             // Trailblazer stuns itself for 100 ticks as the cost of breaking free.
                             self.Stun(100);
