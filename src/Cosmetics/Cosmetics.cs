@@ -103,9 +103,9 @@ namespace Desiccation.Cosmetics
             }
         }
 
-        private static void PlayerGraphics_AddToContainer(On.PlayerGraphics.orig_AddToContainer orig, PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner)
+        private static void PlayerGraphics_AddToContainer(On.PlayerGraphics.orig_AddToContainer orig, PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContainer)
         {
-            orig.Invoke(self, sLeaser, rCam, newContatiner);
+            orig.Invoke(self, sLeaser, rCam, newContainer);
             if (!self.player.IsDesertCat(out var desert) || self == null && self.player == null)
             {
                 return;
@@ -196,53 +196,51 @@ namespace Desiccation.Cosmetics
             // Slugpups under MSC take their shortcut colour, and every other character takes its
             // slugcat colour.
             Color color = !ModManager.MSC || self.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Slugpup ? PlayerGraphics.SlugcatColor(self.CharacterForColor) : self.player.ShortCutColor();
-            Color color3 = new Color(color.r, color.g, color.b);
-            Color color4 = new Color(color.r, color.g, color.b);
-            desert.markcolor = color3;
+            Color markColor = new Color(color.r, color.g, color.b);
+            Color bodyColor = new Color(color.r, color.g, color.b);
+            desert.markcolor = markColor;
 
             if (self.player.slugcatStats.name == Slugcat.Trailblazer)
             {
-                float num = 0.95f;
-                float num2 = 1f;
-                float num3 = 1f;
-                float num4 = 0.75f;
-                float num5 = 0.9f;
-                bool flag = PlayerGraphics.CustomColorsEnabled();
-                if (flag || self.useJollyColor)
+                float hueLow = 0.95f;
+                float hueHigh = 1f;
+                float saturation = 1f;
+                float lightLow = 0.75f;
+                float lightHigh = 0.9f;
+                if (PlayerGraphics.CustomColorsEnabled() || self.useJollyColor)
                 {
-                    Vector3 vector = Vector3.one;
+                    Vector3 hsl = Vector3.one;
                     if (self.useJollyColor)
                     {
-                        Color color5 = PlayerGraphics.JollyColor(self.player.playerState.playerNumber, 2);
-                        vector = Custom.RGB2HSL(color5);
+                        hsl = Custom.RGB2HSL(PlayerGraphics.JollyColor(self.player.playerState.playerNumber, 2));
                     }
                     else
                     {
-                        vector = Custom.RGB2HSL(PlayerGraphics.CustomColorSafety(2));
+                        hsl = Custom.RGB2HSL(PlayerGraphics.CustomColorSafety(2));
                     }
                     // The hue range always spans 0.05 and the lightness range 0.15. Near the top
                     // they reach downward from the chosen value, so they never go past 1; for
                     // example, a hue of 0.97 gives the range 0.92 to 0.97.
-                    if (vector.x > 0.95f)
+                    if (hsl.x > 0.95f)
                     {
-                        num2 = vector.x;
-                        num = vector.x - 0.05f;
+                        hueHigh = hsl.x;
+                        hueLow = hsl.x - 0.05f;
                     }
                     else
                     {
-                        num = vector.x;
-                        num2 = vector.x + 0.05f;
+                        hueLow = hsl.x;
+                        hueHigh = hsl.x + 0.05f;
                     }
-                    num3 = vector.y;
-                    if (vector.z > 0.85f)
+                    saturation = hsl.y;
+                    if (hsl.z > 0.85f)
                     {
-                        num5 = vector.z;
-                        num4 = vector.z - 0.15f;
+                        lightHigh = hsl.z;
+                        lightLow = hsl.z - 0.15f;
                     }
                     else
                     {
-                        num4 = vector.z;
-                        num5 = vector.z + 0.15f;
+                        lightLow = hsl.z;
+                        lightHigh = hsl.z + 0.15f;
                     }
                 }
                 // The tongue colour runs along sin(t·π): the ends take the lower hue and
@@ -250,8 +248,8 @@ namespace Desiccation.Cosmetics
                 // colour and 30% toward the palette black.
                 for (int m = 0; m < (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).verticeColors.Length; m++)
                 {
-                    float num6 = Mathf.Clamp(Mathf.Sin((float)m / ((sLeaser.sprites[desert.tongueSprite] as TriangleMesh).verticeColors.Length - 1) * Mathf.PI), 0f, 1f);
-                    (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).verticeColors[m] = Color.Lerp(palette.blackColor, Custom.HSL2RGB(Mathf.Lerp(num, num2, num6), num3, Mathf.Lerp(num4, num5, Mathf.Pow(num6, 0.15f))), 0.7f);
+                    float blend = Mathf.Clamp(Mathf.Sin((float)m / ((sLeaser.sprites[desert.tongueSprite] as TriangleMesh).verticeColors.Length - 1) * Mathf.PI), 0f, 1f);
+                    (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).verticeColors[m] = Color.Lerp(palette.blackColor, Custom.HSL2RGB(Mathf.Lerp(hueLow, hueHigh, blend), saturation, Mathf.Lerp(lightLow, lightHigh, Mathf.Pow(blend, 0.15f))), 0.7f);
                 }
             }
             if (self.player.slugcatStats.name == Slugcat.Dreamer)
@@ -264,7 +262,7 @@ namespace Desiccation.Cosmetics
                 {
                     if (self.player.Karma >= 9)
                     {
-                        color4 = Color.Lerp(palette.blackColor, Custom.HSL2RGB(0.57055557f, 0.24f, 0.3f), Mathf.Lerp(0.08f, 0.04f, palette.darkness));
+                        bodyColor = Color.Lerp(palette.blackColor, Custom.HSL2RGB(0.57055557f, 0.24f, 0.3f), Mathf.Lerp(0.08f, 0.04f, palette.darkness));
                         sLeaser.sprites[9].color = new Color(1f, 1f, 1f);
                         if (ModManager.MSC && self.player.Malnourished)
                         {
@@ -273,14 +271,14 @@ namespace Desiccation.Cosmetics
                     }
                     else
                     {
-                        color4 = Color.Lerp(palette.blackColor, Custom.HSL2RGB(0.63055557f, 0.54f, 0.5f), Mathf.Lerp(0.08f, 0.04f, palette.darkness));
+                        bodyColor = Color.Lerp(palette.blackColor, Custom.HSL2RGB(0.63055557f, 0.54f, 0.5f), Mathf.Lerp(0.08f, 0.04f, palette.darkness));
                     }
-                    color4 = self.HypothermiaColorBlend(color4);
+                    bodyColor = self.HypothermiaColorBlend(bodyColor);
                     for (int i = 0; i < sLeaser.sprites.Length; i++)
                     {
                         if (i != 9)
                         {
-                            sLeaser.sprites[i].color = color4;
+                            sLeaser.sprites[i].color = bodyColor;
                         }
                     }
                 }
@@ -317,30 +315,30 @@ namespace Desiccation.Cosmetics
         }
         public static void TrailScarf(PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, float timeStacker, Vector2 camPos, DesiccationData module)
         {
-            float num = 0f;
-            Vector2 vector = ScarfAttachPos(self, module, timeStacker, new Vector2(module.scarfX, module.scarfY));
+            float lastWidth = 0f;
+            Vector2 prevPos = ScarfAttachPos(self, module, timeStacker, new Vector2(module.scarfX, module.scarfY));
             Vector2[,] scarf = module.Scarf;
             TriangleMesh triangleMesh = (TriangleMesh)sLeaser.sprites[module.ScarfSprite];
             for (int i = 0; i < scarf.GetLength(0); i++)
             {
-                // num2 runs from 0 at the root to 1 at the tip. The width is 2 + 2·sin(num2²·π)
+                // t runs from 0 at the root to 1 at the tip. The width is 2 + 2·sin(t²·π)
                 // times the x part of the blended direction, so the scarf is widest past the
                 // middle and pinches off at both ends.
-                float num2 = (float)i / (scarf.GetLength(0) - 1);
-                Vector2 vector2 = Vector2.Lerp(scarf[i, 1], scarf[i, 0], timeStacker);
-                float num3 = (2f + 2f * Mathf.Sin(Mathf.Pow(num2, 2f) * Mathf.PI)) * Vector3.Slerp(scarf[i, 4], scarf[i, 3], timeStacker).x;
-                Vector2 normalized = (vector - vector2).normalized;
-                Vector2 vector3 = Custom.PerpendicularVector(normalized);
+                float t = (float)i / (scarf.GetLength(0) - 1);
+                Vector2 pos = Vector2.Lerp(scarf[i, 1], scarf[i, 0], timeStacker);
+                float width = (2f + 2f * Mathf.Sin(Mathf.Pow(t, 2f) * Mathf.PI)) * Vector3.Slerp(scarf[i, 4], scarf[i, 3], timeStacker).x;
+                Vector2 dir = (prevPos - pos).normalized;
+                Vector2 perp = Custom.PerpendicularVector(dir);
                 // Each quad is stretched by a fifth of its length at both ends so neighbouring
-                // quads overlap and leave no gap. vector then carries over as the start point for
+                // quads overlap and leave no gap. prevPos then carries over as the start point for
                 // the next segment.
-                float num4 = Vector2.Distance(vector, vector2) / 5f;
-                triangleMesh.MoveVertice(i * 4, vector - normalized * num4 - vector3 * (num3 + num) * 0.5f - camPos);
-                triangleMesh.MoveVertice(i * 4 + 1, vector - normalized * num4 + vector3 * (num3 + num) * 0.5f - camPos);
-                triangleMesh.MoveVertice(i * 4 + 2, vector2 + normalized * num4 - vector3 * num3 - camPos);
-                triangleMesh.MoveVertice(i * 4 + 3, vector2 + normalized * num4 + vector3 * num3 - camPos);
-                vector = vector2;
-                num = num3;
+                float overlap = Vector2.Distance(prevPos, pos) / 5f;
+                triangleMesh.MoveVertice(i * 4, prevPos - dir * overlap - perp * (width + lastWidth) * 0.5f - camPos);
+                triangleMesh.MoveVertice(i * 4 + 1, prevPos - dir * overlap + perp * (width + lastWidth) * 0.5f - camPos);
+                triangleMesh.MoveVertice(i * 4 + 2, pos + dir * overlap - perp * width - camPos);
+                triangleMesh.MoveVertice(i * 4 + 3, pos + dir * overlap + perp * width - camPos);
+                prevPos = pos;
+                lastWidth = width;
             }
         }
         /// <summary>
@@ -358,30 +356,30 @@ namespace Desiccation.Cosmetics
             {
                 self.lastStretch = self.stretch;
                 self.stretch = self.RopeStretchFac;
-                List<Vector2> list = new List<Vector2>();
+                List<Vector2> points = new List<Vector2>();
                 // Rope points are gathered from the far end toward the body, skipping index 0, and
                 // the body chunk position is added last. AlignRope then receives each point's
                 // fraction of the total path length, from 0 to 1.
                 for (int i = self.player.tongue.rope.TotalPositions - 1; i > 0; i--)
                 {
-                    list.Add(self.player.tongue.rope.GetPosition(i));
+                    points.Add(self.player.tongue.rope.GetPosition(i));
                 }
-                list.Add(self.player.mainBodyChunk.pos);
-                float num = 0f;
-                for (int j = 1; j < list.Count; j++)
+                points.Add(self.player.mainBodyChunk.pos);
+                float totalLength = 0f;
+                for (int j = 1; j < points.Count; j++)
                 {
-                    num += Vector2.Distance(list[j - 1], list[j]);
+                    totalLength += Vector2.Distance(points[j - 1], points[j]);
                 }
-                float num2 = 0f;
-                for (int k = 0; k < list.Count; k++)
+                float walked = 0f;
+                for (int k = 0; k < points.Count; k++)
                 {
                     if (k > 0)
                     {
-                        num2 += Vector2.Distance(list[k - 1], list[k]);
+                        walked += Vector2.Distance(points[k - 1], points[k]);
                     }
-                    // If every point lies in the same place, num is 0 and num2 / num is NaN or
+                    // If every point lies in the same place, totalLength is 0 and walked / totalLength is NaN or
                     // undefined; the draw code partly covers for this by skipping NaN lengths.
-                    self.AlignRope(num2 / num, list[k]);
+                    self.AlignRope(walked / totalLength, points[k]);
                 }
                 for (int l = 0; l < self.ropeSegments.Length; l++)
                 {
@@ -407,13 +405,13 @@ namespace Desiccation.Cosmetics
             public static void ApplyRagMovement(PlayerGraphics self, DesiccationData module)
             {
                 Vector2[,] scarf = module.Scarf;
-                float num = 7f;
+                float restLength = 7f;
                 // Each scarf node keeps six slots: 0 position, 1 last position, 2 velocity, 3
                 // current direction, 4 last direction, 5 drift of that direction. The row count
-                // sets the scarf length; with a single row, num2 becomes 0/0.
+                // sets the scarf length; with a single row, t becomes 0/0.
                 for (int j = 0; j < scarf.GetLength(0); j++)
                 {
-                    float num2 = (float)j / (scarf.GetLength(0) - 1);
+                    float t = (float)j / (scarf.GetLength(0) - 1);
                     scarf[j, 1] = scarf[j, 0];
                     scarf[j, 0] += scarf[j, 2];
                     // InverseLerp(1, 0, j) is 1 at j = 0 and 0 for every j of 1 or more, so the
@@ -425,7 +423,7 @@ namespace Desiccation.Cosmetics
                     scarf[j, 5] = (scarf[j, 5] + Custom.RNV() * UnityEngine.Random.value * Mathf.Pow(Mathf.InverseLerp(1f, 18f, Vector2.Distance(scarf[j, 0], scarf[j, 1])), 0.3f)).normalized;
                     if (self.player.room.PointSubmerged(scarf[j, 0]))
                     {
-                        scarf[j, 2] *= Custom.LerpMap((scarf[j, 2]).magnitude, 1f, 10f, 1f, 0.5f, Mathf.Lerp(1.4f, 0.4f, num2));
+                        scarf[j, 2] *= Custom.LerpMap((scarf[j, 2]).magnitude, 1f, 10f, 1f, 0.5f, Mathf.Lerp(1.4f, 0.4f, t));
                         scarf[j, 2].y += 0.05f;
                         scarf[j, 2] += Custom.RNV() * 0.1f;
                     }
@@ -434,7 +432,7 @@ namespace Desiccation.Cosmetics
                         // The drag gets stronger as the node moves faster: at a step of 1 unit it
                         // keeps 0.999 of its speed, at 6 units or more it keeps 0.7. Nodes closer
                         // to the tip use a gentler curve.
-                        scarf[j, 2] *= Custom.LerpMap(Vector2.Distance(scarf[j, 0], scarf[j, 1]), 1f, 6f, 0.999f, 0.7f, Mathf.Lerp(1.5f, 0.5f, num2));
+                        scarf[j, 2] *= Custom.LerpMap(Vector2.Distance(scarf[j, 0], scarf[j, 1]), 1f, 6f, 0.999f, 0.7f, Mathf.Lerp(1.5f, 0.5f, t));
                         // Gravity is full at small steps and fades to zero at a 6-unit step, which
                         // keeps fast-moving rags from falling too quickly.
                         scarf[j, 2].y -= self.player.room.gravity * Custom.LerpMap(Vector2.Distance(scarf[j, 0], scarf[j, 1]), 1f, 6f, 0.6f, 0f);
@@ -467,20 +465,20 @@ namespace Desiccation.Cosmetics
                 {
                     if (k > 0)
                     {
-                        Vector2 normalized = (scarf[k, 0] - scarf[k - 1, 0]).normalized;
-                        float num3 = Vector2.Distance(scarf[k, 0], scarf[k - 1, 0]);
-                        float num4 = ((num3 > num) ? 0.5f : 0.25f);
-                        scarf[k, 0] += normalized * (num - num3) * num4;
-                        scarf[k, 2] += normalized * (num - num3) * num4;
-                        scarf[k - 1, 0] -= normalized * (num - num3) * num4;
-                        scarf[k - 1, 2] -= normalized * (num - num3) * num4;
+                        Vector2 dir = (scarf[k, 0] - scarf[k - 1, 0]).normalized;
+                        float dist = Vector2.Distance(scarf[k, 0], scarf[k - 1, 0]);
+                        float strength = ((dist > restLength) ? 0.5f : 0.25f);
+                        scarf[k, 0] += dir * (restLength - dist) * strength;
+                        scarf[k, 2] += dir * (restLength - dist) * strength;
+                        scarf[k - 1, 0] -= dir * (restLength - dist) * strength;
+                        scarf[k - 1, 2] -= dir * (restLength - dist) * strength;
                         if (k > 1)
                         {
                            // A weak push between nodes two steps apart stiffens the cloth against
                            // folding back on itself.
-                           normalized = (scarf[k, 0] - scarf[k - 2, 0]).normalized;
-                            scarf[k, 2] += normalized * 0.2f;
-                           scarf[k - 2, 2] -= normalized * 0.2f;
+                           dir = (scarf[k, 0] - scarf[k - 2, 0]).normalized;
+                            scarf[k, 2] += dir * 0.2f;
+                           scarf[k - 2, 2] -= dir * 0.2f;
                         }
                         if (k < scarf.GetLength(0) - 1)
                         {
@@ -541,44 +539,44 @@ namespace Desiccation.Cosmetics
                 Vector2 v = new Vector2(sLeaser.sprites[3].x + desert.scarfX + 0.29f, sLeaser.sprites[3].y + desert.scarfY - 0.5f);
                 if (self.player.slugcatStats.name == Slugcat.Trailblazer && self.player.room != null)
                 {
-                    Vector2 vector = Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker);
-                    Vector2 vector2 = Vector2.Lerp(self.drawPositions[1, 1], self.drawPositions[1, 0], timeStacker);
+                    Vector2 prevPos = Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker);
+                    Vector2 pos = Vector2.Lerp(self.drawPositions[1, 1], self.drawPositions[1, 0], timeStacker);
                     Vector2 b = Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker);
-                    float num = Mathf.Lerp(self.lastStretch, self.stretch, timeStacker);
-                    vector = Vector2.Lerp(self.ropeSegments[0].lastPos, self.ropeSegments[0].pos, timeStacker);
-                    vector += Custom.DirVec(Vector2.Lerp(self.ropeSegments[1].lastPos, self.ropeSegments[1].pos, timeStacker), vector) * 1f;
+                    float stretchFac = Mathf.Lerp(self.lastStretch, self.stretch, timeStacker);
+                    prevPos = Vector2.Lerp(self.ropeSegments[0].lastPos, self.ropeSegments[0].pos, timeStacker);
+                    prevPos += Custom.DirVec(Vector2.Lerp(self.ropeSegments[1].lastPos, self.ropeSegments[1].pos, timeStacker), prevPos) * 1f;
                     float num2 = 0f;
                     for (int j = 1; j < self.ropeSegments.Length; j++)
                     {
-                        float num3 = (float)j / (self.ropeSegments.Length - 1);
+                        float t = (float)j / (self.ropeSegments.Length - 1);
                         // The last two tongue quads end at the face sprite, turned back into world
                         // space by adding camPos, so the tongue seems to come out of the mouth and
                         // not from the rope end.
                         if (j >= self.ropeSegments.Length - 2)
                         {
-                            vector2 = new Vector2(sLeaser.sprites[9].x + camPos.x, sLeaser.sprites[9].y + camPos.y);
+                            pos = new Vector2(sLeaser.sprites[9].x + camPos.x, sLeaser.sprites[9].y + camPos.y);
                         }
                         else
                         {
-                            vector2 = Vector2.Lerp(self.ropeSegments[j].lastPos, self.ropeSegments[j].pos, timeStacker);
+                            pos = Vector2.Lerp(self.ropeSegments[j].lastPos, self.ropeSegments[j].pos, timeStacker);
                         }
-                        Vector2 vector3 = Custom.PerpendicularVector((vector - vector2).normalized);
+                        Vector2 perp = Custom.PerpendicularVector((prevPos - pos).normalized);
                         // The tongue is 0.2 + 1.6 wide at its ends; in the middle the width moves
-                        // toward the stretch factor num, so a stretched tongue gets thinner around
+                        // toward the stretch factor stretchFac, so a stretched tongue gets thinner around
                         // its midpoint.
-                        float num4 = 0.2f + 1.6f * Mathf.Lerp(1f, num, Mathf.Pow(Mathf.Sin(num3 * Mathf.PI), 0.7f));
-                        Vector2 vector4 = vector - vector3 * num4;
-                        Vector2 vector5 = vector2 + vector3 * num4;
+                        float width = 0.2f + 1.6f * Mathf.Lerp(1f, stretchFac, Mathf.Pow(Mathf.Sin(t * Mathf.PI), 0.7f));
+                        Vector2 vector4 = prevPos - perp * width;
+                        Vector2 vector5 = pos + perp * width;
                         float num5 = Mathf.Sqrt(Mathf.Pow(vector4.x - vector5.x, 2f) + Mathf.Pow(vector4.y - vector5.y, 2f));
                         if (!float.IsNaN(num5))
                         {
                             num2 += num5;
                         }
                         (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4, vector4 - camPos);
-                        (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4 + 1, vector + vector3 * num4 - camPos);
-                        (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4 + 2, vector2 - vector3 * num4 - camPos);
+                        (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4 + 1, prevPos + perp * width - camPos);
+                        (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4 + 2, pos - perp * width - camPos);
                         (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4 + 3, vector5 - camPos);
-                        vector = vector2;
+                        prevPos = pos;
                     }
                     if (self.player.tongue.Free || self.player.tongue.Attached)
                     {
@@ -635,10 +633,10 @@ namespace Desiccation.Cosmetics
                     // stored module colours are used.
                     if (ModManager.MMF && PlayerGraphics.CustomColorsEnabled())
                     {
-                        Color c = PlayerGraphics.CustomColorSafety(2);
-                        Color c2 = PlayerGraphics.CustomColorSafety(3);
-                        sLeaser.sprites[desert.ScarfSprite].color = c;
-                        sLeaser.sprites[desert.ScarfPorl].color = c2;
+                        Color scarfColor = PlayerGraphics.CustomColorSafety(2);
+                        Color pearlColor = PlayerGraphics.CustomColorSafety(3);
+                        sLeaser.sprites[desert.ScarfSprite].color = scarfColor;
+                        sLeaser.sprites[desert.ScarfPorl].color = pearlColor;
                     }
                     else
                     {
@@ -649,11 +647,11 @@ namespace Desiccation.Cosmetics
             }
             public static void TrailblazerReset(PlayerGraphics self, DesiccationData module)
             {
-                Vector2 vector =  Cosmetics.ScarfAttachPos(self,module, 1f, new Vector2(module.scarfX, module.scarfY));
+                Vector2 attachPos =  Cosmetics.ScarfAttachPos(self,module, 1f, new Vector2(module.scarfX, module.scarfY));
                 for (int i = 0; i < module.Scarf.GetLength(0); i++)
                 {
-                    module.Scarf[i, 0] = vector;
-                    module.Scarf[i, 1] = vector;
+                    module.Scarf[i, 0] = attachPos;
+                    module.Scarf[i, 1] = attachPos;
                     // Multiplying by 0 clears every node's velocity while the reset stacks all
                     // nodes on the attach point, so the scarf does not spring out after a room
                     // change.
