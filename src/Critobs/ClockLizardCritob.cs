@@ -34,27 +34,27 @@ sealed class Hooks
             Lizard lizard = self.lizard;
             if (lizard != null && lizard.Template.type == CreatureTemplateType.ClockLizard)
             {
-                string[] array = new[] { "A", "B", "C", "D", "E" };
-                List<SoundID> list = new ();
-                for (int i = 0; i < array.Length; i++)
+                string[] suffixes = new[] { "A", "B", "C", "D", "E" };
+                List<SoundID> usable = new ();
+                for (int i = 0; i < suffixes.Length; i++)
                 {
                     SoundID soundID2 = SoundID.None;
-                    string text = "Lizard_Voice_Pink_" + array[i];
+                    string soundName = "Lizard_Voice_Pink_" + suffixes[i];
                     // A sound name is only turned into a SoundID if it is already registered, so
                     // no new enum entry is created.
-                    if (ExtEnum<SoundID>.values.entries.Contains(text))
-                        soundID2 = new SoundID(text);
+                    if (ExtEnum<SoundID>.values.entries.Contains(soundName))
+                        soundID2 = new SoundID(soundName);
                     // Only variants whose sound trigger loaded successfully are offered, so a
                     // missing file cannot be picked.
                     if (soundID2 != SoundID.None && soundID2.Index != -1 && lizard.abstractCreature.world.game.soundLoader.workingTriggers[soundID2.Index])
-                        list.Add(soundID2);
+                        usable.Add(soundID2);
                 }
                 // With no usable variant the lizard stays silent instead of falling back to the
                 // original voice.
-                if (list.Count == 0)
+                if (usable.Count == 0)
                     soundID = SoundID.None;
                 else
-                    soundID = list[Random.Range(0, list.Count)];
+                    soundID = usable[Random.Range(0, usable.Count)];
             }
             return soundID;
         };
@@ -191,14 +191,14 @@ sealed class Hooks
                 Random.InitState(self.lizard.abstractCreature.ID.RandomSeed);
                 // Cosmetics are appended after the sprites already reserved by the original
                 // constructor; each AddCosmetic returns the next free index.
-                int num = self.startOfExtraSprites + self.extraSprites;
+                int spriteIndex = self.startOfExtraSprites + self.extraSprites;
                 // Antennae are always added; head scales roll at 20% and gecko tail scales at 30%,
                 // each independently.
-                num = self.AddCosmetic(num, new LizardCosmetics.Antennae(self, num));
+                spriteIndex = self.AddCosmetic(spriteIndex, new LizardCosmetics.Antennae(self, spriteIndex));
                 if (Random.value < 0.2f)
-                    num = self.AddCosmetic(num, new LizardCosmetics.LongHeadScales(self, num));
+                    spriteIndex = self.AddCosmetic(spriteIndex, new LizardCosmetics.LongHeadScales(self, spriteIndex));
                 if (Random.value < 0.3f)
-                    num = self.AddCosmetic(num, new LizardCosmetics.TailGeckoScales(self, num));
+                    spriteIndex = self.AddCosmetic(spriteIndex, new LizardCosmetics.TailGeckoScales(self, spriteIndex));
                 Random.state = state;
             }
         };

@@ -94,27 +94,27 @@ namespace Desiccation.Dialogue
 
                     // One draw is shared by every band, so each of the five outcomes gets about
                     // 20%. Malnourishment is checked first and overrides the roll.
-                    float num = UnityEngine.Random.value;
+                    float roll = UnityEngine.Random.value;
                     if (self.player.Malnourished)
                     {
                         self.dialogBox.NewMessage(self.Translate("...Too sick...?"), 60);
                         self.dialogBox.NewMessage(self.Translate("..."), 60);
                     }
-                    else if (num <= 0.2f)
+                    else if (roll <= 0.2f)
                     {
                         self.dialogBox.NewMessage(self.Translate("...Friend...?"), 60);
                         self.dialogBox.NewMessage(self.Translate("...Why did... you stay..."), 60);
                     }
-                    else if (num <= 0.4f)
+                    else if (roll <= 0.4f)
                     {
                         self.dialogBox.NewMessage(self.Translate("...Too cold... Alone again."), 60);
                     }
-                    else if (num <= 0.6f)
+                    else if (roll <= 0.6f)
                     {
                         self.dialogBox.NewMessage(self.Translate("...Wake... right up again..."), 60);
                         self.dialogBox.NewMessage(self.Translate("...right?"), 60);
                     }
-                    else if (num <= 0.8f)
+                    else if (roll <= 0.8f)
                     {
                         self.dialogBox.NewMessage(self.Translate("..."), 60);
                         self.dialogBox.NewMessage(self.Translate("...Couldn't... make w warm..."), 60);

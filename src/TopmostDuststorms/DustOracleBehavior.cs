@@ -105,12 +105,12 @@ namespace Desiccation.TopmostDuststorms
                 else
                 {
                     this.lookPoint = this.player.DangerPos;
-                    Vector2 vector2 = new Vector2(UnityEngine.Random.value * this.oracle.room.PixelWidth, UnityEngine.Random.value * this.oracle.room.PixelHeight);
+                    Vector2 tryPos = new Vector2(UnityEngine.Random.value * this.oracle.room.PixelWidth, UnityEngine.Random.value * this.oracle.room.PixelHeight);
                     // A random point is accepted only if it is open, more than 2 tiles from
                     // terrain, and at least 100 px farther from the player than the current
                     // target.
-                    if (!this.oracle.room.GetTile(vector2).Solid && this.oracle.room.aimap.getAItile(vector2).terrainProximity > 2 && (double)Vector2.Distance(vector2, this.player.DangerPos) > (double)Vector2.Distance(this.nextPos, this.player.DangerPos) + 100.0)
-                        this.SetNewDestination(vector2);
+                    if (!this.oracle.room.GetTile(tryPos).Solid && this.oracle.room.aimap.getAItile(tryPos).terrainProximity > 2 && (double)Vector2.Distance(tryPos, this.player.DangerPos) > (double)Vector2.Distance(this.nextPos, this.player.DangerPos) + 100.0)
+                        this.SetNewDestination(tryPos);
                 }
             }
             else if (this.player != null)
@@ -119,9 +119,9 @@ namespace Desiccation.TopmostDuststorms
                 // the target only if it scores at least 40 better and lies 30 px or more away,
                 // which stops flipping between near-equal spots.
                 this.lookPoint = this.player.DangerPos;
-                Vector2 vector2 = new Vector2(UnityEngine.Random.value * this.oracle.room.PixelWidth, UnityEngine.Random.value * this.oracle.room.PixelHeight);
-                if ((double)this.CommunicatePosScore(vector2) + 40.0 < (double)this.CommunicatePosScore(this.nextPos) && !RWCustom.Custom.DistLess(vector2, this.nextPos, 30f))
-                    this.SetNewDestination(vector2);
+                Vector2 tryPos = new Vector2(UnityEngine.Random.value * this.oracle.room.PixelWidth, UnityEngine.Random.value * this.oracle.room.PixelHeight);
+                if ((double)this.CommunicatePosScore(tryPos) + 40.0 < (double)this.CommunicatePosScore(this.nextPos) && !RWCustom.Custom.DistLess(tryPos, this.nextPos, 30f))
+                    this.SetNewDestination(tryPos);
             }
 
         }
@@ -134,8 +134,8 @@ namespace Desiccation.TopmostDuststorms
         {
             if (this.oracle.room.GetTile(tryPos).Solid || this.player == null)
                 return float.MaxValue;
-            float num = Mathf.Abs(Vector2.Distance(tryPos, this.player.DangerPos) - (this.movementBehavior == MovementBehavior.Talk ? 250f : 400f));
-            return num - RWCustom.Custom.IntClamp(this.oracle.room.aimap.getAItile(tryPos).terrainProximity, 0, 8) * 10f;
+            float distScore = Mathf.Abs(Vector2.Distance(tryPos, this.player.DangerPos) - (this.movementBehavior == MovementBehavior.Talk ? 250f : 400f));
+            return distScore - RWCustom.Custom.IntClamp(this.oracle.room.aimap.getAItile(tryPos).terrainProximity, 0, 8) * 10f;
         }
         /// <summary>
         /// Keeps a point 10 px inside the arm corners. Corners 0 and 1 bound x; corners 2 and 1

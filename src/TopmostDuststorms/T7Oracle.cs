@@ -45,8 +45,7 @@ namespace Desiccation.TopmostDuststorms
             {
                 // The arm metal is this green moved 90% toward the palette's black.
                 Color color = new Color(0.1f, 0.76f, 0.56f);
-                Color mc = Color.Lerp(color, palette.blackColor, 0.9f);
-                self.metalColor = mc;
+                self.metalColor = Color.Lerp(color, palette.blackColor, 0.9f);
 
             }
         }

@@ -24,6 +24,6 @@ namespace Desiccation.Slugcats.Viper
         /// Created on first access per creature; the table holds the creature weakly, so the data
         /// is released when the creature is collected.
         /// </summary>
-        public static Crit PebblesCWTData(this Creature pebble) => CWT.GetValue(pebble, _ => new());
+        public static Crit PebblesCWTData(this Creature creature) => CWT.GetValue(creature, _ => new());
     }
 }

@@ -16,12 +16,12 @@ namespace Desiccation.Slugcats.Viper
         {
             orig(self, eu);
             // Dash strength scale: 3 at no adrenaline up to 5.13 at full.
-            float num = Mathf.Lerp(3f, 5.13f, self.Adrenaline);
+            float dashScale = Mathf.Lerp(3f, 5.13f, self.Adrenaline);
             if (self.grasps[0] != null && self.HeavyCarry(self.grasps[0].grabbed) && !(self.grasps[0].grabbed is Cicada))
             {
                 // Heavy carried objects (except cicadas) raise the scale by 1.5 per unit of mass
                 // over 0.2, capped at 1.3; mass 0.6 adds 0.6.
-                num += Mathf.Min(Mathf.Max(0f, self.grasps[0].grabbed.TotalMass - 0.2f) * 1.5f, 1.3f);
+                dashScale += Mathf.Min(Mathf.Max(0f, self.grasps[0].grabbed.TotalMass - 0.2f) * 1.5f, 1.3f);
             }
             if (self.slugcatStats.name == Enum.Slugcat.Viper)
             {
@@ -31,16 +31,16 @@ namespace Desiccation.Slugcats.Viper
                 if (self.input[0].y > 0)
                 {
                     // Up input gives the largest lift, e.g. 13 × 3 = 39 at no adrenaline.
-                    y = 13f * num;
+                    y = 13f * dashScale;
                 }
                 else if (self.input[0].y == 0)
                 {
-                    y = 6f * num;
+                    y = 6f * dashScale;
                 }
                 else
                 {
                     // Down input pushes the body downward instead.
-                    y = -3f * num;
+                    y = -3f * dashScale;
                 }
                 if (Input.GetKey(Options.JumpSuper.Value) && !cat.dashing)
                 {

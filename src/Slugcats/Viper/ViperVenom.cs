@@ -63,12 +63,12 @@ internal class ViperVenom
         self.InitNextFile("down2.txt");
         }
     }
-    private static void CharacterSelectPage_UpdateSelectedSlugcat(On.Menu.CharacterSelectPage.orig_UpdateSelectedSlugcat orig, Menu.CharacterSelectPage self, int num)
+    private static void CharacterSelectPage_UpdateSelectedSlugcat(On.Menu.CharacterSelectPage.orig_UpdateSelectedSlugcat orig, Menu.CharacterSelectPage self, int index)
     {
-        orig(self, num);
+        orig(self, index);
         // The index refers to the expedition character list, so it must match the order used by
         // the page.
-        SlugcatStats.Name slugcat = Expedition.ExpeditionGame.playableCharacters[num];
+        SlugcatStats.Name slugcat = Expedition.ExpeditionGame.playableCharacters[index];
         if (slugcat == Enums.Slugcat.Dreamer)
         {
             self.slugcatScene = Menu.MenuScene.SceneID.Landscape_SB;
@@ -141,15 +141,15 @@ internal class ViperVenom
     {
         if (self.slugcatStats.name == Enums.Slugcat.Viper)
         {
-            bool flag = true;
+            bool allowed = true;
             if (crit is Player p && (!RWCustom.Custom.rainWorld.options.friendlyFire && !p.isNPC))
             {
-                flag = false;
+                allowed = false;
             }
             // Viper can maul anything alive except flies and other players without friendly fire;
             // edible prey is mauled only when the stomach is full, except centipedes that are not
             // edible, which are always allowed.
-            return crit is not Fly and not { dead: true } && ((crit is not IPlayerEdible || (crit is Centipede && !(crit as Centipede)!.Edible)) || self.FoodInStomach >= self.MaxFoodInStomach) && flag;
+            return crit is not Fly and not { dead: true } && ((crit is not IPlayerEdible || (crit is Centipede && !(crit as Centipede)!.Edible)) || self.FoodInStomach >= self.MaxFoodInStomach) && allowed;
         }
         return orig(self, crit);
     }
@@ -305,7 +305,7 @@ internal class ViperVenom
             }
             if (self.eatMeat > 20)
             {
-                UnityEngine.Vector2 vector;
+                UnityEngine.Vector2 center;
                 if (ModManager.MSC)
                 {
                     // Scavenger chunk masses are overwritten while eaten, changing how the carcass
@@ -338,30 +338,30 @@ internal class ViperVenom
                 // Every fifth tick the body jerks by up to 3 units in a random direction.
                 if (self.eatMeat % 5 == 0)
                 {
-                    UnityEngine.Vector2 vector2 = RWCustom.Custom.RNV() * 3f;
-                    self.mainBodyChunk.pos += vector2;
-                    self.mainBodyChunk.vel += vector2;
+                    UnityEngine.Vector2 jerk = RWCustom.Custom.RNV() * 3f;
+                    self.mainBodyChunk.pos += jerk;
+                    self.mainBodyChunk.vel += jerk;
                 }
                 // Builds the mass-weighted centre of the held chunk and every chunk connected to
                 // it, so the Viper leans toward the body rather than one chunk.
-                vector = self.grasps[graspIndex].grabbedChunk.pos * self.grasps[graspIndex].grabbedChunk.mass;
-                float num2 = self.grasps[graspIndex].grabbedChunk.mass;
+                center = self.grasps[graspIndex].grabbedChunk.pos * self.grasps[graspIndex].grabbedChunk.mass;
+                float totalMass = self.grasps[graspIndex].grabbedChunk.mass;
                 for (int i = 0; i < self.grasps[graspIndex].grabbed.bodyChunkConnections.Length; i++)
                 {
                     if (self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1 == self.grasps[graspIndex].grabbedChunk)
                     {
-                        vector += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.pos * self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.mass;
-                        num2 += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.mass;
+                        center += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.pos * self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.mass;
+                        totalMass += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.mass;
                     }
                     else if (self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2 == self.grasps[graspIndex].grabbedChunk)
                     {
-                        vector += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.pos * self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.mass;
-                        num2 += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.mass;
+                        center += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.pos * self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.mass;
+                        totalMass += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.mass;
                     }
                 }
-                vector /= num2;
-                self.mainBodyChunk.vel += RWCustom.Custom.DirVec(self.mainBodyChunk.pos, vector) * 0.5f;
-                self.bodyChunks[1].vel -= RWCustom.Custom.DirVec(self.mainBodyChunk.pos, vector) * 0.6f;
+                center /= totalMass;
+                self.mainBodyChunk.vel += RWCustom.Custom.DirVec(self.mainBodyChunk.pos, center) * 0.5f;
+                self.bodyChunks[1].vel -= RWCustom.Custom.DirVec(self.mainBodyChunk.pos, center) * 0.6f;
                 // Meat is taken only while the prey has meat left and the stomach has room.
                 if (self.graphicsModule != null && (self.grasps[graspIndex].grabbed as Creature)!.State.meatLeft > 0 && self.FoodInStomach < self.MaxFoodInStomach)
                 {
@@ -378,10 +378,10 @@ internal class ViperVenom
                     if (self.eatMeat > 40 && self.eatMeat % 15 == 3)
                     {
                         self.mainBodyChunk.pos += RWCustom.Custom.DegToVec(UnityEngine.Mathf.Lerp(-90f, 90f, Random.value)) * 4f;
-                        self.grasps[graspIndex].grabbedChunk.vel += RWCustom.Custom.DirVec(vector, self.mainBodyChunk.pos) * 0.9f / self.grasps[graspIndex].grabbedChunk.mass;
+                        self.grasps[graspIndex].grabbedChunk.vel += RWCustom.Custom.DirVec(center, self.mainBodyChunk.pos) * 0.9f / self.grasps[graspIndex].grabbedChunk.mass;
                         for (int num3 = Random.Range(0, 3); num3 >= 0; num3--)
                         {
-                            self.room.AddObject(new WaterDrip(UnityEngine.Vector2.Lerp(self.grasps[graspIndex].grabbedChunk.pos, self.mainBodyChunk.pos, Random.value) + self.grasps[graspIndex].grabbedChunk.rad * RWCustom.Custom.RNV() * Random.value, RWCustom.Custom.RNV() * 6f * Random.value + RWCustom.Custom.DirVec(vector, (self.mainBodyChunk.pos + (self.graphicsModule as PlayerGraphics)!.head.pos) / 2f) * 7f * Random.value + RWCustom.Custom.DegToVec(UnityEngine.Mathf.Lerp(-90f, 90f, Random.value)) * Random.value * self.EffectiveRoomGravity * 7f, false));
+                            self.room.AddObject(new WaterDrip(UnityEngine.Vector2.Lerp(self.grasps[graspIndex].grabbedChunk.pos, self.mainBodyChunk.pos, Random.value) + self.grasps[graspIndex].grabbedChunk.rad * RWCustom.Custom.RNV() * Random.value, RWCustom.Custom.RNV() * 6f * Random.value + RWCustom.Custom.DirVec(center, (self.mainBodyChunk.pos + (self.graphicsModule as PlayerGraphics)!.head.pos) / 2f) * 7f * Random.value + RWCustom.Custom.DegToVec(UnityEngine.Mathf.Lerp(-90f, 90f, Random.value)) * Random.value * self.EffectiveRoomGravity * 7f, false));
                         }
                         if (self.SessionRecord != null)
                         {
