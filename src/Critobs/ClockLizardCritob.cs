@@ -38,16 +38,16 @@ sealed class Hooks
                 List<SoundID> usable = new ();
                 for (int i = 0; i < suffixes.Length; i++)
                 {
-                    SoundID soundID2 = SoundID.None;
+                    SoundID candidate = SoundID.None;
                     string soundName = "Lizard_Voice_Pink_" + suffixes[i];
                     // A sound name is only turned into a SoundID if it is already registered, so
                     // no new enum entry is created.
                     if (ExtEnum<SoundID>.values.entries.Contains(soundName))
-                        soundID2 = new SoundID(soundName);
+                        candidate = new SoundID(soundName);
                     // Only variants whose sound trigger loaded successfully are offered, so a
                     // missing file cannot be picked.
-                    if (soundID2 != SoundID.None && soundID2.Index != -1 && lizard.abstractCreature.world.game.soundLoader.workingTriggers[soundID2.Index])
-                        usable.Add(soundID2);
+                    if (candidate != SoundID.None && candidate.Index != -1 && lizard.abstractCreature.world.game.soundLoader.workingTriggers[candidate.Index])
+                        usable.Add(candidate);
                 }
                 // With no usable variant the lizard stays silent instead of falling back to the
                 // original voice.

@@ -680,13 +680,13 @@ internal class PebblesDialogue
                 {
                     pebbles.friend = true;
                 }
-                int Kill = self.oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData.DSave().KillsActual;
+                int killsActual = self.oracle.room.game.rainWorld.progression.currentSaveState.miscWorldSaveData.DSave().KillsActual;
                 // An active quest always gets a progress report. A player who is neither a friend
                 // nor on a quest gets a 70% chance of being offered the quest, and the general
                 // lines below cover the rest.
                 if (pebbles.killQuest)
                 {
-                    KillQuestDone(self, Kill, pebbles.kills);
+                    KillQuestDone(self, killsActual, pebbles.kills);
                 }
                 else if (UnityEngine.Random.value < 0.7f && !pebbles.friend && !pebbles.killQuest)
                 {

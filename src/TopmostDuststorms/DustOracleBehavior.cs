@@ -143,21 +143,21 @@ namespace Desiccation.TopmostDuststorms
         /// </summary>
         private Vector2 ClampVectorInRoom(Vector2 v)
         {
-            Vector2 vector2 = v;
-            vector2.x = Mathf.Clamp(vector2.x, this.oracle.arm.cornerPositions[0].x + 10f, this.oracle.arm.cornerPositions[1].x - 10f);
-            vector2.y = Mathf.Clamp(vector2.y, this.oracle.arm.cornerPositions[2].y + 10f, this.oracle.arm.cornerPositions[1].y - 10f);
-            return vector2;
+            Vector2 clamped = v;
+            clamped.x = Mathf.Clamp(clamped.x, this.oracle.arm.cornerPositions[0].x + 10f, this.oracle.arm.cornerPositions[1].x - 10f);
+            clamped.y = Mathf.Clamp(clamped.y, this.oracle.arm.cornerPositions[2].y + 10f, this.oracle.arm.cornerPositions[1].y - 10f);
+            return clamped;
         }
         public override Vector2 OracleGetToPos
         {
             get
             {
-                Vector2 vector2 = this.currentGetTo;
+                Vector2 target = this.currentGetTo;
                 // In floaty mode, within 50 px of nextPos, it heads straight there instead of
                 // following the curve point.
                 if (this.floatyMovement && RWCustom.Custom.DistLess(this.oracle.firstChunk.pos, this.nextPos, 50f))
-                    vector2 = this.nextPos;
-                return this.ClampVectorInRoom(vector2);
+                    target = this.nextPos;
+                return this.ClampVectorInRoom(target);
             }
         }
         /// <summary>
