@@ -545,7 +545,7 @@ namespace Desiccation.Cosmetics
                     float stretchFac = Mathf.Lerp(self.lastStretch, self.stretch, timeStacker);
                     prevPos = Vector2.Lerp(self.ropeSegments[0].lastPos, self.ropeSegments[0].pos, timeStacker);
                     prevPos += Custom.DirVec(Vector2.Lerp(self.ropeSegments[1].lastPos, self.ropeSegments[1].pos, timeStacker), prevPos) * 1f;
-                    float num2 = 0f;
+                    float totalLength = 0f;
                     for (int j = 1; j < self.ropeSegments.Length; j++)
                     {
                         float t = (float)j / (self.ropeSegments.Length - 1);
@@ -565,17 +565,17 @@ namespace Desiccation.Cosmetics
                         // toward the stretch factor stretchFac, so a stretched tongue gets thinner around
                         // its midpoint.
                         float width = 0.2f + 1.6f * Mathf.Lerp(1f, stretchFac, Mathf.Pow(Mathf.Sin(t * Mathf.PI), 0.7f));
-                        Vector2 vector4 = prevPos - perp * width;
-                        Vector2 vector5 = pos + perp * width;
-                        float num5 = Mathf.Sqrt(Mathf.Pow(vector4.x - vector5.x, 2f) + Mathf.Pow(vector4.y - vector5.y, 2f));
-                        if (!float.IsNaN(num5))
+                        Vector2 firstCorner = prevPos - perp * width;
+                        Vector2 lastCorner = pos + perp * width;
+                        float diagonal = Mathf.Sqrt(Mathf.Pow(firstCorner.x - lastCorner.x, 2f) + Mathf.Pow(firstCorner.y - lastCorner.y, 2f));
+                        if (!float.IsNaN(diagonal))
                         {
-                            num2 += num5;
+                            totalLength += diagonal;
                         }
-                        (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4, vector4 - camPos);
+                        (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4, firstCorner - camPos);
                         (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4 + 1, prevPos + perp * width - camPos);
                         (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4 + 2, pos - perp * width - camPos);
-                        (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4 + 3, vector5 - camPos);
+                        (sLeaser.sprites[desert.tongueSprite] as TriangleMesh).MoveVertice((j - 1) * 4 + 3, lastCorner - camPos);
                         prevPos = pos;
                     }
                     if (self.player.tongue.Free || self.player.tongue.Attached)

@@ -327,7 +327,7 @@ internal class ViperVenom
                         (self.grasps[graspIndex].grabbed as Vulture)!.DropMask(RWCustom.Custom.RNV());
                         self.room.PlaySound(SoundID.Lizard_Jaws_Bite_Do_Damage, self.mainBodyChunk);
                         self.room.PlaySound(SoundID.Drop_Bug_Grab_Creature, self.mainBodyChunk, false, 1f, 0.76f);
-                        for (int num = Random.Range(8, 14); num >= 0; num--)
+                        for (int drop = Random.Range(8, 14); drop >= 0; drop--)
                         {
                             self.room.AddObject(new WaterDrip(UnityEngine.Vector2.Lerp(self.grasps[graspIndex].grabbedChunk.pos, self.mainBodyChunk.pos, Random.value) + self.grasps[graspIndex].grabbedChunk.rad * RWCustom.Custom.RNV() * Random.value, RWCustom.Custom.RNV() * 6f * Random.value + RWCustom.Custom.DirVec(self.grasps[graspIndex].grabbed.firstChunk.pos, (self.mainBodyChunk.pos + (self.graphicsModule as PlayerGraphics)!.head.pos) / 2f) * 7f * Random.value + RWCustom.Custom.DegToVec(UnityEngine.Mathf.Lerp(-90f, 90f, Random.value)) * Random.value * self.EffectiveRoomGravity * 7f, false));
                         }
@@ -379,7 +379,7 @@ internal class ViperVenom
                     {
                         self.mainBodyChunk.pos += RWCustom.Custom.DegToVec(UnityEngine.Mathf.Lerp(-90f, 90f, Random.value)) * 4f;
                         self.grasps[graspIndex].grabbedChunk.vel += RWCustom.Custom.DirVec(center, self.mainBodyChunk.pos) * 0.9f / self.grasps[graspIndex].grabbedChunk.mass;
-                        for (int num3 = Random.Range(0, 3); num3 >= 0; num3--)
+                        for (int drop = Random.Range(0, 3); drop >= 0; drop--)
                         {
                             self.room.AddObject(new WaterDrip(UnityEngine.Vector2.Lerp(self.grasps[graspIndex].grabbedChunk.pos, self.mainBodyChunk.pos, Random.value) + self.grasps[graspIndex].grabbedChunk.rad * RWCustom.Custom.RNV() * Random.value, RWCustom.Custom.RNV() * 6f * Random.value + RWCustom.Custom.DirVec(center, (self.mainBodyChunk.pos + (self.graphicsModule as PlayerGraphics)!.head.pos) / 2f) * 7f * Random.value + RWCustom.Custom.DegToVec(UnityEngine.Mathf.Lerp(-90f, 90f, Random.value)) * Random.value * self.EffectiveRoomGravity * 7f, false));
                         }
